@@ -1,0 +1,93 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class ShowBodyKit : MonoBehaviour
+{
+	public int BodyKitIndex;
+
+	public int BodyKitPrice;
+
+	public CarManager carManager;
+
+	private int SelectedCar;
+
+	public GameObject PurchaseButton;
+
+	public GameObject ApplyButton;
+
+	public UILabel myLabel;
+
+	public UISprite Ribbon;
+
+	public Color AppliedColor;
+
+	public Color OwnedColor;
+
+	public void OnEnable()
+	{
+		PurchaseButton.SetActive(value: false);
+		ApplyButton.SetActive(value: false);
+		// The ribbon compares against the kit applied to the current car; OnClick uses the
+		// "APPLIED" label text for this same check.
+		if (carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().SelectedBodyKit == BodyKitIndex)
+		{
+			myLabel.text = "APPLIED";
+			Ribbon.color = AppliedColor;
+		}
+		else
+		{
+			myLabel.text = "AVAILABLE";
+			Ribbon.color = OwnedColor;
+		}
+	}
+
+	public void OnClick()
+	{
+		PurchaseButton.SetActive(value: false);
+		ApplyButton.SetActive(value: false);
+		SelectedCar = carManager.CarIndex;
+		// Unlock state is kept per car and kit under the key car name + "BodyKit" + index, holding
+		// "Unlocked" or "Locked".
+		if (PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex)))
+		{
+			if (PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex)) == "Unlocked")
+			{
+				// An already applied kit only gets a preview; the apply button is shown only for
+				// kits that are owned but not applied.
+				if (!(myLabel.text == "APPLIED"))
+				{
+					ApplyButton.GetComponent<ApplyBodyKit>().BodyKitIndex = BodyKitIndex;
+					ApplyButton.SetActive(value: true);
+				}
+				else
+				{
+					ApplyButton.SetActive(value: false);
+				}
+				PurchaseButton.SetActive(value: false);
+				// Every branch previews the kit on the car, whether it is owned or not.
+				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowBodyKit(BodyKitIndex);
+			}
+			else if (PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex)) == "Locked")
+			{
+				ApplyButton.SetActive(value: false);
+				PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitIndex = BodyKitIndex;
+				PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitPrice = BodyKitPrice;
+				PurchaseButton.SetActive(value: true);
+				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowBodyKit(BodyKitIndex);
+			}
+		}
+		else
+		{
+			// The first time a kit is viewed it is marked "Locked", so later clicks take the
+			// locked branch.
+			PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex), "Locked");
+			PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitIndex = BodyKitIndex;
+			PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitPrice = BodyKitPrice;
+			PurchaseButton.SetActive(value: true);
+			ApplyButton.SetActive(value: false);
+			carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowBodyKit(BodyKitIndex);
+		}
+	}
+}

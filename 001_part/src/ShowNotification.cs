@@ -1,0 +1,50 @@
+using System;
+using System.Collections;
+/// <summary>
+/// Timed pop-ups for score and damage during a drive.
+/// </summary>
+public class ShowNotification : UnityEngine.MonoBehaviour
+{
+	public UILabel NotifyLabel;
+
+	public UnityEngine.GameObject @base;
+
+	public bool isShowing;
+
+	public ScoreManager scoreManager;
+
+	public UnityEngine.GameObject DamageBase;
+
+	public int DamageAmount;
+
+	public UILabel DamageLabel;
+
+	public ShowNotification()
+	{
+	}
+
+	public virtual IEnumerator CopsAvoided()
+	{
+		yield return new UnityEngine.WaitForSeconds(0.2f);
+		@base.SetActive(true);
+		int score = default(int);
+		// Integer Range excludes the upper bound, so the bonus is 425 to 544.
+		score = UnityEngine.Random.Range(425, 545);
+		NotifyLabel.text = "Cops Avoided + " + score;
+		scoreManager.AddCops(score);
+		// Pop-up stays 1.5 s; a second call while showing can hide it early when the first one
+		// ends.
+		yield return new UnityEngine.WaitForSeconds(1.5f);
+		@base.SetActive(false);
+	}
+
+	public virtual IEnumerator ShowDamage(int damage)
+	{
+		DamageBase.SetActive(true);
+		// The last damage shown is kept in DamageAmount.
+		DamageAmount = damage;
+		DamageLabel.text = "Damage  -" + DamageAmount.ToString();
+		yield return new UnityEngine.WaitForSeconds(1.5f);
+		DamageBase.SetActive(false);
+	}
+}

@@ -1,0 +1,21 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[System.Serializable]
+public class TipsLoader : MonoBehaviour {
+    public UILabel myLabel;
+    public string[] Tips;
+
+    public virtual void Start()
+    {
+        int RandomTip = default(int);
+        // The int overload excludes the upper bound, so any index up to Length minus one is valid;
+        // an empty array throws on the next line.
+        RandomTip = Random.Range(0, Tips.Length);
+        myLabel.text = Tips[RandomTip];
+    }
+
+    public virtual void Main()
+    {
+    }
+}
