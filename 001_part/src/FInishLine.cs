@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 /// progress.
 /// </summary>
 [System.Serializable]
-public class FinishLine : MonoBehaviour {
+public class FInishLine : MonoBehaviour {
 	public GameObject PlayerCar;
 	public GameObject EnemyCar;
 	public GameObject MainCam;
