@@ -121,6 +121,7 @@ public class RaceStarter : MonoBehaviour
 		yield return new WaitForSeconds(0.3f);
 		ControlsMenu.SetActive(value: false);
 		InstructionMenu[controltype].SetActive(value: true);
+		PlayerPrefs.SetString("Controls", controltype == 0 ? "Button" : "Tilt");
 		if (controltype == 0)
 		{
 			// The key is spelled "Intstruction" here and in CheckInstructions; both spellings must
