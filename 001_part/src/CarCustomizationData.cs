@@ -560,8 +560,9 @@ BodyMaterial.SetColor("_Color", Colors[BodyColorIndex]);
 Debug.Log(BodyColorIndex+" Prefs");
 } else {
 // The first run stores StockColorIndex, which defaults to 20, so Colors must hold at least 21
-// entries or this line throws. BodyColorIndex itself is left unchanged, and line 619 later paints
-// with that field.
+// entries or this line throws. BodyColorIndex takes it too, as the body is painted again with that
+// field below and the paint swatches compare against it.
+BodyColorIndex = StockColorIndex;
 PlayerPrefs.SetInt(CarName+"BodyPaintIndex", StockColorIndex);
 BodyMaterial.SetColor("_Color", Colors[StockColorIndex]);
 Debug.Log(BodyColorIndex+" Set");

@@ -1,0 +1,141 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 5 to 11 on the objects the Garage scene holds: credits, car cards, the car's look, paint,
+/// parts, upgrades and the car reveal. Two cars, BRZ and GTR, each with two of every part.
+/// </summary>
+public class GarageTests : GameTest {
+
+	static readonly Color Red = new Color(1, 0, 0), Blue = new Color(0, 0, 1), Green = new Color(0, 1, 0);
+	readonly GameObject root, purchasePopUp, errorPopUp;
+	readonly PopupOkay purchaseOk, errorOk;
+	readonly CreditManager credits;
+	readonly BackButton back;
+	readonly CarManager carManager;
+
+	/// <summary>The garage under an inactive root: credits, back button, the purchase and error
+	/// popups with their OK buttons, and the car manager with both cars.</summary>
+	public GarageTests () {
+		root = Make("Garage", null, false);
+		credits = Make("CreditManager", root).AddComponent<CreditManager>();
+		credits.MoneyLabel = Label("Money", root);
+		credits.GoldLabel = Label("Gold", root);
+		credits.ModLabel = Label("Mod Points", root);
+		credits.TokenLabel = Label("Tokens", root);
+		back = Make("Back", root).AddComponent<BackButton>();
+		purchaseOk = PopUp(out purchasePopUp);
+		errorOk = PopUp(out errorPopUp);
+		carManager = Make("Car Manager", root).AddComponent<CarManager>();
+		carManager.CarNames = new[] { "BRZ", "GTR" };
+		carManager.Cars = new[] { Car("BRZ"), Car("GTR") };
+	}
+
+	PopupOkay PopUp (out GameObject popUp) {
+		popUp = Make("PopUp", root, false);
+		GameObject ok = Make("Ok", popUp);
+		ok.AddComponent<CloseButton>().myMain = popUp;
+		return ok.AddComponent<PopupOkay>();
+	}
+
+	/// <summary>A car with three colours (stock 1), two rims, two of each part and two kits.</summary>
+	GameObject Car (string name) {
+		GameObject go = Make(name, carManager.gameObject, false);
+		CarCustomizationData car = go.AddComponent<CarCustomizationData>();
+		car.CarName = name;
+		car.DisplayName = "My " + name;
+		car.Colors = new[] { Red, Blue, Green };
+		car.StockColorIndex = 1;
+		car.BodyMaterial = new Material();
+		car.RimMaterials = new[] { new Material(), new Material() };
+		car.FL_Rims = Parts(go);
+		car.FR_Rims = Parts(go);
+		car.BL_Rims = Parts(go);
+		car.BR_Rims = Parts(go);
+		car.Headlights = Parts(go);
+		car.Scoops = Parts(go);
+		car.RSpoilers = Parts(go);
+		car.Spoilers = Parts(go);
+		car.Hoods = Parts(go);
+		car.FrontBumpers = Parts(go);
+		car.Exhausts = Parts(go);
+		car.RearBumpers = car.SideSkirts = car.WheelArchs = new GameObject[0];
+		car.HaveRoofScoop = car.HasRSpoiler = true;
+		car.Body = Make("Body", go).transform;
+		car.WheelTransforms = Enumerable.Range(0, 4).Select(i => Make("Wheel", go).transform).ToArray();
+		car.KitSetup = Enumerable.Range(0, 2).Select(i => new BodyKits {
+			Kits = new[] { car.FrontBumpers[i], car.Exhausts[i] }, BodyPos = new Vector3(0, i, 0), RimPos = new Vector3[4] }).ToArray();
+		car.PurchasePopUp = purchasePopUp;
+		car.PurchaseContinue = purchaseOk.gameObject;
+		car.ErrorPopUp = errorPopUp;
+		car.ErrorContinue = errorOk.gameObject;
+		return go;
+	}
+
+	static GameObject[] Parts (GameObject car) {
+		return new[] { Make("Part", car), Make("Part", car) };
+	}
+
+	CarCustomizationData Data (int car) {
+		return carManager.Cars[car].GetComponent<CarCustomizationData>();
+	}
+
+	// ---- Paint ----
+
+	ShowPaint Swatch (GameObject palette, int color, bool matte, ApplyPaint apply) {
+		ShowPaint swatch = Make("Swatch", palette).AddComponent<ShowPaint>();
+		swatch.myColorIndex = color;
+		swatch.isMatte = matte;
+		swatch.isRim = apply.isRim;
+		swatch.carManager = carManager;
+		swatch.ApplyButton = apply.gameObject;
+		swatch.myLabel = Label("Label", swatch.gameObject);
+		swatch.Ribbon = Sprite("Ribbon", swatch.gameObject);
+		return swatch;
+	}
+
+	ApplyPaint ApplyButton (GameObject palette, bool rim) {
+		ApplyPaint apply = Make("Apply", palette, false).AddComponent<ApplyPaint>();
+		apply.carManager = carManager;
+		apply.isRim = rim;
+		return apply;
+	}
+
+	[Fact]
+	public void PaintSwatchPreviewsAColourAndApplySavesItAndItsFinish () {
+		root.SetActive(true);
+		carManager.ShowCar();
+		CarCustomizationData brz = Data(0);
+		GameObject body = Make("Body Palette", root, false), rims = Make("Rim Palette", root, false);
+		ApplyPaint apply = ApplyButton(body, false), applyRim = ApplyButton(rims, true);
+		ShowPaint blue = Swatch(body, 1, false, apply), green = Swatch(body, 2, true, apply), rim = Swatch(rims, 2, true, applyRim);
+		body.SetActive(true);
+		// The first view paints the stock colour and marks its swatch as the applied one.
+		Assert.Equal(Blue, brz.BodyMaterial.color);
+		Assert.Equal(new[] { "APPLIED", "OWNED" }, new[] { blue.myLabel.text, green.myLabel.text });
+		Click(blue);
+		Assert.False(apply.gameObject.activeSelf);
+		Click(green);
+		Assert.True(apply.gameObject.activeSelf);
+		Assert.Equal(Green, brz.BodyMaterial.color);
+		Assert.Equal(0.01f, brz.BodyMaterial.GetFloat("_Reflection"));
+		Assert.Equal(1, PlayerPrefs.GetInt("BRZBodyPaintIndex"));
+		Click(apply);
+		Assert.Equal(2, PlayerPrefs.GetInt("BRZBodyPaintIndex"));
+		Assert.Equal(1, PlayerPrefs.GetInt("BRZBodyMatte"));
+		body.SetActive(false);
+		body.SetActive(true);
+		Assert.Equal(new[] { "OWNED", "APPLIED" }, new[] { blue.myLabel.text, green.myLabel.text });
+
+		rims.SetActive(true);
+		Click(rim);
+		Assert.True(applyRim.gameObject.activeSelf);
+		Assert.Equal(Green, brz.RimMaterials[0].color);
+		Click(applyRim);
+		Assert.Equal(2, PlayerPrefs.GetInt("BRZRimPaintIndex"));
+		Assert.Equal(1, PlayerPrefs.GetInt("BRZRimMatte"));
+		Assert.Equal(2, PlayerPrefs.GetInt("BRZBodyPaintIndex"));
+	}
+}
