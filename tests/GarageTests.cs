@@ -138,4 +138,60 @@ public class GarageTests : GameTest {
 		Assert.Equal(1, PlayerPrefs.GetInt("BRZRimMatte"));
 		Assert.Equal(2, PlayerPrefs.GetInt("BRZBodyPaintIndex"));
 	}
+
+	// ---- The car's look ----
+
+	static readonly string[] Kinds = { "Rim", "Hood", "Headlight", "Scoop", "Spoiler", "RSpoiler", "BodyKit" };
+
+	static GameObject[][] AllParts (CarCustomizationData c) {
+		return new[] { c.FL_Rims, c.FR_Rims, c.BL_Rims, c.BR_Rims, c.Hoods, c.Headlights, c.Scoops, c.Spoilers, c.RSpoilers, c.FrontBumpers, c.Exhausts };
+	}
+
+	/// <summary>The index of the one part shown, or -1 when not exactly one shows.</summary>
+	static int Shown (GameObject[] parts) {
+		return parts.Count(p => p.activeSelf) == 1 ? Array.FindIndex(parts, p => p.activeSelf) : -1;
+	}
+
+	[Fact]
+	public void PlayerCarShowsItsSavedLookAndStoresTheStockOneOnFirstView () {
+		foreach (string kind in Kinds)
+			PlayerPrefs.SetInt("GTR" + kind + "Index", 1);
+		PlayerPrefs.SetInt("GTRBodyPaintIndex", 2);
+		PlayerPrefs.SetInt("GTRBodyMatte", 1);
+		PlayerPrefs.SetInt("GTRRimMatte", 0);
+		root.SetActive(true);
+		carManager.CarIndex = 1;
+		carManager.ShowCar();
+		CarCustomizationData gtr = Data(1);
+		Assert.Equal(Green, gtr.BodyMaterial.color);
+		Assert.Equal(0.01f, gtr.BodyMaterial.GetFloat("_Reflection"));
+		Assert.Equal(Red, gtr.RimMaterials[1].color);
+		Assert.Equal(0.3f, gtr.RimMaterials[1].GetFloat("_Reflection"));
+		Assert.All(AllParts(gtr), parts => Assert.Equal(1, Shown(parts)));
+		Assert.Equal(new Vector3(0, 1, 0), gtr.Body.localPosition);
+
+		carManager.CarIndex = 0;
+		carManager.ShowCar();
+		CarCustomizationData brz = Data(0);
+		Assert.False(carManager.Cars[1].activeSelf);
+		Assert.Equal(Blue, brz.BodyMaterial.color);
+		Assert.All(AllParts(brz), parts => Assert.Equal(0, Shown(parts)));
+		Assert.Equal(new[] { 1, 0, 0, 0 }, new[] { "BodyPaintIndex", "BodyMatte", "RimPaintIndex", "RimMatte" }.Select(k => PlayerPrefs.GetInt("BRZ" + k)));
+		Assert.All(Kinds, kind => Assert.Equal("Unlocked", PlayerPrefs.GetString("BRZ" + kind + 0)));
+		Assert.All(Kinds, kind => Assert.True(PlayerPrefs.HasKey("BRZ" + kind + "Index")));
+		Assert.Equal("No", PlayerPrefs.GetString("BRZHasBodyKit"));
+	}
+
+	[Fact]
+	public void EnemyCarTakesARandomLookAndWritesNothing () {
+		root.SetActive(true);
+		Data(1).isEnemy = true;
+		carManager.CarIndex = 1;
+		carManager.ShowCar();
+		CarCustomizationData gtr = Data(1);
+		Assert.All(AllParts(gtr), parts => Assert.InRange(Shown(parts), 0, 1));
+		Assert.Contains(gtr.BodyMaterial.color, gtr.Colors);
+		Assert.All(Kinds, kind => Assert.False(PlayerPrefs.HasKey("GTR" + kind + "Index")));
+		Assert.False(PlayerPrefs.HasKey("GTRBodyPaintIndex"));
+	}
 }

@@ -589,10 +589,10 @@ isBodyMatte = false;  //Sets color preview flag//
 }
 
 //Rim color, reflection & Active rim//
+// The saved rim (0 when none is saved yet) is taken first, so its material gets the colour and finish.
+SelectedRim = PlayerPrefs.GetInt(CarName+"RimIndex");
 if (PlayerPrefs.HasKey(CarName+"RimPaintIndex")) {
 RimColorIndex = PlayerPrefs.GetInt(CarName+"RimPaintIndex");
-// RimMaterials is indexed by SelectedRim, which is still the field's prior value at this point
-// because RimIndex is read further down; the colour is applied again after the rim is picked.
 RimMaterials[SelectedRim].SetColor("_Color", Colors[RimColorIndex]);
 } else {
 // With no saved key, the rim colour index from the Inspector is stored as the default.
@@ -640,8 +640,7 @@ FL_Rims[SelectedRim].SetActive(true);
 FR_Rims[SelectedRim].SetActive(true);
 BL_Rims[SelectedRim].SetActive(true);
 BR_Rims[SelectedRim].SetActive(true);
-// Colours are set again once the saved rim is known, because the material written earlier may
-// belong to a different rim.
+// Colours are set again once the saved rim is shown.
 RimMaterials[SelectedRim].SetColor("_Color",Colors[RimColorIndex]);
 BodyMaterial.SetColor("_Color", Colors[BodyColorIndex]);
 
