@@ -15,10 +15,16 @@ public class GarageTests : GameTest {
 	readonly CreditManager credits;
 	readonly BackButton back;
 	readonly CarManager carManager;
+	readonly GameObject garage, carsMain, customization, story;
+	readonly SelectCar select;
+	readonly CarReveal reveal;
+	readonly Animation cam;
 
 	/// <summary>The garage under an inactive root: credits, back button, the purchase and error
-	/// popups with their OK buttons, and the car manager with both cars.</summary>
+	/// popups with their OK buttons, the car manager with both cars, the garage's car list, the
+	/// customization and story menus (with the story's SelectCar) and the new-car reveal.</summary>
 	public GarageTests () {
+		cam = MainCamera();
 		root = Make("Garage", null, false);
 		credits = Make("CreditManager", root).AddComponent<CreditManager>();
 		credits.MoneyLabel = Label("Money", root);
@@ -31,6 +37,25 @@ public class GarageTests : GameTest {
 		carManager = Make("Car Manager", root).AddComponent<CarManager>();
 		carManager.CarNames = new[] { "BRZ", "GTR" };
 		carManager.Cars = new[] { Car("BRZ"), Car("GTR") };
+		garage = Make("Garage Main", root);
+		carsMain = Make("Cars Main", garage);
+		customization = Make("Customization Main", root, false);
+		story = Make("Story Main", root, false);
+		select = Make("Select Car", story).AddComponent<SelectCar>();
+		select.CarName = carManager.CarNames;
+		select.DisplayName = new[] { "My BRZ", "My GTR" };
+		select.NameLabel = Label("Name", story);
+		select.PRLabel = Label("PR", story);
+		reveal = Make("New Car", root, false).AddComponent<CarReveal>();
+		reveal.carManager = carManager;
+		reveal.CamAnims = new[] { "Shot0", "Shot1", "Shot2", "Shot3", "Shot4" };
+		foreach (string shot in reveal.CamAnims)
+			cam.AddClip(shot, 2f);
+		reveal.BlackFade = Make("Black Fade", reveal.gameObject);
+		reveal.BlackFade.AddComponent<Animation>().AddClip("BlackFade", 1f);
+		reveal.FadeSpeed = 2;
+		reveal.Loader = Make("Loader", reveal.gameObject);
+		reveal.ContinueButton = Make("Continue", reveal.gameObject);
 	}
 
 	PopupOkay PopUp (out GameObject popUp) {
@@ -193,5 +218,89 @@ public class GarageTests : GameTest {
 		Assert.Contains(gtr.BodyMaterial.color, gtr.Colors);
 		Assert.All(Kinds, kind => Assert.False(PlayerPrefs.HasKey("GTR" + kind + "Index")));
 		Assert.False(PlayerPrefs.HasKey("GTRBodyPaintIndex"));
+	}
+
+	// ---- Car cards and the reveal ----
+
+	static GameObject[] Sprites (GameObject parent, int count) {
+		return Enumerable.Range(0, count).Select(i => Sprite("Sprite", parent).gameObject).ToArray();
+	}
+
+	static Color[] Colors (GameObject[] sprites) {
+		return sprites.Select(s => s.GetComponent<UISprite>().color).ToArray();
+	}
+
+	/// <summary>A card in the garage's car list: PR 100 + index, speed 200, accel 50, nitro 40, two
+	/// of five stars; locked colours red, found green, built blue.</summary>
+	CarLocked Card (string name, int index, int total) {
+		GameObject go = Make(name + " Card", carsMain, false);
+		CarLocked card = go.AddComponent<CarLocked>();
+		card.CarName = name;
+		card.CarIndex = index;
+		card.TotalBluePrints = total;
+		card.CarPR = 100 + index;
+		card.CarTopSpeed = 200;
+		card.CarAccel = 50;
+		card.CarNitro = 40;
+		card.CarStars = 2;
+		card.BluePrintsLabel = Label("BluePrints", go);
+		card.CarLabel = Label("Name", go);
+		card.CarIcon = Sprite("Icon", go);
+		card.ButtonBase = Sprite("Base", go);
+		card.SearchButton = Make("Search", go);
+		card.BuildIcon = Make("Build", go, false);
+		card.PR_Base = Make("PR", go);
+		card.CarPR_Label = Label("PR", card.PR_Base);
+		card.CarStarsSprites = Sprites(go, 5);
+		card.LockedColor = card.LabelColor = card.NotFoundColor = Red;
+		card.FoundColor = card.StarColor = Green;
+		card.BuiltColor = Blue;
+		card.ButtonEffect = Effect(go);
+		card.carManager = carManager;
+		card.backButton = back;
+		card.CarsMain = carsMain;
+		card.GarageMain = garage;
+		card.CustomizationMain = customization;
+		card.NewCarEffect = reveal.gameObject;
+		card.StoryMain = story;
+		card.SelectButton = select;
+		go.SetActive(true);
+		return card;
+	}
+
+	[Fact]
+	public void BuildableCardBuildsItsCarAndABuiltCardOpensCustomization () {
+		PlayerPrefs.SetString("BRZ", "Unlocked");
+		PlayerPrefs.SetInt("GTRBluePrints", 2);
+		CarLocked brz = Card("BRZ", 0, 3), gtr = Card("GTR", 1, 2);
+		back.Clickable = false;
+		root.SetActive(true);
+		Assert.True(gtr.BuildIcon.activeSelf);
+		ClickThrough(gtr);
+		Assert.Equal("Unlocked", PlayerPrefs.GetString("GTR"));
+		Assert.True(back.Clickable);
+		Assert.Equal(myState.atCustomizationMain, back.state);
+		Assert.False(carsMain.activeSelf);
+		Assert.False(gtr.BuildIcon.activeSelf);
+		// The reveal shows the new car.
+		Assert.True(reveal.gameObject.activeSelf);
+		Assert.True(carManager.Cars[1].activeSelf);
+		Assert.False(carManager.Cars[0].activeSelf);
+		Assert.False(PlayerPrefs.HasKey("FirstRun"));
+		Assert.False(PlayerPrefs.HasKey("GTRCarPR"));
+
+		reveal.gameObject.SetActive(false);
+		carsMain.SetActive(true);
+		Assert.Equal(101, PlayerPrefs.GetInt("GTRCarPR"));
+		Assert.Equal(200, PlayerPrefs.GetInt("GTRTopSpeed"));
+		Assert.Equal("101", gtr.CarPR_Label.text);
+		Assert.Equal(Blue, gtr.ButtonBase.color);
+		Assert.Equal(new[] { Green, Green, Color.white, Color.white, Color.white }, Colors(gtr.CarStarsSprites));
+		ClickThrough(brz);
+		Assert.True(customization.activeSelf);
+		Assert.False(garage.activeSelf);
+		Assert.True(carManager.Cars[0].activeSelf);
+		Assert.False(carManager.Cars[1].activeSelf);
+		Assert.True(cam.IsPlaying("CamToCar"));
 	}
 }

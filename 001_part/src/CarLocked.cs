@@ -155,12 +155,12 @@ public class CarLocked : MonoBehaviour{
             // Saving "Unlocked" makes the next OnEnable take the built branch and store this car's
             // stats.
             PlayerPrefs.SetString(CarName, "Unlocked");
+			carManager.CarIndex = CarIndex;
             NewCarEffect.SetActive(true);
             this.CarIcon.color = Color.white;
             this.BuildIcon.SetActive(false);
             buildable = false;
             built = true;
-			carManager.CarIndex = CarIndex;
 			PlayerPrefs.SetString(CarName + "Build","Built");
 			backButton.Clickable = true;
 			backButton.state = myState.atCustomizationMain;
