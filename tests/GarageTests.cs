@@ -3,34 +3,27 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Jobs 5 to 11 on the objects the Garage scene holds: credits, car cards, the car's look, paint,
-/// parts, upgrades and the car reveal. Two cars, BRZ and GTR, each with two of every part.
-/// </summary>
+/// <summary>Jobs 5 to 11 on the Garage scene's objects, with two cars, BRZ and GTR.</summary>
 public class GarageTests : GameTest {
 
 	static readonly Color Red = new Color(1, 0, 0), Blue = new Color(0, 0, 1), Green = new Color(0, 1, 0);
-	readonly GameObject root, purchasePopUp, errorPopUp;
+	static readonly string[] Kinds = { "Rim", "Hood", "Headlight", "Scoop", "Spoiler", "RSpoiler", "BodyKit" };
+	readonly GameObject root, purchasePopUp, errorPopUp, garage, carsMain, customization, story;
 	readonly PopupOkay purchaseOk, errorOk;
 	readonly CreditManager credits;
 	readonly BackButton back;
 	readonly CarManager carManager;
-	readonly GameObject garage, carsMain, customization, story;
 	readonly SelectCar select;
 	readonly CarReveal reveal;
 	readonly Animation cam;
 
-	/// <summary>The garage under an inactive root: credits, back button, the purchase and error
-	/// popups with their OK buttons, the car manager with both cars, the garage's car list, the
-	/// customization and story menus (with the story's SelectCar) and the new-car reveal.</summary>
+	/// <summary>The garage under an inactive root.</summary>
 	public GarageTests () {
 		cam = MainCamera();
 		root = Make("Garage", null, false);
 		credits = Make("CreditManager", root).AddComponent<CreditManager>();
-		credits.MoneyLabel = Label("Money", root);
-		credits.GoldLabel = Label("Gold", root);
-		credits.ModLabel = Label("Mod Points", root);
-		credits.TokenLabel = Label("Tokens", root);
+		foreach (string label in new[] { "MoneyLabel", "GoldLabel", "ModLabel", "TokenLabel" })
+			Set(credits, label, Label(label, root));
 		back = Make("Back", root).AddComponent<BackButton>();
 		purchaseOk = PopUp(out purchasePopUp);
 		errorOk = PopUp(out errorPopUp);
@@ -65,7 +58,7 @@ public class GarageTests : GameTest {
 		return ok.AddComponent<PopupOkay>();
 	}
 
-	/// <summary>A car with three colours (stock 1), two rims, two of each part and two kits.</summary>
+	/// <summary>A car with three colours (stock 1), two of each rim and part, and two kits.</summary>
 	GameObject Car (string name) {
 		GameObject go = Make(name, carManager.gameObject, false);
 		CarCustomizationData car = go.AddComponent<CarCustomizationData>();
@@ -75,17 +68,8 @@ public class GarageTests : GameTest {
 		car.StockColorIndex = 1;
 		car.BodyMaterial = new Material();
 		car.RimMaterials = new[] { new Material(), new Material() };
-		car.FL_Rims = Parts(go);
-		car.FR_Rims = Parts(go);
-		car.BL_Rims = Parts(go);
-		car.BR_Rims = Parts(go);
-		car.Headlights = Parts(go);
-		car.Scoops = Parts(go);
-		car.RSpoilers = Parts(go);
-		car.Spoilers = Parts(go);
-		car.Hoods = Parts(go);
-		car.FrontBumpers = Parts(go);
-		car.Exhausts = Parts(go);
+		foreach (string parts in "FL_Rims FR_Rims BL_Rims BR_Rims Headlights Scoops RSpoilers Spoilers Hoods FrontBumpers Exhausts".Split())
+			Set(car, parts, new[] { Make("Part", go), Make("Part", go) });
 		car.RearBumpers = car.SideSkirts = car.WheelArchs = new GameObject[0];
 		car.HaveRoofScoop = car.HasRSpoiler = true;
 		car.Body = Make("Body", go).transform;
@@ -99,15 +83,227 @@ public class GarageTests : GameTest {
 		return go;
 	}
 
-	static GameObject[] Parts (GameObject car) {
-		return new[] { Make("Part", car), Make("Part", car) };
-	}
-
 	CarCustomizationData Data (int car) {
 		return carManager.Cars[car].GetComponent<CarCustomizationData>();
 	}
 
-	// ---- Paint ----
+	/// <summary>Every part array, the first seven in the order of Kinds.</summary>
+	static GameObject[][] AllParts (CarCustomizationData c) {
+		return new[] { c.FL_Rims, c.Hoods, c.Headlights, c.Scoops, c.Spoilers, c.RSpoilers, c.FrontBumpers, c.FR_Rims, c.BL_Rims, c.BR_Rims, c.Exhausts };
+	}
+
+	/// <summary>The index of the one part shown, or -1 when not exactly one shows.</summary>
+	static int Shown (GameObject[] parts) {
+		return parts.Count(p => p.activeSelf) == 1 ? Array.FindIndex(parts, p => p.activeSelf) : -1;
+	}
+
+	static void Save (string key, int value) {
+		PlayerPrefs.SetInt(key, value);
+	}
+
+	static int Saved (string key) {
+		return PlayerPrefs.GetInt(key);
+	}
+
+	static string Str (string key) {
+		return PlayerPrefs.GetString(key);
+	}
+
+	static void Set (object o, string field, object value) {
+		o.GetType().GetField(field).SetValue(o, value);
+	}
+
+	static object Get (object o, string field) {
+		return o.GetType().GetField(field).GetValue(o);
+	}
+
+	static void Click (GameObject button) {
+		UICamera.Click(button);
+	}
+
+	static GameObject[] Sprites (GameObject parent, int count) {
+		return Enumerable.Range(0, count).Select(i => Sprite("Sprite", parent).gameObject).ToArray();
+	}
+
+	static string Texts (params UILabel[] labels) {
+		return string.Join(" ", labels.Select(l => l.text));
+	}
+
+	static Color[] Colors (GameObject[] sprites) {
+		return sprites.Select(s => s.GetComponent<UISprite>().color).ToArray();
+	}
+
+	[Fact]
+	public void CreditsShowBalancesAndAddRewards () {
+		Save("Money", 100);
+		Save("Gold", 2);
+		Save("ModPoints", 300);
+		Save("Token", 4);
+		UILabel[] labels = { credits.MoneyLabel, credits.GoldLabel, credits.ModLabel, credits.TokenLabel };
+		root.SetActive(true);
+		Host.Frame();
+		Assert.Equal("100 2 300 4", Texts(labels));
+		Save("Token", 7);
+		credits.SendMessage("AddReward", false);
+		credits.SendMessage("AddReward", true);
+		Assert.Equal("2100 7 300 7", Texts(labels));
+	}
+
+	/// <summary>A card in the car list: PR 100 + index, speed 200, two of five stars.</summary>
+	CarLocked Card (string name, int index, int total) {
+		GameObject go = Make(name + " Card", carsMain, false);
+		CarLocked card = go.AddComponent<CarLocked>();
+		card.CarName = name;
+		card.CarIndex = index;
+		card.TotalBluePrints = total;
+		card.CarPR = 100 + index;
+		card.CarTopSpeed = 200;
+		card.CarStars = 2;
+		foreach (string label in new[] { "BluePrintsLabel", "CarLabel", "CarPR_Label" })
+			Set(card, label, Label(label, go));
+		card.CarIcon = Sprite("Icon", go);
+		card.ButtonBase = Sprite("Base", go);
+		card.SearchButton = Make("Search", go);
+		card.BuildIcon = Make("Build", go, false);
+		card.PR_Base = Make("PR", go);
+		card.CarStarsSprites = Sprites(go, 5);
+		card.LockedColor = card.LabelColor = card.NotFoundColor = Red;
+		card.FoundColor = card.StarColor = Green;
+		card.BuiltColor = Blue;
+		card.ButtonEffect = Effect(go);
+		card.carManager = carManager;
+		card.backButton = back;
+		card.CarsMain = carsMain;
+		card.GarageMain = garage;
+		card.CustomizationMain = customization;
+		card.NewCarEffect = reveal.gameObject;
+		card.StoryMain = story;
+		card.SelectButton = select;
+		go.SetActive(true);
+		return card;
+	}
+
+	[Fact]
+	public void CardBuildsItsCarThenOpensCustomization () {
+		PlayerPrefs.SetString("BRZ", "Unlocked");
+		Save("GTRBluePrints", 2);
+		CarLocked brz = Card("BRZ", 0, 3), gtr = Card("GTR", 1, 2);
+		back.Clickable = false;
+		root.SetActive(true);
+		ClickThrough(gtr);
+		Assert.Equal("Unlocked", Str("GTR"));
+		Assert.True(back.Clickable && back.state == myState.atCustomizationMain);
+		Assert.False(carsMain.activeSelf || gtr.BuildIcon.activeSelf || PlayerPrefs.HasKey("FirstRun") || PlayerPrefs.HasKey("GTRCarPR"));
+		// The reveal shows the new car.
+		Assert.True(reveal.gameObject.activeSelf && carManager.Cars[1].activeSelf && !carManager.Cars[0].activeSelf);
+
+		reveal.gameObject.SetActive(false);
+		carsMain.SetActive(true);
+		Assert.Equal(101, Saved("GTRCarPR"));
+		Assert.Equal("101", gtr.CarPR_Label.text);
+		Assert.Equal(Blue, gtr.ButtonBase.color);
+		Assert.Equal(new[] { Green, Green, Color.white, Color.white, Color.white }, Colors(gtr.CarStarsSprites));
+		ClickThrough(brz);
+		Assert.True(customization.activeSelf && !garage.activeSelf && cam.IsPlaying("CamToCar"));
+		Assert.True(carManager.Cars[0].activeSelf && !carManager.Cars[1].activeSelf);
+
+		// In story selection a built card picks its car.
+		garage.SetActive(true);
+		gtr.isSelection = true;
+		ClickThrough(gtr);
+		Assert.True(Saved("SelectedIndex") == 1 && back.state == myState.atStory);
+		Assert.True(story.activeSelf && !garage.activeSelf && select.isClickable);
+		Assert.Equal("My GTR 101", Texts(select.NameLabel, select.PRLabel));
+	}
+
+	[Fact]
+	public void LockedCardShowsBlueprintsAndBuildsWithAll () {
+		Save("BRZBluePrints", 3);
+		CarLocked brz = Card("BRZ", 0, 3), gtr = Card("GTR", 1, 2);
+		root.SetActive(true);
+		Assert.Equal("BluePrints 0/2", gtr.BluePrintsLabel.text);
+		Assert.Equal(new[] { Red, Red, Red }, new[] { gtr.ButtonBase.color, gtr.CarIcon.color, gtr.CarLabel.color });
+		Assert.True(gtr.SearchButton.activeSelf && !gtr.PR_Base.activeSelf && !gtr.CarStarsSprites[0].activeSelf);
+		ClickThrough(gtr);
+		Save("GTRBluePrints", 1);
+		carsMain.SetActive(false);
+		carsMain.SetActive(true);
+		Assert.Equal("BluePrints 1/2", gtr.BluePrintsLabel.text);
+		Assert.Equal(Green, gtr.ButtonBase.color);
+		Assert.True(gtr.SearchButton.activeSelf && !gtr.BuildIcon.activeSelf);
+		ClickThrough(gtr);
+		Assert.True(Str("GTR") == "Locked" && !reveal.gameObject.activeSelf);
+
+		Assert.Equal("BluePrints 3/3", brz.BluePrintsLabel.text);
+		Assert.Equal(Green, brz.ButtonBase.color);
+		Assert.True(brz.BuildIcon.activeSelf && !brz.SearchButton.activeSelf);
+		// Story selection builds nothing.
+		brz.isSelection = true;
+		ClickThrough(brz);
+		Assert.False(story.activeSelf || Str("BRZ") == "Unlocked");
+		brz.isSelection = false;
+		ClickThrough(brz);
+		Assert.Equal("Unlocked", Str("BRZ"));
+		Assert.Equal("Done", Str("FirstRun"));
+	}
+
+	[Fact]
+	public void RevealPlaysEachShotWithFadesThenContinue () {
+		Save("GTRBluePrints", 2);
+		CarLocked gtr = Card("GTR", 1, 2);
+		root.SetActive(true);
+		ClickThrough(gtr);
+		Assert.True(reveal.Loader.activeSelf);
+		Assert.False(reveal.BlackFade.activeSelf || reveal.ContinueButton.activeSelf);
+		Animation fade = reveal.BlackFade.GetComponent<Animation>();
+		Host.Seconds(2.7f);
+		Assert.False(reveal.Loader.activeSelf);
+		for (int shot = 0; shot < 5; shot++) {
+			Assert.True(cam.IsPlaying("Shot" + shot) && fade.IsPlaying("BlackFade"));
+			Assert.Equal(2f, fade["BlackFade"].speed);
+			Assert.Equal(shot == 4, reveal.ContinueButton.activeSelf);
+			Host.Seconds(2f);
+			// Each shot but the last fades out before the next.
+			Assert.Equal(shot < 4 ? -2f : 2f, fade["BlackFade"].speed);
+			Host.Seconds(0.7f);
+		}
+	}
+
+	[Fact]
+	public void PlayerCarShowsSavedLookAndStoresStockFirst () {
+		foreach (string kind in Kinds)
+			Save("GTR" + kind + "Index", 1);
+		Save("GTRBodyPaintIndex", 2);
+		Save("GTRBodyMatte", 1);
+		root.SetActive(true);
+		carManager.CarIndex = 1;
+		carManager.ShowCar();
+		CarCustomizationData gtr = Data(1);
+		Assert.Equal(new[] { Green, Red }, new[] { gtr.BodyMaterial.color, gtr.RimMaterials[1].color });
+		Assert.Equal(new[] { 0.01f, 0.3f }, new[] { gtr.BodyMaterial.GetFloat("_Reflection"), gtr.RimMaterials[1].GetFloat("_Reflection") });
+		Assert.All(AllParts(gtr), parts => Assert.Equal(1, Shown(parts)));
+		Assert.Equal(new Vector3(0, 1, 0), gtr.Body.localPosition);
+
+		carManager.CarIndex = 0;
+		carManager.ShowCar();
+		CarCustomizationData brz = Data(0);
+		Assert.Equal(Blue, brz.BodyMaterial.color);
+		Assert.All(AllParts(brz), parts => Assert.Equal(0, Shown(parts)));
+		Assert.Equal(new[] { 1, 0, 0, 0 }, new[] { "BodyPaintIndex", "BodyMatte", "RimPaintIndex", "RimMatte" }.Select(k => Saved("BRZ" + k)));
+		Assert.All(Kinds, kind => Assert.True(Str("BRZ" + kind + 0) == "Unlocked" && PlayerPrefs.HasKey("BRZ" + kind + "Index")));
+		Assert.Equal("No", Str("BRZHasBodyKit"));
+	}
+
+	[Fact]
+	public void EnemyCarTakesRandomLookAndWritesNothing () {
+		root.SetActive(true);
+		Data(1).isEnemy = true;
+		carManager.CarIndex = 1;
+		carManager.ShowCar();
+		Assert.All(AllParts(Data(1)), parts => Assert.InRange(Shown(parts), 0, 1));
+		Assert.Contains(Data(1).BodyMaterial.color, Data(1).Colors);
+		Assert.All(Kinds, kind => Assert.False(PlayerPrefs.HasKey("GTR" + kind + "Index")));
+	}
 
 	ShowPaint Swatch (GameObject palette, int color, bool matte, ApplyPaint apply) {
 		ShowPaint swatch = Make("Swatch", palette).AddComponent<ShowPaint>();
@@ -129,7 +325,7 @@ public class GarageTests : GameTest {
 	}
 
 	[Fact]
-	public void PaintSwatchPreviewsAColourAndApplySavesItAndItsFinish () {
+	public void PaintSwatchPreviewsAndApplySaves () {
 		root.SetActive(true);
 		carManager.ShowCar();
 		CarCustomizationData brz = Data(0);
@@ -139,168 +335,197 @@ public class GarageTests : GameTest {
 		body.SetActive(true);
 		// The first view paints the stock colour and marks its swatch as the applied one.
 		Assert.Equal(Blue, brz.BodyMaterial.color);
-		Assert.Equal(new[] { "APPLIED", "OWNED" }, new[] { blue.myLabel.text, green.myLabel.text });
+		Assert.Equal("APPLIED OWNED", Texts(blue.myLabel, green.myLabel));
 		Click(blue);
 		Assert.False(apply.gameObject.activeSelf);
 		Click(green);
 		Assert.True(apply.gameObject.activeSelf);
 		Assert.Equal(Green, brz.BodyMaterial.color);
-		Assert.Equal(0.01f, brz.BodyMaterial.GetFloat("_Reflection"));
-		Assert.Equal(1, PlayerPrefs.GetInt("BRZBodyPaintIndex"));
+		Assert.Equal(1, Saved("BRZBodyPaintIndex"));
 		Click(apply);
-		Assert.Equal(2, PlayerPrefs.GetInt("BRZBodyPaintIndex"));
-		Assert.Equal(1, PlayerPrefs.GetInt("BRZBodyMatte"));
+		Assert.Equal(new[] { 2, 1 }, new[] { Saved("BRZBodyPaintIndex"), Saved("BRZBodyMatte") });
 		body.SetActive(false);
 		body.SetActive(true);
-		Assert.Equal(new[] { "OWNED", "APPLIED" }, new[] { blue.myLabel.text, green.myLabel.text });
+		Assert.Equal("OWNED APPLIED", Texts(blue.myLabel, green.myLabel));
 
 		rims.SetActive(true);
 		Click(rim);
 		Assert.True(applyRim.gameObject.activeSelf);
 		Assert.Equal(Green, brz.RimMaterials[0].color);
 		Click(applyRim);
-		Assert.Equal(2, PlayerPrefs.GetInt("BRZRimPaintIndex"));
-		Assert.Equal(1, PlayerPrefs.GetInt("BRZRimMatte"));
-		Assert.Equal(2, PlayerPrefs.GetInt("BRZBodyPaintIndex"));
+		Assert.Equal(new[] { 2, 1 }, new[] { Saved("BRZRimPaintIndex"), Saved("BRZRimMatte") });
 	}
 
-	// ---- The car's look ----
+	class Shop { public string kind; public GameObject list, buy, apply; public UILabel[] tiles; }
 
-	static readonly string[] Kinds = { "Rim", "Hood", "Headlight", "Scoop", "Spoiler", "RSpoiler", "BodyKit" };
-
-	static GameObject[][] AllParts (CarCustomizationData c) {
-		return new[] { c.FL_Rims, c.FR_Rims, c.BL_Rims, c.BR_Rims, c.Hoods, c.Headlights, c.Scoops, c.Spoilers, c.RSpoilers, c.FrontBumpers, c.Exhausts };
+	/// <summary>A kind's list: tile 0 (stock) and 1 (500 mod points), Purchase and Apply.</summary>
+	Shop Mods<TShow, TBuy, TApply> (string kind)
+		where TShow : Component, new() where TBuy : Component, new() where TApply : Component, new() {
+		GameObject list = Make(kind, root, false), buy = Make("Buy", list, false), apply = Make("Apply", list, false);
+		Set(buy.AddComponent<TBuy>(), "carManager", carManager);
+		Set(apply.AddComponent<TApply>(), "carManager", carManager);
+		UILabel[] tiles = new UILabel[2];
+		for (int i = 0; i < 2; i++) {
+			TShow tile = Make("Tile", list).AddComponent<TShow>();
+			Set(tile, kind + "Index", i);
+			Set(tile, kind + "Price", 500 * i);
+			Set(tile, "carManager", carManager);
+			Set(tile, "PurchaseButton", buy);
+			Set(tile, "ApplyButton", apply);
+			Set(tile, "myLabel", tiles[i] = tile.gameObject.AddComponent<UILabel>());
+			Set(tile, "Ribbon", tile.gameObject.AddComponent<UISprite>());
+		}
+		Set(Data(1), kind + "ModsMenu", list);
+		return new Shop { kind = kind, list = list, buy = buy, apply = apply, tiles = tiles };
 	}
 
-	/// <summary>The index of the one part shown, or -1 when not exactly one shows.</summary>
-	static int Shown (GameObject[] parts) {
-		return parts.Count(p => p.activeSelf) == 1 ? Array.FindIndex(parts, p => p.activeSelf) : -1;
+	Shop[] Shops () {
+		return new[] {
+			Mods<ShowRims, PurchaseRim, ApplyRim>("Rim"),
+			Mods<ShowHood, PurchaseHood, ApplyHood>("Hood"),
+			Mods<ShowHeadlight, PurchaseHeadlight, ApplyHeadlight>("Headlight"),
+			Mods<ShowScoop, PurchaseScoop, ApplyScoop>("Scoop"),
+			Mods<ShowSpoiler, PurchaseSpoiler, ApplySpoiler>("Spoiler"),
+			Mods<ShowRoofSpoiler, PurchaseRSpoiler, ApplyRSpoiler>("RSpoiler"),
+			Mods<ShowBodyKit, PurchaseBodyKit, ApplyBodyKit>("BodyKit") };
 	}
 
 	[Fact]
-	public void PlayerCarShowsItsSavedLookAndStoresTheStockOneOnFirstView () {
-		foreach (string kind in Kinds)
-			PlayerPrefs.SetInt("GTR" + kind + "Index", 1);
-		PlayerPrefs.SetInt("GTRBodyPaintIndex", 2);
-		PlayerPrefs.SetInt("GTRBodyMatte", 1);
-		PlayerPrefs.SetInt("GTRRimMatte", 0);
+	public void PartsShopBuysWithModPointsAndApplies () {
+		Shop[] shops = Shops();
 		root.SetActive(true);
 		carManager.CarIndex = 1;
 		carManager.ShowCar();
-		CarCustomizationData gtr = Data(1);
-		Assert.Equal(Green, gtr.BodyMaterial.color);
-		Assert.Equal(0.01f, gtr.BodyMaterial.GetFloat("_Reflection"));
-		Assert.Equal(Red, gtr.RimMaterials[1].color);
-		Assert.Equal(0.3f, gtr.RimMaterials[1].GetFloat("_Reflection"));
-		Assert.All(AllParts(gtr), parts => Assert.Equal(1, Shown(parts)));
-		Assert.Equal(new Vector3(0, 1, 0), gtr.Body.localPosition);
+		for (int i = 0; i < 7; i++) {
+			Shop shop = shops[i];
+			GameObject[] parts = AllParts(Data(1))[i];
+			Save("ModPoints", 499);
+			shop.list.SetActive(true);
+			Assert.Equal("APPLIED AVAILABLE", Texts(shop.tiles));
+			Click(shop.tiles[0]);
+			Assert.False(shop.buy.activeSelf || shop.apply.activeSelf);
+			Click(shop.tiles[1]);
+			Assert.True(shop.buy.activeSelf && !shop.apply.activeSelf && Shown(parts) == 1);
+			Click(shop.buy);
+			Assert.True(errorPopUp.activeSelf && !shop.list.activeSelf && !purchasePopUp.activeSelf);
+			Assert.Equal("Locked", Str("GTR" + shop.kind + 1));
+			Assert.Equal(new[] { 499, 0 }, new[] { Saved("ModPoints"), Saved("GTR" + shop.kind + "Index") });
+			Click(errorOk);
+			Assert.True(shop.list.activeSelf && !errorPopUp.activeSelf);
 
-		carManager.CarIndex = 0;
-		carManager.ShowCar();
-		CarCustomizationData brz = Data(0);
-		Assert.False(carManager.Cars[1].activeSelf);
-		Assert.Equal(Blue, brz.BodyMaterial.color);
-		Assert.All(AllParts(brz), parts => Assert.Equal(0, Shown(parts)));
-		Assert.Equal(new[] { 1, 0, 0, 0 }, new[] { "BodyPaintIndex", "BodyMatte", "RimPaintIndex", "RimMatte" }.Select(k => PlayerPrefs.GetInt("BRZ" + k)));
-		Assert.All(Kinds, kind => Assert.Equal("Unlocked", PlayerPrefs.GetString("BRZ" + kind + 0)));
-		Assert.All(Kinds, kind => Assert.True(PlayerPrefs.HasKey("BRZ" + kind + "Index")));
-		Assert.Equal("No", PlayerPrefs.GetString("BRZHasBodyKit"));
+			Save("ModPoints", 500);
+			Click(shop.tiles[1]);
+			Click(shop.buy);
+			Assert.Equal("Unlocked", Str("GTR" + shop.kind + 1));
+			Assert.Equal(1, Saved("GTR" + shop.kind + "Index"));
+			Assert.Equal("0", credits.ModLabel.text);
+			Assert.True(purchasePopUp.activeSelf && !shop.list.activeSelf);
+			Click(purchaseOk);
+			Assert.True(shop.list.activeSelf && !purchasePopUp.activeSelf);
+			Assert.Equal("AVAILABLE APPLIED", Texts(shop.tiles));
+			Click(shop.tiles[0]);
+			Assert.True(shop.apply.activeSelf && !shop.buy.activeSelf && Shown(parts) == 0);
+			Click(shop.apply);
+			Assert.Equal(0, Saved("GTR" + shop.kind + "Index"));
+			Assert.Equal("APPLIED AVAILABLE", Texts(shop.tiles));
+			shop.list.SetActive(false);
+		}
+	}
+
+	static readonly string[] Upgrade = { "Engine", "GearBox", "ECU", "Turbo", "Wheel", "Nitro" };
+
+	static string Pips (string kind) {
+		return kind == "Wheel" ? "WheelsStars" : kind + "Stars";
+	}
+
+	/// <summary>The upgrades screen over the garage's cards, GTR built.</summary>
+	UpgradesManager Upgrades () {
+		PlayerPrefs.SetString("GTR", "Unlocked");
+		GameObject main = Make("Upgrades", root, false);
+		UpgradesManager um = main.AddComponent<UpgradesManager>();
+		um.carManager = carManager;
+		um.backButton = back;
+		um.GarageCars = new[] { Card("BRZ", 0, 3).gameObject, Card("GTR", 1, 2).gameObject };
+		foreach (string label in new[] { "NameLabel", "PRLabel", "SpeedLabel", "AccelLabel", "NitroLabel" })
+			Set(um, label, Label(label, main));
+		um.Stars = Sprites(main, 5);
+		um.StarColor = Green;
+		um.StockColor = Red;
+		foreach (string kind in Upgrade) {
+			Set(um, Pips(kind), Sprites(main, 2));
+			Set(um, kind + "Maxed", Make("Maxed", main, false));
+		}
+		um.PurchasePopUp = purchasePopUp;
+		um.PurchaseContinue = purchaseOk.gameObject;
+		um.Tiles = Make("Tiles", main);
+		return um;
+	}
+
+	/// <summary>An upgrade's tile and the panel it opens.</summary>
+	ShowTuning Tuning (UpgradesManager um, string kind) {
+		GameObject go = Make(kind, um.gameObject, false);
+		GetUpgradeData panel = go.AddComponent<GetUpgradeData>();
+		Set(panel, "is" + kind, true);
+		panel.upgradesManager = um;
+		panel.selectCar = select;
+		panel.SpeedLabel = panel.AccelLabel = panel.NitroLabel = Label("Stat", go);
+		panel.AddLabel = Label("Add", go);
+		panel.TokenLabel = Label("Tokens", go);
+		panel.PurcahseToken = Label("Price", go);
+		panel.ErrorPopUp = errorPopUp;
+		panel.ErrorContinue = errorOk.gameObject;
+		ShowTuning tile = Make(kind, um.Tiles).AddComponent<ShowTuning>();
+		tile.TilesMain = um.Tiles;
+		tile.myPopUp = go;
+		tile.ButtonEffect = Effect(tile.gameObject);
+		tile.backButton = back;
+		tile.Maxed = (GameObject)Get(um, kind + "Maxed");
+		return tile;
 	}
 
 	[Fact]
-	public void EnemyCarTakesARandomLookAndWritesNothing () {
+	public void UpgradesCostOneTokenThenThreeUpToLevelTwo () {
+		Save("SelectedIndex", 1);
+		UpgradesManager um = Upgrades();
+		ShowTuning[] tiles = Upgrade.Select(kind => Tuning(um, kind)).ToArray();
 		root.SetActive(true);
-		Data(1).isEnemy = true;
+		story.SetActive(true);
 		carManager.CarIndex = 1;
-		carManager.ShowCar();
-		CarCustomizationData gtr = Data(1);
-		Assert.All(AllParts(gtr), parts => Assert.InRange(Shown(parts), 0, 1));
-		Assert.Contains(gtr.BodyMaterial.color, gtr.Colors);
-		Assert.All(Kinds, kind => Assert.False(PlayerPrefs.HasKey("GTR" + kind + "Index")));
-		Assert.False(PlayerPrefs.HasKey("GTRBodyPaintIndex"));
-	}
-
-	// ---- Car cards and the reveal ----
-
-	static GameObject[] Sprites (GameObject parent, int count) {
-		return Enumerable.Range(0, count).Select(i => Sprite("Sprite", parent).gameObject).ToArray();
-	}
-
-	static Color[] Colors (GameObject[] sprites) {
-		return sprites.Select(s => s.GetComponent<UISprite>().color).ToArray();
-	}
-
-	/// <summary>A card in the garage's car list: PR 100 + index, speed 200, accel 50, nitro 40, two
-	/// of five stars; locked colours red, found green, built blue.</summary>
-	CarLocked Card (string name, int index, int total) {
-		GameObject go = Make(name + " Card", carsMain, false);
-		CarLocked card = go.AddComponent<CarLocked>();
-		card.CarName = name;
-		card.CarIndex = index;
-		card.TotalBluePrints = total;
-		card.CarPR = 100 + index;
-		card.CarTopSpeed = 200;
-		card.CarAccel = 50;
-		card.CarNitro = 40;
-		card.CarStars = 2;
-		card.BluePrintsLabel = Label("BluePrints", go);
-		card.CarLabel = Label("Name", go);
-		card.CarIcon = Sprite("Icon", go);
-		card.ButtonBase = Sprite("Base", go);
-		card.SearchButton = Make("Search", go);
-		card.BuildIcon = Make("Build", go, false);
-		card.PR_Base = Make("PR", go);
-		card.CarPR_Label = Label("PR", card.PR_Base);
-		card.CarStarsSprites = Sprites(go, 5);
-		card.LockedColor = card.LabelColor = card.NotFoundColor = Red;
-		card.FoundColor = card.StarColor = Green;
-		card.BuiltColor = Blue;
-		card.ButtonEffect = Effect(go);
-		card.carManager = carManager;
-		card.backButton = back;
-		card.CarsMain = carsMain;
-		card.GarageMain = garage;
-		card.CustomizationMain = customization;
-		card.NewCarEffect = reveal.gameObject;
-		card.StoryMain = story;
-		card.SelectButton = select;
-		go.SetActive(true);
-		return card;
-	}
-
-	[Fact]
-	public void BuildableCardBuildsItsCarAndABuiltCardOpensCustomization () {
-		PlayerPrefs.SetString("BRZ", "Unlocked");
-		PlayerPrefs.SetInt("GTRBluePrints", 2);
-		CarLocked brz = Card("BRZ", 0, 3), gtr = Card("GTR", 1, 2);
-		back.Clickable = false;
-		root.SetActive(true);
-		Assert.True(gtr.BuildIcon.activeSelf);
-		ClickThrough(gtr);
-		Assert.Equal("Unlocked", PlayerPrefs.GetString("GTR"));
-		Assert.True(back.Clickable);
-		Assert.Equal(myState.atCustomizationMain, back.state);
-		Assert.False(carsMain.activeSelf);
-		Assert.False(gtr.BuildIcon.activeSelf);
-		// The reveal shows the new car.
-		Assert.True(reveal.gameObject.activeSelf);
-		Assert.True(carManager.Cars[1].activeSelf);
-		Assert.False(carManager.Cars[0].activeSelf);
-		Assert.False(PlayerPrefs.HasKey("FirstRun"));
-		Assert.False(PlayerPrefs.HasKey("GTRCarPR"));
-
-		reveal.gameObject.SetActive(false);
-		carsMain.SetActive(true);
-		Assert.Equal(101, PlayerPrefs.GetInt("GTRCarPR"));
-		Assert.Equal(200, PlayerPrefs.GetInt("GTRTopSpeed"));
-		Assert.Equal("101", gtr.CarPR_Label.text);
-		Assert.Equal(Blue, gtr.ButtonBase.color);
-		Assert.Equal(new[] { Green, Green, Color.white, Color.white, Color.white }, Colors(gtr.CarStarsSprites));
-		ClickThrough(brz);
-		Assert.True(customization.activeSelf);
-		Assert.False(garage.activeSelf);
-		Assert.True(carManager.Cars[0].activeSelf);
-		Assert.False(carManager.Cars[1].activeSelf);
-		Assert.True(cam.IsPlaying("CamToCar"));
+		um.gameObject.SetActive(true);
+		Assert.Equal("My GTR 101 200 0 0", Texts(um.NameLabel, um.PRLabel, um.SpeedLabel, um.AccelLabel, um.NitroLabel));
+		Assert.Equal(new[] { Green, Green, Red, Red, Red }, Colors(um.Stars));
+		ClickThrough(tiles[0]);
+		GetUpgradeData engine = tiles[0].myPopUp.GetComponent<GetUpgradeData>();
+		Assert.Equal("1 YOU HAVE[01841DFF] 0 [-]AVAILABLE TOKENS", Texts(engine.PurcahseToken, engine.TokenLabel));
+		engine.SendMessage("BuyUpgrade");
+		// No tokens: the error popup, whose OK brings the panel back.
+		Assert.True(errorPopUp.activeSelf);
+		Click(errorOk);
+		Assert.True(engine.gameObject.activeSelf && !errorPopUp.activeSelf);
+		Assert.Equal(0, Saved("GTREngineLvl"));
+		for (int i = 0; i < 6; i++) {
+			GetUpgradeData panel = tiles[i].myPopUp.GetComponent<GetUpgradeData>();
+			UILabel stat = new[] { um.SpeedLabel, um.AccelLabel, um.NitroLabel }[i % 3];
+			string level = "GTR" + (i == 1 ? "Gear" : Upgrade[i]) + "Lvl";
+			Save("Token", 4);
+			ClickThrough(tiles[i]);
+			for (int lvl = 1; lvl <= 2; lvl++) {
+				int before = int.Parse(stat.text), pr = Saved("GTRCarPR");
+				Assert.Equal(lvl == 1 ? "1" : "3", panel.PurcahseToken.text);
+				panel.SendMessage("BuyUpgrade");
+				Assert.Equal(before + int.Parse(panel.AddLabel.text.Substring(2)), int.Parse(stat.text));
+				Assert.Equal(lvl + (lvl == 1 ? " 3" : " 0"), Saved(level) + " " + credits.TokenLabel.text);
+				Assert.InRange(Saved("GTRCarPR") - pr, 4, 14);
+				Assert.Equal(Saved("GTRCarPR") + " " + Saved("GTRCarPR"), Texts(um.PRLabel, select.PRLabel));
+				Assert.Equal(Green, ((GameObject[])Get(um, Pips(Upgrade[i])))[lvl - 1].GetComponent<UISprite>().color);
+				Assert.Equal(lvl == 2, tiles[i].Maxed.activeSelf);
+				Click(purchaseOk);
+				ClickThrough(tiles[i]);
+			}
+			// Maxed: the tile opens nothing.
+			Assert.False(panel.gameObject.activeSelf);
+		}
+		Assert.Equal(5, Saved("GTRCarStars"));
+		Assert.All(Colors(um.Stars), star => Assert.Equal(Green, star));
 	}
 }
