@@ -51,9 +51,8 @@ public class FF_DragAIController : MonoBehaviour {
 		PlayerCar = GameObject.FindWithTag("Player").GetComponent<FF_DragCarController>();
 		MeterUp = PlayerCar.MeterUp;
 
-		// CheckWin runs again here, so any engine or gear level adds its bonus to the player's
-		// GearSpeed a second time before it is copied.
-		isWin = PlayerCar.CheckWin();
+		// The player's Awake already ran CheckWin (levels added once); take its result.
+		isWin = PlayerCar.isWin;
 		if (isWin) {
 			// A player who wins gets a rival one below each gear speed; a player who loses gets a
 			// rival one above, with a larger Early and Perfect multiplier.
