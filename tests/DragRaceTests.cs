@@ -59,7 +59,7 @@ public class DragRaceTests : GameTest {
 		car.Anim = Animated("Body", "Untagged", player);
 		car.SpeedFx = Make("SpeedFx", player, false);
 		car.FinisObj = line;
-		car.Nos_Multiplier = new[] { 2f, 2.5f };
+		car.Nos_Multiplier = new[] { 2f, 2.5f, 3f };
 		car.Exhausts = new[] { Make("Exhaust", player) };
 		car.NosEffect = Hidden("Nos", 1, player);
 		car.TireScreech = Make("Tires", player).AddComponent<AudioSource>();
@@ -178,13 +178,321 @@ public class DragRaceTests : GameTest {
 		Host.Frame();
 	}
 
+	/// <summary>Runs the cuts and the countdown to the launch, feathering the pedal about fill.</summary>
+	void Launch (float fill) {
+		PlayerPrefs.SetString("ShowTut", "Done");
+		starter.SendMessage("StartAnim");
+		Feather(fill);
+	}
+
+	void Feather (float fill) {
+		while (!meter.launched) {
+			if (Time.time > 6.5f)
+				UICamera.Press(pedal.gameObject, meter.GasFill.fillAmount < fill);
+			Host.Frame();
+		}
+	}
+
+	/// <summary>Taps the shift button once the meter shows the band's colour.</summary>
+	void Shift (int band) {
+		while (meter.GasFill.color != Bands[band] || meter.changingGear)
+			Host.Frame();
+		Click(shift);
+	}
+
+	void Hit (GameObject collider) {
+		finish.SendMessage("OnTriggerEnter", collider.GetComponent<Collider>());
+	}
+
+	void Cross (Component racer, GameObject collider) {
+		while (racer.transform.position.z < 400)
+			Host.Frame();
+		Hit(collider);
+	}
+
 	[Fact]
-	public void UpgradesAddToTheGearsOnceAndTheRivalRunsOneBelow () {
-		PlayerPrefs.SetInt("CarEngineLvl", 2);
-		PlayerPrefs.SetInt("CarGearLvl", 1);
+	public void DragStartRunsTheCutsCountsDownAndLaunchesBothCars () {
+		PlayerPrefs.SetString("ShowTut", "Done");
 		LayOut();
-		Assert.Equal(new[] { 13, 17, 21, 25, 29 }, car.GearSpeed);
-		Assert.Equal(8.3f, car.Perfect_multiplier, 4);
-		Assert.Equal(new[] { 12, 16, 20, 24, 28 }, rival.GearSpeed);
+		Animation cam = starter.GetComponent<Animation>();
+		starter.SendMessage("StartAnim");
+		Assert.True(cam.IsPlaying("CutSceneCam1"));
+		Assert.True(GameObject.FindWithTag("EnemyCarEntry").GetComponent<Animation>().IsPlaying("Entry"));
+		Host.Seconds(3.9f);
+		Assert.True(cam.IsPlaying("CutSceneCam3"));
+		Host.Seconds(0.2f);
+		Assert.True(cam.IsPlaying("RaceCamIdle") && starter.UIContents[1].activeSelf);
+		Assert.False(starter.EngineAudio.mute || starter.EnemyEngineAudio.mute);
+		Host.Seconds(1.3f);
+		for (int label = 3; label > 0; label--) {
+			Assert.True(starter.LabelsObjs[label].activeSelf);
+			Assert.False(car.move || rival.move);
+			Host.Seconds(1);
+		}
+		Assert.True(starter.LabelsObjs[0].activeSelf && starter.UITimer.start && meter.launched);
+		Assert.True(car.move && rival.move && starter.NosButton.activeSelf && starter.GearButton.activeSelf);
+		Assert.False(starter.UIContents[0].activeSelf);
+		Host.Seconds(1.2f);
+		Assert.Equal(GameObject.FindWithTag("CamPivot").transform, starter.transform.parent);
+		Assert.True(cam.IsPlaying("CamToCar"));
+	}
+
+	[Fact]
+	public void FirstRunTutorialPagesFreezeTimeUntilPassed () {
+		LayOut();
+		starter.SendMessage("StartAnim");
+		Host.Seconds(5.4f);
+		for (int page = 0; page < 3; page++) {
+			float frozen = Time.time;
+			Host.Seconds(1);
+			Assert.Equal(frozen, Time.time);
+			Assert.True(starter.Tutorial[page].activeSelf && AudioListener.pause);
+			Assert.False(PlayerPrefs.HasKey("ShowTut"));
+			starter.SendMessage("PassTut");
+			Assert.False(starter.Tutorial[page].activeSelf);
+			Host.Seconds(4.3f);
+		}
+		Assert.Equal("Done", PlayerPrefs.GetString("ShowTut"));
+		Assert.Equal(1, Time.timeScale);
+		Assert.True(car.move);
+	}
+
+	[Fact]
+	public void CameraSwingsToTheRivalWhileItLeadsAndBack () {
+		LayOut();
+		Launch(0.7f);
+		Animation cam = starter.GetComponent<Animation>();
+		Host.Seconds(1.2f);
+		Assert.False(cam.IsPlaying("CamOnEnemy"));
+		while (!starter.leadcheck)
+			Host.Frame();
+		Assert.True(rival.PosFill.fillAmount > car.PosFill.fillAmount + 0.02f);
+		Assert.True(cam.IsPlaying("CamOnEnemy"));
+		Assert.Equal(0.8f, cam["CamOnEnemy"].speed);
+		while (starter.leadcheck)
+			Shift(1);
+		Assert.True(car.PosFill.fillAmount < 0.75f);
+		Assert.Equal(-0.8f, cam["CamOnEnemy"].speed);
+		Assert.Equal(1, cam["CamOnEnemy"].normalizedTime);
+	}
+
+	[Fact]
+	public void PedalRevsTheMeterAndTheButtonShiftsUpToFifth () {
+		LayOut();
+		PlayerPrefs.SetString("ShowTut", "Done");
+		starter.SendMessage("StartAnim");
+		Host.Seconds(4.5f);
+		UICamera.Press(pedal.gameObject, true);
+		Host.Seconds(0.4f);
+		Assert.InRange(meter.GasFill.fillAmount, 0.35f, 0.5f);
+		Assert.Equal(360 - meter.RPMNeedleRotation, meter.Needle.eulerAngles.z, 2);
+		Assert.Equal(3, car.Anim.GetComponent<Animation>()["CarStart"].speed);
+		Feather(0.55f);
+		Assert.Equal(car.Perfect_multiplier, car.RMP_Multiplier);
+		for (int gear = 2; gear <= 5; gear++) {
+			Shift(1);
+			Assert.Equal(gear, car.currentgear);
+			Assert.Equal(gear.ToString(), meter.GearLabel.text);
+		}
+		Assert.True(GameObject.FindWithTag("CameraTarget").GetComponent<Animation>().IsPlaying("Shake"));
+		Host.Seconds(2);
+		Assert.Equal(50 + 4 * 450, score.CopScore);
+		Assert.False(meter.GearButton.activeSelf);
+		float fill = car.PosFill.fillAmount * 100;
+		Assert.InRange(int.Parse(car.PercentageLabel.text), fill, fill + 1);
+		Assert.True(fill > 40);
+	}
+
+	[Theory]
+	[InlineData(0.52f, 0, 25, 225)]
+	[InlineData(0.55f, 1, 50, 450)]
+	[InlineData(0.7f, 2, 15, 115)]
+	public void LaunchAndShiftAreGradedByTheColourBand (float pedalTo, int band, int launchPoints, int shiftPoints) {
+		LayOut();
+		Launch(pedalTo);
+		float[] multipliers = { car.Early_multiplier, car.Perfect_multiplier, car.late_multiplier };
+		Assert.Equal(multipliers[band], car.RMP_Multiplier);
+		Assert.True(meter.ShiftUI[band].activeSelf);
+		Host.Seconds(1.6f);
+		Assert.Equal(launchPoints, score.CopScore);
+		Shift(band);
+		Assert.Equal(multipliers[band], car.RMP_Multiplier);
+		Host.Seconds(1.9f);
+		Assert.Equal(launchPoints + shiftPoints, score.CopScore);
+	}
+
+	[Fact]
+	public void ShiftButtonStopsAtItsLimitAndIgnoresATapWhileLocked () {
+		LayOut();
+		shift.MaxGears = 3;
+		Launch(0.55f);
+		Host.Frame();
+		Click(shift);
+		Click(shift);
+		Assert.Equal(2, car.currentgear);
+		for (int tap = 0; tap < 2; tap++) {
+			Host.Seconds(0.42f);
+			Click(shift);
+		}
+		Assert.Equal(3, car.currentgear);
+		Assert.Equal("3", meter.GearLabel.text);
+		Assert.True(shift.gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(false, new[] { 8f, 8f, 8f, 8f })]
+	[InlineData(true, new[] { 8f, 0.5f, 8f, 1.5f })]
+	public void RivalLaunchesWithThePlayerAndShiftsPastItsMarkByItsGrade (bool easy, float[] grades) {
+		LayOut(easy);
+		Launch(0.55f);
+		// Seed 1 rolls 3, 1, 7, 11: an easy rival's perfect, late, perfect and early shift.
+		for (int gear = 1; gear <= 4; gear++) {
+			Assert.True(rival.move);
+			Assert.Equal(grades[gear - 1], rival.RMP_Multiplier);
+			float fill = 0;
+			while (rival.currentgear == gear) {
+				fill = rival.GasFill.fillAmount;
+				Host.Frame();
+			}
+			Assert.True(fill > 0.72f && rivalMeter.changingGear);
+		}
+		Host.Seconds(5);
+		Assert.Equal(5, rival.currentgear);
+	}
+
+	[Theory]
+	[InlineData(120, 100, true)]
+	[InlineData(120, 120, true)]
+	[InlineData(120, 150, false)]
+	public void RivalRunsOneBelowAPlayerSetToWinAndOneAboveOneSetToLose (int carPR, int enemyPR, bool win) {
+		PlayerPrefs.SetInt("CarCarPR", carPR);
+		GameManager.EnemyPR = enemyPR;
+		LayOut();
+		Launch(0.55f);
+		Assert.Equal(win, rival.isWin);
+		Assert.Equal(System.Array.ConvertAll(Gears, g => win ? g - 1 : g + 1), rival.GearSpeed);
+		Assert.Equal(win ? 27 : 38, rival.MeterUp);
+		Assert.Equal(win ? 1.5f : 1.7f, rival.Early_multiplier, 4);
+		Assert.Equal(win ? 8f : 8.5f, rival.Perfect_multiplier, 4);
+	}
+
+	[Theory]
+	[InlineData(1, 0, 1, 0.1f, 0.2f)]
+	[InlineData(2, 1, 3, 0.3f, 0.4f)]
+	[InlineData(0, 2, 2, 0.2f, 0.2f)]
+	public void EngineAndGearLevelsAreAppliedOnce (int engine, int gears, int bonus, float perfect, float early) {
+		PlayerPrefs.SetInt("CarEngineLvl", engine);
+		PlayerPrefs.SetInt("CarGearLvl", gears);
+		LayOut();
+		Assert.Equal(System.Array.ConvertAll(Gears, g => g + bonus), car.GearSpeed);
+		Assert.Equal(8 + perfect, car.Perfect_multiplier, 4);
+		Assert.Equal(1.5f + early, car.Early_multiplier, 4);
+		Assert.Equal(System.Array.ConvertAll(Gears, g => g + bonus - 1), rival.GearSpeed);
+	}
+
+	[Theory]
+	[InlineData(0, 2f)]
+	[InlineData(2, 3f)]
+	public void NitroFiresOnceWhileMovingThenTheButtonHides (int level, float boost) {
+		PlayerPrefs.SetInt("CarNitroLvl", level);
+		LayOut();
+		Launch(0.55f);
+		Host.Seconds(1.2f);
+		float meterSpeed = meter.MeterSpeed;
+		Click(nos);
+		Click(nos);
+		Assert.True(nos.NosEffect.activeSelf && car.NosStarted);
+		Assert.True(nos.GetComponent<Animation>().IsPlaying("NosClick"));
+		Assert.Equal(new[] { nos.NosAudio }, nos.GetComponent<AudioSource>().played);
+		Host.Frame();
+		Assert.Equal(boost, car.NosValue);
+		Assert.True(car.NosEffect[0].activeSelf);
+		Assert.Equal(meterSpeed * 1.01f, meter.MeterSpeed, 3);
+		Host.Seconds(6);
+		Assert.False(nos.gameObject.activeSelf || nos.NosEffect.activeSelf || car.NosEffect[0].activeSelf);
+		Assert.Equal(1, car.NosValue);
+	}
+
+	[Fact]
+	public void PlayerFirstOverTheLineWinsShowsTheEarningsAndSavesThem () {
+		GameManager.myBonus = 1000;
+		Application.platform = RuntimePlatform.Android;
+		LayOut();
+		Launch(0.55f);
+		for (int gear = 2; gear <= 5; gear++)
+			Shift(1);
+		Cross(car, playerHit);
+		Assert.True(car.isHandbrake && meter.RaceEnded && rivalMeter.RaceEnded);
+		Assert.False(starter.UIContents[1].activeSelf);
+		Assert.Equal("SUCCESS", finish.FinishTitle.text);
+		Assert.Equal("1850", finish.CopsLabel.text);
+		Assert.Equal("2850", finish.TotalLabel.text);
+		Assert.True(finish.FinishMenu.activeSelf && finish.FinishCam.activeSelf);
+		Cross(rival, enemyHit);
+		Assert.True(rival.isHandbrake);
+		Assert.Equal("SUCCESS", finish.FinishTitle.text);
+		Host.Seconds(1.5f);
+		Assert.True(finish.Totalbase.activeSelf && PlayerPrefs.HasKey("AdCount"));
+		Assert.Equal(finish.WinClip, finish.GetComponent<AudioSource>().played[^1]);
+		Assert.True(GameObject.FindWithTag("EngineAudio").GetComponent<AudioSource>().mute);
+		finish.SendMessage("SaveScore");
+		Assert.Equal(2850, PlayerPrefs.GetInt("Money"));
+		Assert.True(finish.RewardScreen.activeSelf);
+		Assert.False(finish.FinishMenu.activeSelf);
+	}
+
+	[Theory]
+	[InlineData(false, "SUCCESS", 1000)]
+	[InlineData(true, "FAILED", 0)]
+	public void FirstCarThroughDecides (bool rivalFirst, string title, int bonus) {
+		GameManager.myBonus = 1000;
+		LayOut();
+		score.SendMessage("AddCops", 300);
+		score.DriftScore = 200;
+		Hit(rivalFirst ? enemyHit : playerHit);
+		Hit(rivalFirst ? playerHit : enemyHit);
+		Assert.Equal(title, finish.FinishTitle.text);
+		Assert.Equal(bonus.ToString(), finish.BonusLabel.text);
+		Assert.Equal((bonus + 300).ToString(), finish.TotalLabel.text);
+		Assert.Equal("200", finish.ModsLabel.text);
+		Host.Seconds(1.6f);
+		Assert.Equal(rivalFirst ? finish.LoseClip : finish.WinClip, finish.GetComponent<AudioSource>().played[^1]);
+		finish.SendMessage("SaveScore");
+		Assert.Equal(bonus + 300, PlayerPrefs.GetInt("Money"));
+		Assert.Equal(200, PlayerPrefs.GetInt("ModPoints"));
+		Assert.Equal(!rivalFirst, finish.RewardScreen.activeSelf);
+		Host.Frame();
+		Assert.Equal(rivalFirst ? "Loading" : "", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+	}
+
+	[Theory]
+	[InlineData(false, 5)]
+	[InlineData(true, 0)]
+	public void GoldIsWonOnlyWhenTheGoldRaceIsNotAReplay (bool replay, int gold) {
+		GameManager.isGold = true;
+		GameManager.AlreadyPlayed = replay;
+		PlayerPrefs.SetInt("Gold", 10);
+		LayOut();
+		Hit(playerHit);
+		finish.SendMessage("SaveScore");
+		Assert.Equal(10 + gold, PlayerPrefs.GetInt("Gold"));
+		Assert.Equal(replay ? "" : "5", finish.GoldLabel.text);
+	}
+
+	[Theory]
+	[InlineData("Mission", 2, 2, 3)]
+	[InlineData("TimeTrial", 4, 5, 5)]
+	[InlineData("Mission", 3, 1, 3)]
+	[InlineData("", 2, 2, 2)]
+	public void MissionMovesOnOnlyPastTheSavedOne (string type, int saved, int index, int next) {
+		GameManager.GameType = type;
+		GameManager.MissionIndex = index;
+		GameManager.MissionName = "M";
+		PlayerPrefs.SetInt("CurrentMission", saved);
+		LayOut();
+		Hit(playerHit);
+		finish.SendMessage("SaveScore");
+		Assert.Equal(next, PlayerPrefs.GetInt("CurrentMission"));
+		Assert.Equal(next > saved ? "Win" : "", PlayerPrefs.GetString("M"));
 	}
 }
