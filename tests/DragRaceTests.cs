@@ -495,4 +495,22 @@ public class DragRaceTests : GameTest {
 		Assert.Equal(next, PlayerPrefs.GetInt("CurrentMission"));
 		Assert.Equal(next > saved ? "Win" : "", PlayerPrefs.GetString("M"));
 	}
+
+	[Theory]
+	[InlineData(4, 4, 0.25f, 0.5f)]
+	[InlineData(4, 2, 0.25f, 0f)]
+	public void UVAnimationShowsTheSheetFrameOfTheTime (int columns, int rows, float u, float v) {
+		UVAnimation sheet = Make("Smoke", null, false).AddComponent<UVAnimation>();
+		sheet.uvTileX = columns;
+		sheet.uvTileY = rows;
+		sheet.fps = 25;
+		sheet.mat = new Material();
+		sheet.gameObject.SetActive(true);
+		// Frame 12 draws at 0.22 s: sheet frame 5, column 1, row 1; one sheet later, the same.
+		for (int lap = 0; lap < 2; lap++) {
+			Host.Frames(lap == 0 ? 12 : 2 * columns * rows);
+			Assert.Equal(new Vector2(u, v), sheet.mat.GetTextureOffset("_MainTex"));
+			Assert.Equal(new Vector2(1f / columns, 1f / rows), sheet.mat.GetTextureScale("_MainTex"));
+		}
+	}
 }

@@ -17,7 +17,7 @@ public class UVAnimation : MonoBehaviour {
     index = (int)(Time.time * fps);
     index = index % (uvTileY * uvTileX);
 
-    size = new Vector2(1.0f / uvTileY, 1.0f / uvTileX);
+    size = new Vector2(1.0f / uvTileX, 1.0f / uvTileY);
     int u = index % uvTileX;
     int v = index / uvTileX;
     // Rows count down from the top. Frame 5 of a 4x4 sheet gives u 1, v 1 and offset (0.25, 0.5).
