@@ -178,7 +178,7 @@ public class DragRaceTests : GameTest {
 		Host.Frame();
 	}
 
-	/// <summary>Runs the cuts and the countdown to the launch, feathering the pedal about fill.</summary>
+	/// <summary>Runs the cuts and the countdown to the launch; from 5 s the pedal is feathered about fill.</summary>
 	void Launch (float fill) {
 		PlayerPrefs.SetString("ShowTut", "Done");
 		starter.SendMessage("StartAnim");
@@ -186,17 +186,23 @@ public class DragRaceTests : GameTest {
 	}
 
 	void Feather (float fill) {
-		while (!meter.launched) {
-			if (Time.time > 6.5f)
+		Until(() => meter.launched, () => {
+			if (Time.time > 5)
 				UICamera.Press(pedal.gameObject, meter.GasFill.fillAmount < fill);
+		});
+	}
+
+	/// <summary>Steps frames (a minute at most) until done, calling each before every frame.</summary>
+	static void Until (System.Func<bool> done, System.Action each = null) {
+		for (int i = 0; i < 3000 && !done(); i++) {
+			each?.Invoke();
 			Host.Frame();
 		}
 	}
 
 	/// <summary>Taps the shift button once the meter shows the band's colour.</summary>
 	void Shift (int band) {
-		while (meter.GasFill.color != Bands[band] || meter.changingGear)
-			Host.Frame();
+		Until(() => meter.GasFill.color == Bands[band] && !meter.changingGear);
 		Click(shift);
 	}
 
@@ -205,8 +211,7 @@ public class DragRaceTests : GameTest {
 	}
 
 	void Cross (Component racer, GameObject collider) {
-		while (racer.transform.position.z < 400)
-			Host.Frame();
+		Until(() => racer.transform.position.z >= 400);
 		Hit(collider);
 	}
 
@@ -218,6 +223,7 @@ public class DragRaceTests : GameTest {
 		starter.SendMessage("StartAnim");
 		Assert.True(cam.IsPlaying("CutSceneCam1"));
 		Assert.True(GameObject.FindWithTag("EnemyCarEntry").GetComponent<Animation>().IsPlaying("Entry"));
+		// Three 0.5 s cuts at speeds 0.25, 0.5 and 0.5: 4 s, then 1.3 s to the first label.
 		Host.Seconds(3.9f);
 		Assert.True(cam.IsPlaying("CutSceneCam3"));
 		Host.Seconds(0.2f);
@@ -241,6 +247,7 @@ public class DragRaceTests : GameTest {
 	public void FirstRunTutorialPagesFreezeTimeUntilPassed () {
 		LayOut();
 		starter.SendMessage("StartAnim");
+		// The cuts take 4 s, the countdown starts 1.3 s later; pages follow 4.2 s and 2.2 s after a pass.
 		Host.Seconds(5.4f);
 		for (int page = 0; page < 3; page++) {
 			float frozen = Time.time;
@@ -259,17 +266,17 @@ public class DragRaceTests : GameTest {
 
 	[Fact]
 	public void CameraSwingsToTheRivalWhileItLeadsAndBack () {
+		// A late launch lets the rival pull ahead; perfect shifts win the lead back early on.
 		LayOut();
 		Launch(0.7f);
 		Animation cam = starter.GetComponent<Animation>();
 		Host.Seconds(1.2f);
 		Assert.False(cam.IsPlaying("CamOnEnemy"));
-		while (!starter.leadcheck)
-			Host.Frame();
+		Until(() => starter.leadcheck);
 		Assert.True(rival.PosFill.fillAmount > car.PosFill.fillAmount + 0.02f);
 		Assert.True(cam.IsPlaying("CamOnEnemy"));
 		Assert.Equal(0.8f, cam["CamOnEnemy"].speed);
-		while (starter.leadcheck)
+		for (int gear = 2; gear <= 5 && starter.leadcheck; gear++)
 			Shift(1);
 		Assert.True(car.PosFill.fillAmount < 0.75f);
 		Assert.Equal(-0.8f, cam["CamOnEnemy"].speed);
@@ -350,10 +357,7 @@ public class DragRaceTests : GameTest {
 			Assert.True(rival.move);
 			Assert.Equal(grades[gear - 1], rival.RMP_Multiplier);
 			float fill = 0;
-			while (rival.currentgear == gear) {
-				fill = rival.GasFill.fillAmount;
-				Host.Frame();
-			}
+			Until(() => rival.currentgear != gear, () => fill = rival.GasFill.fillAmount);
 			Assert.True(fill > 0.72f && rivalMeter.changingGear);
 		}
 		Host.Seconds(5);
