@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
 using Xunit;
+using Random = UnityEngine.Random;
 
 public class MenuTests : GameTest {
 
@@ -243,5 +244,120 @@ public class MenuTests : GameTest {
 			Assert.Equal((off, off), (tabs[1 - i].color, tabs[1 - i].GetComponent<UIButton>().hover));
 			Assert.False(apply.activeSelf);
 		}
+	}
+
+	// Job 12
+
+	static GameObject Popup (GameObject root, out GameObject ok) {
+		GameObject popup = Make("Popup", root, false);
+		ok = Make("OK", popup);
+		ok.AddComponent<PopupOkay>();
+		ok.AddComponent<CloseButton>().myMain = popup;
+		return popup;
+	}
+
+	BlackMarketManager Market (int found = 0) {
+		Credits();
+		GameObject root = Make("Black Market", null, false);
+		BlackMarketManager market = root.AddComponent<BlackMarketManager>();
+		market.CarNames = market.CarDisplayName = new[] { "BRZ", "GTR", "M3", "RX7", "S15", "EVO", "R34", "NSX", "Supra" };
+		foreach (string car in market.CarNames) {
+			PlayerPrefs.SetInt(car + "TotalBluePrints", 10);
+			PlayerPrefs.SetInt(car + "BluePrints", found);
+		}
+		market.PurchasePopUp = Popup(root, out market.PurchaseDone);
+		market.ErrorPopUp = Popup(root, out market.ErrorContinue);
+		Wire(market);
+		for (int i = 0; i < 6; i++) {
+			FlipCard card = (i < 3 ? market.FlipCards[i] : market.RareFlipCards[i - 3]).AddComponent<FlipCard>();
+			card.blackMarketManager = market;
+			card.myIndex = i % 3;
+			card.isRare = i > 2;
+			Wire(card);
+		}
+		return market;
+	}
+
+	[Fact]
+	public void ARareCrateBoughtWithGoldPaysOnTheFlippedCardAndLocksTheOthers () {
+		PlayerPrefs.SetInt("Gold", 25);
+		BlackMarketManager market = Market(4);
+		ShowSupplyDrop crate = Make("Rare Crate").AddComponent<ShowSupplyDrop>();
+		crate.MyMenu = Menu("Black Market Main", null);
+		crate.NextMenu = market.gameObject;
+		crate.blackMarketManager = market;
+		crate.myDropIndex = 1;
+		ClickThrough(Wire(crate));
+		Assert.Equal(new[] { false, true, false }, market.SupplyDrops.Select(d => d.activeSelf));
+
+		Click(Button(market.SupplyDrops[1], market.gameObject, "PurchaseRare").transform);
+		Assert.Equal(5, Pref("Gold"));
+		Assert.Equal("5", market.creditManager.GetComponent<CreditManager>().GoldLabel.text);
+		Assert.False(market.SupplyDrops[1].activeSelf);
+		Assert.Equal(myState.atFlip, back.state);
+		Click(market.PurchaseDone.transform);
+		Assert.False(market.PurchasePopUp.activeSelf);
+		Assert.True(market.ShowDropDetails[1].activeSelf);
+
+		ClickThrough(market.RareFlipCards[0].transform);
+		Assert.False(market.RareFlipCards[0].activeSelf);
+		Assert.True(market.RareSupply[0].activeSelf);
+		Assert.Equal(new[] { "BLUE PRINTS", "GTR", "x 1" }, new[] { market.RareCardSetup[0].Title.text, market.RareCardSetup[0].Details.text, market.BPAmount_Label[0].text });
+		Assert.Equal(5, Pref("GTRBluePrints"));
+		ClickThrough(market.RareFlipCards[1].transform);
+		Assert.True(market.RareFlipCards[1].activeSelf);
+		Assert.False(market.RareSupply[1].activeSelf);
+	}
+
+	[Theory]
+	[InlineData("PurchaseCommon", "Money", 10500, 0, true)]
+	[InlineData("PurchaseCommon", "Money", 10499, 0, false)]
+	[InlineData("PurchaseRare", "Gold", 19, 1, false)]
+	public void ACrateIsBoughtOnlyWhenAffordable (string buy, string coin, int have, int drop, bool bought) {
+		PlayerPrefs.SetInt(coin, have);
+		BlackMarketManager market = Market();
+		market.gameObject.SetActive(true);
+		market.SendMessage(buy);
+		Assert.Equal(bought ? 0 : have, Pref(coin));
+		Assert.Equal(new[] { bought, bought, !bought }, new[] { market.PurchasePopUp, market.FlipCards[2], market.ErrorPopUp }.Select(g => g.activeSelf));
+		Click((bought ? market.PurchaseDone : market.ErrorContinue).transform);
+		Assert.True((bought ? market.ShowDropDetails : market.SupplyDrops)[drop].activeSelf);
+		Assert.False((bought ? market.PurchasePopUp : market.ErrorPopUp).activeSelf);
+	}
+
+	[Theory]
+	[InlineData(false, 1, 0, "ModPoints", 1000)]
+	[InlineData(false, 9, 1, "NSXBluePrints", 10)]
+	[InlineData(false, 2, 2, "Token", 3)]
+	[InlineData(true, 14, 0, "ModPoints", 8000)]
+	[InlineData(true, 1, 1, "GTRBluePrints", 10)]
+	[InlineData(true, 4, 2, "Token", 3)]
+	public void AFlippedCardPaysItsRewardAndLocksTheOthers (bool rare, int seed, int face, string key, int value) {
+		PlayerPrefs.SetInt(rare ? "Gold" : "Money", 20000);
+		BlackMarketManager market = Market(9);
+		market.gameObject.SetActive(true);
+		market.SendMessage(rare ? "PurchaseRare" : "PurchaseCommon");
+		GameObject[] cards = rare ? market.RareFlipCards : market.FlipCards;
+		object setup = rare ? market.RareCardSetup[1] : market.CardSetup[1];
+		Random.InitState(seed);
+		ClickThrough(cards[1].transform);
+		Assert.Equal(value, Pref(key));
+		Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == face), ((GameObject[])setup.GetType().GetField("myCards").GetValue(setup)).Select(g => g.activeSelf));
+		Assert.Equal(new[] { "MOD POINTS", "BLUE PRINTS", "TUNE TOKEN" }[face], ((UILabel)setup.GetType().GetField("Title").GetValue(setup)).text);
+		Assert.False(cards[0].GetComponent<FlipCard>().isFlipable);
+	}
+
+	[Fact]
+	public void ACompleteCarOrTheTokenCapRollsTheCardAgain () {
+		PlayerPrefs.SetInt("Money", 10500);
+		PlayerPrefs.SetInt("Token", 12);
+		BlackMarketManager market = Market(10);
+		market.gameObject.SetActive(true);
+		market.SendMessage("PurchaseCommon");
+		Random.InitState(2);
+		ClickThrough(market.FlipCards[0].transform);
+		Assert.Equal(new[] { "Log: 15", "Log: 8", "Log: BLUE PRINTS" }, Host.Log.Take(3));
+		Assert.Equal("Log: MOD REWARD", Host.Log.Last());
+		Assert.Equal((1000, 12, 10), (Pref("ModPoints"), Pref("Token"), Pref("NSXBluePrints")));
 	}
 }
