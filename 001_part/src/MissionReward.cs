@@ -108,8 +108,8 @@ public class MissionReward : MonoBehaviour
             else
             {
                 isBP = false;
-                // SendMessage on a coroutine method does not run its body as a coroutine, so this
-                // fallback path may not grant a reward.
+                // SendMessage runs ShowReward as a coroutine, so with isBP now false this fallback
+                // grants the normal reward.
                 gameObject.SendMessage("ShowReward");
             }
         }
