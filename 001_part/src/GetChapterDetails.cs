@@ -75,12 +75,12 @@ public class GetChapterDetails : MonoBehaviour
             CurrentChapter = 8;
             Chapters[CurrentChapter].SetActive(true);
         }
-        else if (CurrentMission >= 54 && CurrentMission < 59)
+        else if (CurrentMission >= 54 && CurrentMission < 60)
         {
             CurrentChapter = 9;
             Chapters[CurrentChapter].SetActive(true);
         }
-        else if (CurrentMission >= 59 && CurrentMission < 65)
+        else if (CurrentMission >= 60 && CurrentMission < 66)
         {
             CurrentChapter = 10;
             Chapters[CurrentChapter].SetActive(true);
