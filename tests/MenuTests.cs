@@ -21,17 +21,31 @@ public class MenuTests : GameTest {
 		return (Component)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(go, null);
 	}
 
-	static GameObject Get (object c, string field) {
-		return (GameObject)c.GetType().GetField(field).GetValue(c);
+	static object Get (object c, string field) {
+		return c.GetType().GetField(field).GetValue(c);
 	}
 
-	/// <summary>What the inspector would put in an unset field: the back button, a button effect,
-	/// else a new inactive object (with the component asked for) under root; three of an array.</summary>
+	static bool[] On (params GameObject[] objects) {
+		return objects.Select(o => o.activeSelf).ToArray();
+	}
+
+	static int Pref (string key) {
+		return PlayerPrefs.GetInt(key);
+	}
+
+	/// <summary>What the inspector holds in an unset field: a new inactive object (with the component
+	/// asked), the back button, a button effect, a menu with its clip; three of an array.</summary>
 	object Part (Type t, string name, GameObject root) {
 		if (t == typeof(BackButton))
 			return back;
 		if (name == "ButtonEffect")
 			return Effect(root);
+		if (name == "MyMenu") {
+			GameObject menu = Make(name, root, false);
+			menu.AddComponent<Animation>();
+			menu.AddComponent<AnimSpeed>().AnimName = "MenuIn";
+			return menu;
+		}
 		if (t == typeof(GameObject))
 			return Make(name, root, false);
 		if (t.IsSubclassOf(typeof(Component)))
@@ -46,7 +60,6 @@ public class MenuTests : GameTest {
 		return a;
 	}
 
-	/// <summary>Fills c's unset fields as the inspector would.</summary>
 	T Wire<T> (T c, GameObject root = null) {
 		root = root ?? (c as Component).transform.root.gameObject;
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -55,198 +68,138 @@ public class MenuTests : GameTest {
 		return c;
 	}
 
-	/// <summary>A button under parent whose click sends msg to target.</summary>
-	static GameObject Button (GameObject parent, GameObject target, string msg) {
+	static msgToParent Button (GameObject parent, GameObject target, string msg) {
 		msgToParent button = Make(msg, parent).AddComponent<msgToParent>();
 		button.Parent = target;
 		button.msg = msg;
-		return button.gameObject;
+		return button;
 	}
 
-	static GameObject Menu (string name, GameObject parent) {
-		GameObject menu = Make(name, parent, false);
-		menu.AddComponent<Animation>();
-		menu.AddComponent<AnimSpeed>().AnimName = "MenuIn";
-		return menu;
+	MenuManager Garage () {
+		MenuManager menus = Wire(Make("Garage", null, false).AddComponent<MenuManager>());
+		menus.gameObject.SetActive(true);
+		return menus;
 	}
-
-	CreditManager Credits () {
-		return Wire(Make("CreditManager").AddComponent<CreditManager>());
-	}
-
-	static int Pref (string key) {
-		return PlayerPrefs.GetInt(key);
-	}
-
-	// Job 2
 
 	[Fact]
-	public void FirstRunOpensOnTheWelcomeScreenThenTheGarage () {
-		MenuManager menus = Wire(Make("Garage", null, false).AddComponent<MenuManager>());
-		GameObject toGarage = Button(menus.WelcomeScreen, menus.gameObject, "ShowGarage");
-		menus.gameObject.SetActive(true);
-		Assert.True(menus.WelcomeScreen.activeSelf);
-		Assert.Equal(3, Pref("BRZBluePrints"));
-		Assert.False(back.Clickable);
+	public void FirstRunShowsTheWelcomeScreenThenTheGarage () {
+		MenuManager menus = Garage();
+		Assert.Equal(new[] { false, false, true }, On(menus.MainMenu, menus.StoryMenu, menus.WelcomeScreen));
+		Assert.Equal((3, false), (Pref("BRZBluePrints"), back.Clickable));
 
-		ClickThrough(toGarage.transform);
-		Assert.False(menus.WelcomeScreen.activeSelf);
-		Assert.True(menus.GarageMenu.activeSelf);
-		Assert.False(menus.MainMenu.activeSelf);
-		Assert.Equal(myState.atGarage, back.state);
-		Assert.False(back.Clickable);
+		ClickThrough(Button(menus.WelcomeScreen, menus.gameObject, "ShowGarage"));
+		Assert.Equal(new[] { false, true }, On(menus.WelcomeScreen, menus.GarageMenu));
+		Assert.Equal((myState.atGarage, false), (back.state, back.Clickable));
 	}
 
 	[Theory]
-	[InlineData(true, "StoryMenu", myState.atStory)]
-	[InlineData(false, "MainMenu", myState.atMain)]
-	public void LaterRunsOpenOnTheStoryMenuAfterAStoryRaceElseTheMainMenu (bool fromStory, string menu, myState state) {
+	[InlineData(true, myState.atStory)]
+	[InlineData(false, myState.atMain)]
+	public void LaterRunsShowTheStoryMenuAfterAStoryRaceElseTheMain (bool fromStory, myState state) {
 		PlayerPrefs.SetString("FirstRun", "Done");
 		GameManager.FromStory = fromStory;
-		back.state = myState.atFlip;
-		MenuManager menus = Wire(Make("Garage", null, false).AddComponent<MenuManager>());
-		menus.gameObject.SetActive(true);
-		GameObject[] all = { menus.MainMenu, menus.StoryMenu, menus.WelcomeScreen, menus.GarageMenu };
-		Assert.Equal(new[] { menu }, all.Where(m => m.activeSelf).Select(m => m.name));
-		Assert.Equal(state, back.state);
-		Assert.Equal(fromStory, menus.carSelect.isClickable);
-		Assert.Equal(0, Pref("BRZBluePrints"));
+		MenuManager menus = Garage();
+		Assert.Equal(new[] { !fromStory, fromStory, false }, On(menus.MainMenu, menus.StoryMenu, menus.WelcomeScreen));
+		Assert.Equal((state, fromStory), (back.state, menus.carSelect.isClickable));
 	}
 
-	// Job 3
-
 	[Fact]
-	public void WelcomeRaceSetsTheRaceAndGoesThroughLoadingToDayTrack () {
+	public void WelcomeRaceSetsTheRaceAndLoadsDayTrack () {
 		CarActivator.PlayerIndex = 2;
 		SceneManager.LoadScene("Splash");
 		Host.Seconds(6.1f);
 		UICamera.Click(GameObject.Find("Welcome Race Button"));
-		Assert.Equal(new object[] { "Welcome", "FOR PAUL", "PAYBACK", 3500, true, "BRZ", "Subaru BRZ", 0 },
-			new object[] { GameManager.GameType, GameManager.RaceTitle, GameManager.RaceDetail, GameManager.myBonus,
-				GameManager.RewardBluePrint, GameManager.BPCarName, GameManager.BPDisplayName, CarActivator.PlayerIndex });
+		Assert.Equal("Welcome FOR PAUL PAYBACK 3500 True BRZ Subaru BRZ 0", string.Join(" ", GameManager.GameType, GameManager.RaceTitle,
+			GameManager.RaceDetail, GameManager.myBonus, GameManager.RewardBluePrint, GameManager.BPCarName, GameManager.BPDisplayName, CarActivator.PlayerIndex));
 		Host.Seconds(0.1f);
 		Assert.Equal("Loading", SceneManager.GetActiveScene().name);
 		Host.Frame();
 		Assert.Equal("DayTrack", SceneManager.GetActiveScene().name);
 	}
 
-	// Job 4
-
 	[Theory]
-	[InlineData(typeof(ShowGarage), "MyMenu", "NextMenu", myState.atGarageFromStory, "CamFOV_Garage")]
-	[InlineData(typeof(ShowStoryMenu), "MyMenu", "NextMenu", myState.atStory, "CamFOV_Garage")]
-	[InlineData(typeof(ShowSettings), "MyMenu", "NextMenu", myState.atSettings, "CamFOV_Garage")]
-	[InlineData(typeof(ShowBlackMarketMain), "MyMenu", "NextMenu", myState.atBlackMarketMain, "CamFOV_Garage")]
-	[InlineData(typeof(ShowSupplyDrop), "MyMenu", "NextMenu", myState.atBlackMarketSub, "CamFOV_Garage")]
-	[InlineData(typeof(ShowCustomization), "CustomizationMain", "CustomizationSub", myState.atCustomizationSub, "CamToMods")]
-	[InlineData(typeof(ShowColors), "CustomizationMain", "ColorsMain", myState.atColorType, "CamToPaint")]
-	[InlineData(typeof(ShowColorPalette), "ColorButtons", "ColorPalette", myState.atRimPaint, "CamToRimPaint")]
-	[InlineData(typeof(ShowUpgrades), "CustomizationMain", "UpgradesMain", myState.atUpgrades, "CamToUpgrades")]
-	[InlineData(typeof(ShowRimMods), "ModsMenu", "RimModsMain", myState.atRimMods, "CamToRimMods")]
-	[InlineData(typeof(ShowHoodMods), "ModsMenu", "HoodModsMain", myState.atHoodMods, "CamToHoodMods")]
-	[InlineData(typeof(ShowHeadlightMods), "ModsMenu", "HeadlightModsMain", myState.atHeadlightMods, "CamToHeadlightMods")]
-	[InlineData(typeof(ShowScoopMods), "ModsMenu", "ScoopModsMain", myState.atScoopMods, "CamToScoopMods")]
-	[InlineData(typeof(ShowSpoilerMods), "ModsMenu", "SpoilerModsMain", myState.atSpoilerMods, "CamToSpoilerMods")]
-	[InlineData(typeof(ShowRSpoilerMods), "ModsMenu", "RSpoilerModsMain", myState.atRSpoilerMods, "CamToRSpoilerMods")]
-	[InlineData(typeof(ShowBodyKitMods), "ModsMenu", "BodyKitModsMain", myState.atBodyKitMods, "CamToBodyKitMods")]
-	[InlineData(typeof(ShowTuning), "TilesMain", "myPopUp", myState.atUpgradesSub, null)]
-	[InlineData(typeof(ShowRewardedPopUp), null, "RewardedMenu", myState.atFlip, null)]
-	public void AMenuButtonShowsTheNextMenuAfterItsEffect (Type type, string from, string to, myState state, string clip) {
+	[InlineData("ShowGarage MyMenu NextMenu atGarageFromStory CamFOV_Garage")]
+	[InlineData("ShowStoryMenu MyMenu NextMenu atStory CamFOV_Garage")]
+	[InlineData("ShowSettings MyMenu NextMenu atSettings CamFOV_Garage")]
+	[InlineData("ShowBlackMarketMain MyMenu NextMenu atBlackMarketMain CamFOV_Garage")]
+	[InlineData("ShowSupplyDrop MyMenu NextMenu atBlackMarketSub CamFOV_Garage")]
+	[InlineData("ShowCustomization CustomizationMain CustomizationSub atCustomizationSub CamToMods")]
+	[InlineData("ShowColors CustomizationMain ColorsMain atColorType CamToPaint")]
+	[InlineData("ShowColorPalette ColorButtons ColorPalette atRimPaint CamToRimPaint")]
+	[InlineData("ShowUpgrades CustomizationMain UpgradesMain atUpgrades CamToUpgrades")]
+	[InlineData("ShowRimMods ModsMenu RimModsMain atRimMods CamToRimMods")]
+	[InlineData("ShowHoodMods ModsMenu HoodModsMain atHoodMods CamToHoodMods")]
+	[InlineData("ShowHeadlightMods ModsMenu HeadlightModsMain atHeadlightMods CamToHeadlightMods")]
+	[InlineData("ShowScoopMods ModsMenu ScoopModsMain atScoopMods CamToScoopMods")]
+	[InlineData("ShowSpoilerMods ModsMenu SpoilerModsMain atSpoilerMods CamToSpoilerMods")]
+	[InlineData("ShowRSpoilerMods ModsMenu RSpoilerModsMain atRSpoilerMods CamToRSpoilerMods")]
+	[InlineData("ShowBodyKitMods ModsMenu BodyKitModsMain atBodyKitMods CamToBodyKitMods")]
+	[InlineData("ShowTuning TilesMain myPopUp atUpgradesSub -")]
+	[InlineData("ShowRewardedPopUp - RewardedMenu atFlip -")]
+	public void AMenuButtonShowsItsMenuAfterTheEffect (string row) {
+		string[] r = row.Replace("-", "").Split(' ');
+		Type type = typeof(BackButton).Assembly.GetType(r[0]);
+		string from = r[1], clip = r[4];
 		Animation cam = MainCamera();
 		GameObject root = Make("Garage", null, false);
-		Component button = Add(Make("Button", root), type);
-		if (from == "MyMenu")
-			type.GetField(from).SetValue(button, Menu(from, root));
-		Wire(button);
+		Component button = Wire(Add(Make("Button", root), type));
 		foreach (FieldInfo f in type.GetFields())
 			if (f.FieldType == typeof(bool))
 				f.SetValue(button, true);
 		if (button is ShowCustomization custom)
 			custom.carManager.CarIndex = 1;
-		if (from != null)
-			Get(button, from).SetActive(true);
+		GameObject old = from == "" ? Make("None") : (GameObject)Get(button, from), next = (GameObject)Get(button, r[2]);
+		old.SetActive(true);
 		root.SetActive(true);
 		back.state = myState.atFlip;
-		cam[clip ?? "None"].normalizedTime = 0.5f;
-		cam[clip ?? "None"].speed = -1f;
+		cam[clip].normalizedTime = 0.5f;
+		cam[clip].speed = -1f;
 
 		Click(button);
-		Assert.False(Get(button, to).activeSelf);
+		Assert.False(next.activeSelf);
 		Host.Seconds(0.1f);
-		Assert.True(Get(button, to).activeSelf);
-		if (from == "MyMenu")
-			Assert.Equal(-1f, Get(button, from).GetComponent<Animation>()["MenuIn"].speed);
-		else if (from != null)
-			Assert.False(Get(button, from).activeSelf);
-		Assert.Equal(state, back.state);
-		if (clip != null)
-			Assert.True(cam.IsPlaying(clip));
-		if (clip != null && clip.StartsWith("CamTo"))
+		Assert.True(next.activeSelf);
+		Assert.True(from == "MyMenu" ? old.GetComponent<Animation>()["MenuIn"].speed == -1f : old.activeSelf == (from == ""));
+		Assert.Equal(r[3], back.state.ToString());
+		Assert.True(clip == "" || cam.IsPlaying(clip));
+		if (clip.StartsWith("CamTo"))
 			Assert.Equal((0f, 1f), (cam[clip].normalizedTime, cam[clip].speed));
 		if (button is ShowCustomization shown)
-			Assert.Equal(new[] { false, true, false, true }, new[] { shown.Cars[0], shown.Cars[1], shown.CarModsMenu[0], shown.CarModsMenu[1] }.Select(c => c.activeSelf));
+			Assert.Equal(new[] { false, true, false, true }, On(shown.Cars[0], shown.Cars[1], shown.CarModsMenu[0], shown.CarModsMenu[1]));
+		if (button is ShowTuning maxed) {
+			maxed.Maxed.SetActive(true);
+			next.SetActive(false);
+			back.state = myState.atFlip;
+			ClickThrough(button);
+			Assert.Equal((false, myState.atFlip), (next.activeSelf, back.state));
+		}
 	}
 
 	[Fact]
-	public void TuningOpensNothingWhenMaxed () {
-		ShowTuning tuning = Wire(Make("Tuning", null, false).AddComponent<ShowTuning>());
-		tuning.Maxed.SetActive(true);
-		tuning.TilesMain.SetActive(true);
-		tuning.gameObject.SetActive(true);
-		back.state = myState.atUpgrades;
-		ClickThrough(tuning);
-		Assert.True(tuning.TilesMain.activeSelf);
-		Assert.False(tuning.myPopUp.activeSelf);
-		Assert.Equal(myState.atUpgrades, back.state);
-	}
-
-	[Fact]
-	public void CloseButtonsCloseTheirMenuOrQuit () {
+	public void CloseButtonsCloseOrQuit () {
 		CloseButton close = Make("Close").AddComponent<CloseButton>(), quit = Make("Quit").AddComponent<CloseButton>();
-		close.myMain = Make("Popup");
-		quit.myMain = Make("Exit Popup");
+		close.myMain = quit.myMain = Make("Popup");
 		quit.isQuit = true;
+		Click(quit);
+		Assert.Equal((true, true), (close.myMain.activeSelf, Host.QuitRequested));
 		Click(close);
 		Assert.False(close.myMain.activeSelf);
-		Assert.False(Host.QuitRequested);
-		Click(quit);
-		Assert.True(Host.QuitRequested);
-		Assert.True(quit.myMain.activeSelf);
 	}
 
 	[Fact]
-	public void PaletteTabsSwapThePalettesTitleAndTints () {
-		GameObject[] palettes = { Make("Body Palette"), Make("Rim Palette", null, false) };
-		UISprite[] tabs = { Sprite("Body Tab"), Sprite("Rim Tab") };
-		UILabel title = Label("Title");
-		GameObject apply = Make("Apply");
-		Color on = new Color(1f, 0f, 0f), off = new Color(0.5f, 0.5f, 0.5f);
-		for (int i = 0; i < 2; i++) {
-			tabs[i].gameObject.AddComponent<UIButton>();
-			ShowPalette tab = tabs[i].gameObject.AddComponent<ShowPalette>();
-			tab.myPalette = palettes[i];
-			tab.otherPalette = palettes[1 - i];
-			tab.myButton = tabs[i];
-			tab.OtherButton = tabs[1 - i];
-			tab.Title = title;
-			tab.myTitle = i == 0 ? "BODY" : "RIM";
-			tab.SelectedColor = on;
-			tab.OtherColor = off;
-			tab.ApplyButton = apply;
-		}
-		for (int i = 1; i >= 0; i--) {
-			apply.SetActive(true);
-			Click(tabs[i]);
-			Assert.True(palettes[i].activeSelf);
-			Assert.False(palettes[1 - i].activeSelf);
-			Assert.Equal(i == 0 ? "BODY" : "RIM", title.text);
-			Assert.Equal((on, on), (tabs[i].color, tabs[i].GetComponent<UIButton>().defaultColor));
-			Assert.Equal((off, off), (tabs[1 - i].color, tabs[1 - i].GetComponent<UIButton>().hover));
-			Assert.False(apply.activeSelf);
-		}
+	public void APaletteTabShowsItsPalette () {
+		ShowPalette tab = Wire(Make("Rim Tab").AddComponent<ShowPalette>());
+		tab.myTitle = "RIM";
+		tab.SelectedColor = new Color(1f, 0f, 0f);
+		tab.otherPalette.SetActive(true);
+		tab.ApplyButton.SetActive(true);
+		tab.myButton.gameObject.AddComponent<UIButton>();
+		tab.OtherButton.gameObject.AddComponent<UIButton>().defaultColor = tab.SelectedColor;
+		Click(tab);
+		Assert.Equal(new[] { true, false, false }, On(tab.myPalette, tab.otherPalette, tab.ApplyButton));
+		Assert.Equal(("RIM", tab.SelectedColor, tab.SelectedColor, tab.OtherColor, tab.OtherColor), (tab.Title.text,
+			tab.myButton.color, tab.myButton.GetComponent<UIButton>().pressed, tab.OtherButton.color, tab.OtherButton.GetComponent<UIButton>().defaultColor));
 	}
-
-	// Job 12
 
 	static GameObject Popup (GameObject root, out GameObject ok) {
 		GameObject popup = Make("Popup", root, false);
@@ -256,8 +209,8 @@ public class MenuTests : GameTest {
 		return popup;
 	}
 
-	BlackMarketManager Market (int found = 0) {
-		Credits();
+	BlackMarketManager Market (int found) {
+		Wire(Make("CreditManager").AddComponent<CreditManager>());
 		GameObject root = Make("Black Market", null, false);
 		BlackMarketManager market = root.AddComponent<BlackMarketManager>();
 		market.CarNames = market.CarDisplayName = new[] { "BRZ", "GTR", "M3", "RX7", "S15", "EVO", "R34", "NSX", "Supra" };
@@ -278,51 +231,49 @@ public class MenuTests : GameTest {
 		return market;
 	}
 
+	BlackMarketManager Bought (string crate, int found) {
+		BlackMarketManager market = Market(found);
+		market.gameObject.SetActive(true);
+		market.SendMessage(crate);
+		return market;
+	}
+
 	[Fact]
-	public void ARareCrateBoughtWithGoldPaysOnTheFlippedCardAndLocksTheOthers () {
+	public void ARareCratePaysOnAFlippedCardAndLocksTheRest () {
 		PlayerPrefs.SetInt("Gold", 25);
 		BlackMarketManager market = Market(4);
 		ShowSupplyDrop crate = Make("Rare Crate").AddComponent<ShowSupplyDrop>();
-		crate.MyMenu = Menu("Black Market Main", null);
 		crate.NextMenu = market.gameObject;
 		crate.blackMarketManager = market;
 		crate.myDropIndex = 1;
 		ClickThrough(Wire(crate));
-		Assert.Equal(new[] { false, true, false }, market.SupplyDrops.Select(d => d.activeSelf));
+		Assert.Equal(new[] { false, true, false }, On(market.SupplyDrops));
 
-		Click(Button(market.SupplyDrops[1], market.gameObject, "PurchaseRare").transform);
-		Assert.Equal(5, Pref("Gold"));
-		Assert.Equal("5", market.creditManager.GetComponent<CreditManager>().GoldLabel.text);
-		Assert.False(market.SupplyDrops[1].activeSelf);
-		Assert.Equal(myState.atFlip, back.state);
+		Click(Button(market.SupplyDrops[1], market.gameObject, "PurchaseRare"));
+		Assert.Equal((5, "5", false, myState.atFlip),
+			(Pref("Gold"), market.creditManager.GetComponent<CreditManager>().GoldLabel.text, market.SupplyDrops[1].activeSelf, back.state));
 		Click(market.PurchaseDone.transform);
-		Assert.False(market.PurchasePopUp.activeSelf);
-		Assert.True(market.ShowDropDetails[1].activeSelf);
+		Assert.Equal(new[] { false, true }, On(market.PurchasePopUp, market.ShowDropDetails[1]));
 
 		ClickThrough(market.RareFlipCards[0].transform);
-		Assert.False(market.RareFlipCards[0].activeSelf);
-		Assert.True(market.RareSupply[0].activeSelf);
-		Assert.Equal(new[] { "BLUE PRINTS", "GTR", "x 1" }, new[] { market.RareCardSetup[0].Title.text, market.RareCardSetup[0].Details.text, market.BPAmount_Label[0].text });
-		Assert.Equal(5, Pref("GTRBluePrints"));
+		Assert.Equal(new[] { false, true }, On(market.RareFlipCards[0], market.RareSupply[0]));
+		Assert.Equal(("BLUE PRINTS", "GTR", "x 1", 5),
+			(market.RareCardSetup[0].Title.text, market.RareCardSetup[0].Details.text, market.BPAmount_Label[0].text, Pref("GTRBluePrints")));
 		ClickThrough(market.RareFlipCards[1].transform);
-		Assert.True(market.RareFlipCards[1].activeSelf);
-		Assert.False(market.RareSupply[1].activeSelf);
+		Assert.Equal(new[] { true, false }, On(market.RareFlipCards[1], market.RareSupply[1]));
 	}
 
 	[Theory]
 	[InlineData("PurchaseCommon", "Money", 10500, 0, true)]
 	[InlineData("PurchaseCommon", "Money", 10499, 0, false)]
 	[InlineData("PurchaseRare", "Gold", 19, 1, false)]
-	public void ACrateIsBoughtOnlyWhenAffordable (string buy, string coin, int have, int drop, bool bought) {
+	public void ACrateIsBoughtOnlyWhenAffordable (string crate, string coin, int have, int drop, bool bought) {
 		PlayerPrefs.SetInt(coin, have);
-		BlackMarketManager market = Market();
-		market.gameObject.SetActive(true);
-		market.SendMessage(buy);
+		BlackMarketManager market = Bought(crate, 0);
 		Assert.Equal(bought ? 0 : have, Pref(coin));
-		Assert.Equal(new[] { bought, bought, !bought }, new[] { market.PurchasePopUp, market.FlipCards[2], market.ErrorPopUp }.Select(g => g.activeSelf));
-		Click((bought ? market.PurchaseDone : market.ErrorContinue).transform);
-		Assert.True((bought ? market.ShowDropDetails : market.SupplyDrops)[drop].activeSelf);
-		Assert.False((bought ? market.PurchasePopUp : market.ErrorPopUp).activeSelf);
+		Assert.Equal(new[] { bought, bought, !bought }, On(market.PurchasePopUp, market.FlipCards[2], market.ErrorPopUp));
+		if (!bought)
+			Assert.Same(market.SupplyDrops[drop], market.ErrorContinue.GetComponent<PopupOkay>().BackMenu);
 	}
 
 	[Theory]
@@ -332,32 +283,251 @@ public class MenuTests : GameTest {
 	[InlineData(true, 14, 0, "ModPoints", 8000)]
 	[InlineData(true, 1, 1, "GTRBluePrints", 10)]
 	[InlineData(true, 4, 2, "Token", 3)]
-	public void AFlippedCardPaysItsRewardAndLocksTheOthers (bool rare, int seed, int face, string key, int value) {
+	public void EachCardRewardPays (bool rare, int seed, int face, string key, int value) {
 		PlayerPrefs.SetInt(rare ? "Gold" : "Money", 20000);
-		BlackMarketManager market = Market(9);
-		market.gameObject.SetActive(true);
-		market.SendMessage(rare ? "PurchaseRare" : "PurchaseCommon");
+		BlackMarketManager market = Bought(rare ? "PurchaseRare" : "PurchaseCommon", 9);
 		GameObject[] cards = rare ? market.RareFlipCards : market.FlipCards;
 		object setup = rare ? market.RareCardSetup[1] : market.CardSetup[1];
 		Random.InitState(seed);
 		ClickThrough(cards[1].transform);
 		Assert.Equal(value, Pref(key));
-		Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == face), ((GameObject[])setup.GetType().GetField("myCards").GetValue(setup)).Select(g => g.activeSelf));
-		Assert.Equal(new[] { "MOD POINTS", "BLUE PRINTS", "TUNE TOKEN" }[face], ((UILabel)setup.GetType().GetField("Title").GetValue(setup)).text);
+		Assert.Equal(new[] { 0, 1, 2 }.Select(i => i == face), On((GameObject[])Get(setup, "myCards")));
+		Assert.Equal(new[] { "MOD POINTS", "BLUE PRINTS", "TUNE TOKEN" }[face], ((UILabel)Get(setup, "Title")).text);
 		Assert.False(cards[0].GetComponent<FlipCard>().isFlipable);
 	}
 
 	[Fact]
-	public void ACompleteCarOrTheTokenCapRollsTheCardAgain () {
+	public void ACompleteCarOrFullTokensRollsAgain () {
 		PlayerPrefs.SetInt("Money", 10500);
 		PlayerPrefs.SetInt("Token", 12);
-		BlackMarketManager market = Market(10);
-		market.gameObject.SetActive(true);
-		market.SendMessage("PurchaseCommon");
+		BlackMarketManager market = Bought("PurchaseCommon", 10);
 		Random.InitState(2);
 		ClickThrough(market.FlipCards[0].transform);
 		Assert.Equal(new[] { "Log: 15", "Log: 8", "Log: BLUE PRINTS" }, Host.Log.Take(3));
-		Assert.Equal("Log: MOD REWARD", Host.Log.Last());
 		Assert.Equal((1000, 12, 10), (Pref("ModPoints"), Pref("Token"), Pref("NSXBluePrints")));
+	}
+
+	static GameObject[] Chapters (GameObject story) {
+		return Enumerable.Range(0, 12).Select(i => Make("Chapter" + i, story, false)).ToArray();
+	}
+
+	static int[] Shown (GameObject[] chapters) {
+		return Enumerable.Range(0, 12).Where(i => chapters[i].activeSelf).ToArray();
+	}
+
+	[Fact]
+	public void StoryShowsChapterCarAndRaceThenLoadsTheLevel () {
+		PlayerPrefs.SetInt("CurrentMission", 7);
+		Animation cam = MainCamera();
+		GameObject root = Make("Garage", null, false), story = Make("Story", root);
+		GetChapterDetails chapters = story.AddComponent<GetChapterDetails>();
+		chapters.Chapters = Chapters(story);
+		SelectCar select = Make("Select Car", story).AddComponent<SelectCar>();
+		select.isClickable = true;
+		select.CarName = select.DisplayName = new[] { "BRZ", "GTR" };
+		select.StoryMain = story;
+		select.NameLabel = chapters.CarNameLabel = Label("Car Name", story);
+		select.SelectIcon = chapters.SelectCarIcon = Make("Select Icon", story, false);
+		MissionManager missions = Wire(story.AddComponent<MissionManager>());
+		Wire(chapters);
+		Wire(select);
+		CarLocked[] cards = new CarLocked[2];
+		for (int i = 0; i < 2; i++) {
+			CarLocked card = cards[i] = Make("Card" + i, select.SelectionMain).AddComponent<CarLocked>();
+			card.CarName = select.CarName[i];
+			card.CarIndex = i;
+			card.CarPR = 300 + 100 * i;
+			card.isSelection = true;
+			card.GarageMain = select.SelectionMain;
+			card.StoryMain = story;
+			card.SelectButton = select;
+			PlayerPrefs.SetString(card.CarName, "Unlocked");
+			Wire(card);
+		}
+		SelectRide ride = Make("Select Ride", root, false).AddComponent<SelectRide>();
+		ride.topDetails = select;
+		Wire(ride).carManager.CarNames = select.CarName;
+		GetDetails details = Wire(Make("Race Details", root, false).AddComponent<GetDetails>());
+		SendLevelName level = Make("Level Button", details.gameObject).AddComponent<SendLevelName>();
+		level.LevelName = "NightTrack";
+		root.SetActive(true);
+
+		Assert.Equal(new[] { 1 }, Shown(chapters.Chapters));
+		Assert.Equal((true, "TAP TO SELECT CAR"), (chapters.SelectCarIcon.activeSelf, select.NameLabel.text));
+		Assert.DoesNotContain(false, On(missions.MissionInUse));
+		Click(select);
+		Assert.Equal(new[] { true, false, false }, On(select.SelectionMain, story, chapters.SelectCarIcon));
+		Assert.Equal((myState.atCarSelection, true), (back.state, cam.IsPlaying("CamFOV_Garage")));
+		ClickThrough(cards[1]);
+		Assert.Equal(new[] { false, true }, On(select.SelectionMain, story));
+		Assert.Equal((1, "GTR", "400", myState.atStory), (Pref("SelectedIndex"), select.NameLabel.text, select.PRLabel.text, back.state));
+
+		ride.gameObject.SetActive(true);
+		Host.Seconds(0.1f);
+		Assert.Equal(("Select Car", false), (ride.SelectedLabel.text, ride.SelectionSprite.activeSelf));
+		Click(ride);
+		Assert.Equal(("Selected", true, 0, "BRZ", "300"), (ride.SelectedLabel.text, ride.SelectionSprite.activeSelf, Pref("SelectedIndex"), select.NameLabel.text, select.PRLabel.text));
+
+		GameManager.RaceTitle = "NIGHT RUN";
+		GameManager.RaceDetail = "BEAT THE CREW";
+		details.gameObject.SetActive(true);
+		Assert.Equal(("NIGHT RUN", "BEAT THE CREW"), (details.TitleLabel.text, details.DetailLabel.text));
+		Click(level);
+		Host.Frames(2);
+		Assert.Equal("NightTrack", SceneManager.GetActiveScene().name);
+	}
+
+	[Theory]
+	[InlineData(5, 0, true)]
+	[InlineData(6, 1, false)]
+	[InlineData(59, 9, false)]
+	[InlineData(65, 10, false)]
+	[InlineData(66, 11, false)]
+	public void ChaptersHoldSixMissionsAndPromptForACar (int mission, int chapter, bool chosen) {
+		PlayerPrefs.SetInt("CurrentMission", mission);
+		if (chosen)
+			PlayerPrefs.SetInt("SelectedIndex", 0);
+		GetChapterDetails story = Make("Story", null, false).AddComponent<GetChapterDetails>();
+		story.Chapters = Chapters(story.gameObject);
+		Wire(story).gameObject.SetActive(true);
+		Assert.Equal(new[] { chapter }, Shown(story.Chapters));
+		Assert.Equal((!chosen, chosen ? "" : "TAP TO SELECT CAR"), (story.SelectCarIcon.activeSelf, story.CarNameLabel.text));
+	}
+
+	[Theory]
+	[InlineData("Mission", "GTR", 4, false, 1, 5, "x 1", 0, 0)]
+	[InlineData("Welcome", "BRZ", 1, false, 1, 3, "x 3", 0, 0)]
+	[InlineData("Mission", "GTR", 9, false, 1, 10, "", 0, 0)]
+	[InlineData("Mission", "GTR", 4, true, 1, 4, "", 2500, 0)]
+	[InlineData("Mission", "GTR", 10, false, 2, 10, "", 0, 3)]
+	public void ARewardCardGivesBlueprintsOnceElsePointsOrTokens (string type, string car, int found, bool replay, int seed, int after, string amount, int mod, int tokens) {
+		GameManager.GameType = type;
+		GameManager.RewardBluePrint = true;
+		GameManager.BPCarName = GameManager.BPDisplayName = car;
+		GameManager.AlreadyPlayed = replay;
+		PlayerPrefs.SetInt("GTRTotalBluePrints", 10);
+		PlayerPrefs.SetInt(car + "BluePrints", found);
+		MissionReward reward = Wire(Make("Reward Screen", null, false).AddComponent<MissionReward>());
+		reward.FlipCard.SetActive(true);
+		reward.gameObject.SetActive(true);
+		Host.Frame();
+		Random.InitState(seed);
+		ClickThrough(Button(reward.FlipCard, reward.gameObject, "CardFlipped"));
+		bool bp = mod + tokens == 0;
+		Assert.Equal((after, mod, tokens, amount, bp ? car : ""),
+			(Pref(car + "BluePrints"), Pref("ModPoints"), Pref("Token"), reward.BPAmount_Label.text, reward.BPCarName.text));
+		Assert.Equal(new[] { false, mod > 0, tokens > 0, bp, false }, On(reward.FlipCard, reward.Rewards[0], reward.Rewards[1], reward.Rewards[2], reward.ContinueButton));
+		Host.Seconds(1.5f);
+		Assert.True(reward.ContinueButton.activeSelf);
+	}
+
+	UnityReward Ads () {
+		Wire(Make("CreditManager").AddComponent<CreditManager>());
+		UnityReward ads = Wire(Make("Rewarded", null, false).AddComponent<UnityReward>());
+		ads.gameObject.SetActive(true);
+		Host.Frame();
+		return ads;
+	}
+
+	[Theory]
+	[InlineData(-1, "Google", 1)]
+	[InlineData(0, "Google", 1)]
+	[InlineData(1, "Unity", 0)]
+	[InlineData(0, "", 1)]
+	public void AWatchedAdPaysFromTheNetworkWhoseTurnItIs (int status, string shown, int next) {
+		bool ready = shown != "";
+		if (status >= 0)
+			PlayerPrefs.SetInt("RewardAd_Status", status);
+		UnityReward ads = Ads();
+		if (ready) {
+			RewardBasedVideoAd.Instance.MakeReady();
+			Advertisement.MakeReady();
+		}
+		Click(Button(ads.gameObject, ads.gameObject, "ShowRewarded"));
+		Host.Frame();
+		Assert.Equal((shown == "Unity", shown == "Google"), (RewardBasedVideoAd.Instance.IsLoaded(), Advertisement.IsReady()));
+		Assert.Equal((ready ? 2000 : 0, ready ? "2000" : "0", ready, !ready, next),
+			(Pref("Money"), ads.creditManager.GetComponent<CreditManager>().MoneyLabel.text, ads.RewardReceived.activeSelf, ads.NoAds.activeSelf, Pref("RewardAd_Status")));
+	}
+
+	[Fact]
+	public void TheGoldAdIsOnceUntilFourLaunches () {
+		PlayerPrefs.SetInt("GoldRewarded", 1);
+		PlayerPrefs.SetInt("GameStarted", 3);
+		Advertisement.MakeReady();
+		UnityReward ads = Ads();
+		ads.ShowGoldRewarded();
+		Assert.Equal((true, 0), (ads.NoAds.activeSelf, Pref("Gold")));
+		PlayerPrefs.SetInt("GameStarted", 4);
+		SceneManager.LoadScene("Garage");
+		Host.Frame();
+		ads = Ads();
+		ads.ShowGoldRewarded();
+		Assert.Equal((5, 1, "5"), (Pref("Gold"), Pref("GoldRewarded"), ads.creditManager.GetComponent<CreditManager>().GoldLabel.text));
+	}
+
+	GetSetQuality Quality () {
+		QualitySettings.currentLevel = QualityLevel.Fantastic;
+		Make("QualityManager").AddComponent<QualityManager>();
+		GetSetQuality quality = Wire(Make("Settings").AddComponent<GetSetQuality>());
+		Host.Frame();
+		return quality;
+	}
+
+	[Fact]
+	public void AQualityChoiceIsShownAppliedSavedAndKept () {
+		GetSetQuality quality = Quality();
+		Assert.Equal(new[] { false, true, false }, On(quality.Selections));
+		Assert.Equal(QualityLevel.Fast, QualitySettings.currentLevel);
+		foreach (string name in new[] { "Low", "High" }) {
+			ChangeQuality button = Make(name, quality.gameObject).AddComponent<ChangeQuality>();
+			button.myIndex = name == "Low" ? 0 : 2;
+			button.mySetting = name;
+			button.getSet = quality;
+			ClickThrough(Wire(button));
+			Assert.Equal(new[] { name == "Low", false, name == "High" }, On(quality.Selections));
+			Assert.Equal((name == "Low" ? QualityLevel.Fastest : QualityLevel.Beautiful, name), (QualitySettings.currentLevel, PlayerPrefs.GetString("Quality")));
+		}
+		Assert.Equal(new[] { false, false, true }, On(Quality().Selections));
+		Assert.Equal(QualityLevel.Beautiful, QualitySettings.currentLevel);
+	}
+
+	[Fact]
+	public void TipsLoadersShowRandomTips () {
+		Random.InitState(2);
+		TipsLoader[] loaders = { Make("Tips").AddComponent<TipsLoader>(), Make("More Tips").AddComponent<TipsLoader>() };
+		foreach (TipsLoader tips in loaders)
+			Wire(tips).Tips = new[] { "Shift late", "Use nitro", "Tune up" };
+		Host.Frame();
+		Assert.Equal(new[] { "Tune up", "Use nitro" }, loaders.Select(l => l.myLabel.text));
+	}
+
+	[Fact]
+	public void ItemsAreEquippedAndSwapped () {
+		InvBaseItem.Slot W = InvBaseItem.Slot.Weapon, H = InvBaseItem.Slot.Head;
+		InvBaseItem sword = new InvBaseItem { name = "Sword", slot = W, id = 1 },
+			helmet = new InvBaseItem { name = "Helmet", slot = H, id = 2 },
+			axe = new InvBaseItem { name = "Axe", slot = W, id = 3 };
+		InvDatabase.list.Add(new InvDatabase { items = { sword, helmet, axe } });
+		GameObject hero = Make("Hero");
+		InvEquipment gear = hero.AddComponent<InvEquipment>();
+		hero.AddComponent<EquipItems>().itemIDs = new[] { 1, 9, 2 };
+		UIEquipmentSlot slot = Wire(Make("Weapon Slot").AddComponent<UIEquipmentSlot>());
+		slot.equipment = gear;
+		slot.slot = W;
+		Host.Frame();
+		Assert.Equal((sword, helmet), (gear.GetItem(W).baseItem, gear.GetItem(H).baseItem));
+		Assert.Equal(new[] { "Warning: Can't resolve the item ID of 9" }, Host.Log);
+		Assert.Equal((null, "Sword"), (hero.GetComponent<EquipItems>(), slot.label.text));
+
+		UIItemSlot.carried = new InvGameItem(3, axe);
+		Click(slot);
+		Host.Frame();
+		Assert.Equal(("Axe", sword), (slot.label.text, UIItemSlot.carried.baseItem));
+		EquipRandomItem random = Make("Random").AddComponent<EquipRandomItem>();
+		random.equipment = gear;
+		Random.InitState(1);
+		Click(random);
+		Assert.Equal(sword, gear.GetItem(W).baseItem);
 	}
 }

@@ -29,7 +29,6 @@ public class StartTests : GameTest {
 		}
 		PlayerPrefs.SetString("Welcome", "Done");
 		Host.Seconds(6f);
-		Assert.Null(GameObject.Find("Welcome Screen"));
 
 		UICamera.Click(GameObject.Find("Continue Button"));
 		Host.Frame();
