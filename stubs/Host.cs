@@ -94,7 +94,7 @@ namespace UnityEngine
 					b.awoken = true;
 					Call(b, "Awake");
 				}
-				bool shouldLive = go.activeInHierarchy && b.enabled && !b.destroyed && go.components.Contains(b);
+				bool shouldLive = go.activeInHierarchy && b.enabled && !b.destroyed;
 				if (shouldLive && !b.live)
 				{
 					b.live = true;

@@ -39,8 +39,6 @@ namespace UnityEngine
 			Host.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
-
 		public bool activeInHierarchy
 		{
 			get { return !destroyed && activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
@@ -227,11 +225,10 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool mute;
-		public bool isPlaying;
 		/// <summary>Host side: every clip started, by Play or PlayOneShot, in order.</summary>
 		public readonly List<AudioClip> played = new List<AudioClip>();
 
-		public void Play() { isPlaying = true; played.Add(clip); }
+		public void Play() { played.Add(clip); }
 
 		public void PlayOneShot(AudioClip oneShot) { played.Add(oneShot); }
 	}
