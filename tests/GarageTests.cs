@@ -528,4 +528,93 @@ public class GarageTests : GameTest {
 		Assert.Equal(5, Saved("GTRCarStars"));
 		Assert.All(Colors(um.Stars), star => Assert.Equal(Green, star));
 	}
+
+	/// <summary>Job 33: a first run's back button waits for the BRZ; then each press undoes a step.</summary>
+	[Fact]
+	public void BackUndoesEachStepBackToTheMainMenu () {
+		GameObject main = Make("Main Menu", root, false), colors = Make("Colors", root, false);
+		GameObject buttons = Make("Color Buttons", colors), palette = Make("Body Palette", colors, false);
+		main.AddComponent<Animation>().AddClip("MenuIn", 1f);
+		main.AddComponent<AnimSpeed>().AnimName = "MenuIn";
+		MenuManager menus = Make("Menus", root).AddComponent<MenuManager>();
+		menus.backButton = back;
+		menus.MainMenu = back.MainMenu = main;
+		menus.GarageMenu = back.GarageMenu = garage;
+		menus.WelcomeScreen = Make("Welcome", root);
+		menus.ButtonEffect = Effect(root);
+		ShowGarage toGarage = Make("Garage Button", main).AddComponent<ShowGarage>();
+		toGarage.MyMenu = main;
+		toGarage.NextMenu = garage;
+		toGarage.backButton = back;
+		toGarage.carSelect = select;
+		ShowColors paint = Make("Paint Button", customization).AddComponent<ShowColors>();
+		paint.CustomizationMain = back.CustomizationMain = customization;
+		paint.ColorsMain = back.ColorsMain = colors;
+		ShowColorPalette body = Make("Body Button", buttons).AddComponent<ShowColorPalette>();
+		body.ColorPalette = back.BodyPalette = palette;
+		body.ColorButtons = back.ColorButtons = buttons;
+		toGarage.ButtonEffect = paint.ButtonEffect = body.ButtonEffect = Effect(root);
+		paint.backButton = body.backButton = back;
+		back.CarsMain = carsMain;
+		back.carManager = carManager;
+		CarLocked brz = Card("BRZ", 0, 3);
+		garage.SetActive(false);
+		root.SetActive(true);
+		menus.SendMessage("ShowGarage");
+		Host.Seconds(0.2f);
+		Click(back);
+		Assert.True(garage.activeSelf && !main.activeSelf && back.state == myState.atGarage);
+		ClickThrough(brz);
+		reveal.gameObject.SetActive(false);
+		Click(back);
+		Assert.True(carsMain.activeSelf && back.state == myState.atGarage && cam["CamToCar"].speed == -1f);
+		Click(back);
+		Assert.True(main.activeSelf && !garage.activeSelf && back.state == myState.atMain);
+
+		ClickThrough(toGarage);
+		ClickThrough(brz);
+		ClickThrough(paint);
+		ClickThrough(body);
+		Assert.True(palette.activeSelf && !buttons.activeSelf && back.state == myState.atBodyPaint);
+		Click(back);
+		Assert.True(buttons.activeSelf && !palette.activeSelf && back.state == myState.atColorType);
+		Assert.True(cam.IsPlaying("CamToBodyPaint") && cam["CamToBodyPaint"].speed == -1f && cam["CamToBodyPaint"].normalizedTime == 1f);
+		Click(back);
+		Assert.True(customization.activeSelf && !colors.activeSelf && back.state == myState.atCustomizationMain);
+		Click(back);
+		Assert.True(garage.activeSelf && !customization.activeSelf && back.state == myState.atGarage);
+		Assert.Equal(-1f, main.GetComponent<Animation>()["MenuIn"].speed);
+		Click(back);
+		Assert.True(main.activeSelf && !garage.activeSelf && back.state == myState.atMain);
+		Assert.Equal(1f, main.GetComponent<Animation>()["MenuIn"].speed);
+	}
+
+	[Fact]
+	public void ReopenedUpgradesShowAndBuildOnTheSavedStats () {
+		Save("Token", 4);
+		UpgradesManager um = Upgrades();
+		ShowTuning engine = Tuning(um, "Engine");
+		GetUpgradeData panel = engine.myPopUp.GetComponent<GetUpgradeData>();
+		ShowUpgrades open = Make("Upgrades Button", customization).AddComponent<ShowUpgrades>();
+		open.CustomizationMain = back.CustomizationMain = customization;
+		open.UpgradesMain = back.UpgradesMain = um.gameObject;
+		open.ButtonEffect = Effect(customization);
+		open.backButton = back;
+		back.carManager = carManager;
+		carManager.CarIndex = 1;
+		root.SetActive(true);
+		customization.SetActive(true);
+		ClickThrough(open);
+		for (int i = 0; i < 2; i++) {
+			int speed = Saved("GTRTopSpeed");
+			ClickThrough(engine);
+			panel.SendMessage("BuyUpgrade");
+			Assert.Equal(speed + int.Parse(panel.AddLabel.text.Substring(2)), Saved("GTRTopSpeed"));
+			Click(purchaseOk);
+			Click(back);
+			Assert.True(customization.activeSelf && !um.gameObject.activeSelf && back.state == myState.atCustomizationMain);
+			ClickThrough(open);
+			Assert.Equal(Saved("GTRTopSpeed") + " " + Saved("GTRCarPR"), Texts(um.SpeedLabel, um.PRLabel));
+		}
+	}
 }

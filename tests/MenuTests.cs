@@ -175,6 +175,38 @@ public class MenuTests : GameTest {
 		}
 	}
 
+	/// <summary>Back from a screen: the opened one hides, the one before shows, its camera move
+	/// plays backward (the first row: from the garage to the story menu, as FromStory says).</summary>
+	[Theory]
+	[InlineData("atCustomizationMain CustomizationMain CarsMain atGarageFromStory CamToCar")]
+	[InlineData("atStory StoryMenu MainMenu atMain")]
+	[InlineData("atCarSelection SelectionMain StoryMenu atStory")]
+	[InlineData("atHoodMods HoodModsMenu CarModsMenu atCustomizationSub CamToHoodMods")]
+	[InlineData("atUpgradesSub UpgradePopUps UpgradeTiles atUpgrades")]
+	[InlineData("atFlip ShowDropDetails SupplyDrops atBlackMarketSub")]
+	public void BackReturnsFromAScreenToTheOneBefore (string row) {
+		string[] r = row.Split(' ');
+		Animation cam = MainCamera();
+		Wire(back).FromStory = true;
+		Wire(back.blackMarketManager);
+		back.carManager.CarIndex = back.blackMarketManager.SupplyToShow = 1;
+		back.carManager.Cars = new[] { null, Make("GTR", null, false) };
+		back.carManager.Cars[1].AddComponent<CarCustomizationData>().HoodModsMenu = Make("Hood Mods", back.gameObject);
+		GameObject opened = Screen(r[1]), before = Screen(r[2]);
+		opened.SetActive(true);
+		back.state = Enum.Parse<myState>(r[0]);
+		Click(back);
+		Assert.Equal((false, true, r[3]), (opened.activeSelf, before.activeSelf, back.state.ToString()));
+		Assert.True(r.Length < 5 || cam.IsPlaying(r[4]) && cam[r[4]].speed == -1f);
+		Assert.Equal(r[3] == "atStory", back.carSelect.isClickable);
+	}
+
+	GameObject Screen (string name) {
+		object o = new object[] { back, back.blackMarketManager, back.carManager.Cars[1].GetComponent<CarCustomizationData>() }
+			.Select(c => c.GetType().GetField(name)?.GetValue(c)).First(v => v != null);
+		return o as GameObject ?? (o as GameObject[])?[1] ?? ((Component)o).gameObject;
+	}
+
 	[Fact]
 	public void CloseButtonsCloseOrQuit () {
 		CloseButton close = Make("Close").AddComponent<CloseButton>(), quit = Make("Quit").AddComponent<CloseButton>();

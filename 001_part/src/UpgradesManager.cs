@@ -87,11 +87,12 @@ public class UpgradesManager : MonoBehaviour{
 		
 		CarName = carCustomization.CarName;
 		CarDisplayName = carCustomization.DisplayName;
-		CarPR = carLocked.CarPR;
-		CarStars = carLocked.CarStars;
-		TopSpeed = carLocked.CarTopSpeed;
-		Accel = carLocked.CarAccel;
-		Nitro = carLocked.CarNitro;
+		// The saved stats win over the card's, which are only read when the garage list shows.
+		CarPR = PlayerPrefs.GetInt(CarName+"CarPR", carLocked.CarPR);
+		CarStars = PlayerPrefs.GetInt(CarName+"CarStars", carLocked.CarStars);
+		TopSpeed = PlayerPrefs.GetInt(CarName+"TopSpeed", carLocked.CarTopSpeed);
+		Accel = PlayerPrefs.GetInt(CarName+"Accel", carLocked.CarAccel);
+		Nitro = PlayerPrefs.GetInt(CarName+"Nitro", carLocked.CarNitro);
 
 		// Missing star keys are seeded with the field's current value, which is 0 on first run but
 		// whatever an earlier car left on later runs.
