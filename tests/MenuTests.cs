@@ -409,6 +409,76 @@ public class MenuTests : GameTest {
 		Assert.Equal("NightTrack", SceneManager.GetActiveScene().name);
 	}
 
+	/// <summary>The story menu holding mission 7, a time trial on NightTrack, with the race details and their race button.</summary>
+	StoryMission Mission7 () {
+		GameObject root = Make("Garage", null, false), story = Make("Story", root);
+		StoryMission m = Make("Mission 7", story, false).AddComponent<StoryMission>();
+		story.AddComponent<MissionManager>().MissionInUse = new[] { m.gameObject };
+		m.RaceDetails = Wire(Make("Race Details", root, false).AddComponent<GetDetails>()).gameObject;
+		m.LevelButton = Make("Level Button", m.RaceDetails).AddComponent<SendLevelName>();
+		m.LevelName = "NightTrack";
+		m.GameType = "TimeTrial";
+		(m.RaceTitle, m.RaceDetail, m.MissionIndex, m.MissionName) = ("NIGHT RUN", "BEAT THE CLOCK", 7, "Mission 7");
+		(m.myBonus, m.isGold, m.MissionTime, m.MissionTimeLabel) = (1500, true, 20000, "00:20:00");
+		Wire(m);
+		root.SetActive(true);
+		return m;
+	}
+
+	/// <summary>The level: the player's two cars under a CarActivator, a running timer, the score and the finish line.</summary>
+	FInishLine Trial () {
+		GameObject root = Make("NightTrack", null, false), cars = Make("Player Cars", root), cam = Make("Main Camera", root);
+		cars.AddComponent<CarActivator>().Cars = new[] { "BRZ", "GTR" }.Select(name => {
+			GameObject car = Make(name, cars, false);
+			car.tag = "Player";
+			car.AddComponent<RCC_CarControllerV3>();
+			car.AddComponent<CarResetAndWrongWay>().enabled = false;
+			return car;
+		}).ToArray();
+		cam.AddComponent<RCC_Camera>();
+		cam.AddComponent<AudioSource>();
+		FInishLine finish = Make("Finish Line", root).AddComponent<FInishLine>();
+		(finish.MainCam, finish.audioSource) = (cam, finish.gameObject.AddComponent<AudioSource>());
+		finish.scoreManager = Make("Score", root).AddComponent<ScoreManager>();
+		finish.scoreManager.GoldAmount = 5;
+		finish.TimerObj = Label("Timer", root).gameObject.AddComponent<RaceTimer>();
+		finish.TimerObj.myTimerLabel = finish.TimerObj.GetComponent<UILabel>();
+		Wire(finish).TimerObj.StartNow();
+		root.SetActive(true);
+		return finish;
+	}
+
+	[Fact]
+	public void AStoryMissionSetsUpItsRaceAndAReplayPaysNoGoldNorAdvances () {
+		PlayerPrefs.SetInt("CurrentMission", 7);
+		PlayerPrefs.SetInt("SelectedIndex", 1);
+		StoryMission mission = null;
+		FInishLine finish = null;
+		SceneManager.sceneLoaded += (scene, mode) => {
+			if (scene.name == "Garage")
+				mission = Mission7();
+			else if (scene.name == "NightTrack")
+				finish = Trial();
+		};
+		for (int round = 1; round <= 2; round++) {
+			SceneManager.LoadScene("Garage");
+			Host.Frame();
+			ClickThrough(mission);
+			GetDetails details = mission.RaceDetails.GetComponent<GetDetails>();
+			Assert.Equal(("NIGHT RUN", "BEAT THE CLOCK"), (details.TitleLabel.text, details.DetailLabel.text));
+			Click(mission.LevelButton);
+			Host.Frames(2);
+			Assert.Equal("NightTrack", SceneManager.GetActiveScene().name);
+			Host.Seconds(4.1f);
+			BoxCollider crossed = Make("Player Trigger").AddComponent<BoxCollider>();
+			crossed.tag = "PlayerCar";
+			finish.SendMessage("OnTriggerEnter", crossed);
+			finish.SendMessage("SaveScore");
+			Assert.Equal(("GTR", "00:20:00", "SUCCESS", 8, 5, 1500 * round),
+				(finish.PlayerCar.name, finish.MissionTimeLabel.text, finish.FinishTitle.text, Pref("CurrentMission"), Pref("Gold"), Pref("Money")));
+		}
+	}
+
 	[Theory]
 	[InlineData(5, 0, true)]
 	[InlineData(6, 1, false)]
