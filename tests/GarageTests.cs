@@ -321,6 +321,7 @@ public class GarageTests : GameTest {
 		ApplyPaint apply = Make("Apply", palette, false).AddComponent<ApplyPaint>();
 		apply.carManager = carManager;
 		apply.isRim = rim;
+		apply.ColorPalette = palette;
 		return apply;
 	}
 
@@ -344,9 +345,9 @@ public class GarageTests : GameTest {
 		Assert.Equal(1, Saved("BRZBodyPaintIndex"));
 		Click(apply);
 		Assert.Equal(new[] { 2, 1 }, new[] { Saved("BRZBodyPaintIndex"), Saved("BRZBodyMatte") });
-		body.SetActive(false);
-		body.SetActive(true);
+		// The palette shows anew: the applied swatch is marked and Apply goes.
 		Assert.Equal("OWNED APPLIED", Texts(blue.myLabel, green.myLabel));
+		Assert.False(apply.gameObject.activeSelf);
 
 		rims.SetActive(true);
 		Click(rim);

@@ -273,7 +273,8 @@ public class MenuTests : GameTest {
 	[Fact]
 	public void ARareCratePaysOnAFlippedCardAndLocksTheRest () {
 		PlayerPrefs.SetInt("Gold", 25);
-		BlackMarketManager market = Market(4);
+		BlackMarketManager market = Market(9);
+		market.BPAmount_Label[0].text = "x 2";
 		ShowSupplyDrop crate = Make("Rare Crate").AddComponent<ShowSupplyDrop>();
 		crate.NextMenu = market.gameObject;
 		crate.blackMarketManager = market;
@@ -289,7 +290,8 @@ public class MenuTests : GameTest {
 
 		ClickThrough(market.RareFlipCards[0].transform);
 		Assert.Equal(new[] { false, true }, On(market.RareFlipCards[0], market.RareSupply[0]));
-		Assert.Equal(("BLUE PRINTS", "GTR", "x 1", 5),
+		// The one blueprint left is given, and the label says so, not what the last crate gave.
+		Assert.Equal(("BLUE PRINTS", "GTR", "x 1", 10),
 			(market.RareCardSetup[0].Title.text, market.RareCardSetup[0].Details.text, market.BPAmount_Label[0].text, Pref("GTRBluePrints")));
 		ClickThrough(market.RareFlipCards[1].transform);
 		Assert.Equal(new[] { true, false }, On(market.RareFlipCards[1], market.RareSupply[1]));

@@ -266,7 +266,7 @@ public class BlackMarketManager : MonoBehaviour {
 				 	 	CurrentBluePrints += RandomBluePrints;
 				 	 	BPAmount_Label[card].text = "x " + RandomBluePrints;
 				 	 }
-				 	 else CurrentBluePrints++;
+				 	 else { CurrentBluePrints++; BPAmount_Label[card].text = "x 1"; }
 				 	 
 				 	 PlayerPrefs.SetInt(CarNames[randomCar] + "BluePrints", CurrentBluePrints);
 				 	 
