@@ -35,7 +35,6 @@ public class BackButton : MonoBehaviour {
 	public void OnClick () {
 		if (!Clickable)
 			return;
-		CarCustomizationData car = carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>();
 		switch (state) {
 		case myState.atGarage: Return(GarageMenu, MainMenu, myState.atMain); break;
 		case myState.atStory: Return(StoryMenu, MainMenu, myState.atMain); break;
@@ -53,13 +52,13 @@ public class BackButton : MonoBehaviour {
 		case myState.atUpgrades: Return(UpgradesMain, CustomizationMain, myState.atCustomizationMain); Reverse("CamToUpgrades"); break;
 		case myState.atRimPaint: Return(RimPalette, ColorButtons, myState.atColorType); Reverse("CamToRimPaint"); break;
 		case myState.atBodyPaint: Return(BodyPalette, ColorButtons, myState.atColorType); Reverse("CamToBodyPaint"); break;
-		case myState.atRimMods: Mods(car.RimModsMenu, "CamToRimMods"); break;
-		case myState.atHoodMods: Mods(car.HoodModsMenu, "CamToHoodMods"); break;
-		case myState.atHeadlightMods: Mods(car.HeadlightModsMenu, "CamToHeadlightMods"); break;
-		case myState.atScoopMods: Mods(car.ScoopModsMenu, "CamToScoopMods"); break;
-		case myState.atSpoilerMods: Mods(car.SpoilerModsMenu, "CamToSpoilerMods"); break;
-		case myState.atRSpoilerMods: Mods(car.RSpoilerModsMenu, "CamToRSpoilerMods"); break;
-		case myState.atBodyKitMods: Mods(car.BodyKitModsMenu, "CamToBodyKitMods"); break;
+		case myState.atRimMods: Mods(Car().RimModsMenu, "CamToRimMods"); break;
+		case myState.atHoodMods: Mods(Car().HoodModsMenu, "CamToHoodMods"); break;
+		case myState.atHeadlightMods: Mods(Car().HeadlightModsMenu, "CamToHeadlightMods"); break;
+		case myState.atScoopMods: Mods(Car().ScoopModsMenu, "CamToScoopMods"); break;
+		case myState.atSpoilerMods: Mods(Car().SpoilerModsMenu, "CamToSpoilerMods"); break;
+		case myState.atRSpoilerMods: Mods(Car().RSpoilerModsMenu, "CamToRSpoilerMods"); break;
+		case myState.atBodyKitMods: Mods(Car().BodyKitModsMenu, "CamToBodyKitMods"); break;
 		case myState.atUpgradesSub:
 			for (int i = 0; i < UpgradePopUps.Length; i++)
 				UpgradePopUps[i].SetActive(false);
@@ -79,6 +78,11 @@ public class BackButton : MonoBehaviour {
 		before.SetActive(false);
 		before.SetActive(true);
 		state = beforeState;
+	}
+
+	// The current car's customization, which holds its parts lists.
+	CarCustomizationData Car () {
+		return carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>();
 	}
 
 	void Mods (GameObject list, string clip) {
