@@ -575,8 +575,14 @@ public class GarageTests : GameTest {
 		ClickThrough(toGarage);
 		ClickThrough(brz);
 		ClickThrough(paint);
+		ShowPaint blue = Swatch(palette, 1, false, ApplyButton(palette, false)), green = Swatch(palette, 2, true, blue.ApplyButton.GetComponent<ApplyPaint>());
 		ClickThrough(body);
 		Assert.True(palette.activeSelf && !buttons.activeSelf && back.state == myState.atBodyPaint);
+		// An unapplied preview goes with the palette: the car shows its saved paint again.
+		Click(green);
+		Click(back);
+		ClickThrough(body);
+		Assert.Equal((Blue, "APPLIED OWNED"), (Data(0).BodyMaterial.color, Texts(blue.myLabel, green.myLabel)));
 		Click(back);
 		Assert.True(buttons.activeSelf && !palette.activeSelf && back.state == myState.atColorType);
 		Assert.True(cam.IsPlaying("CamToBodyPaint") && cam["CamToBodyPaint"].speed == -1f && cam["CamToBodyPaint"].normalizedTime == 1f);

@@ -182,6 +182,7 @@ public class MenuTests : GameTest {
 	[InlineData("atStory StoryMenu MainMenu atMain")]
 	[InlineData("atCarSelection SelectionMain StoryMenu atStory")]
 	[InlineData("atHoodMods HoodModsMenu CarModsMenu atCustomizationSub CamToHoodMods")]
+	[InlineData("atCustomizationSub CustomizationSub CustomizationMain atCustomizationMain CamToMods")]
 	[InlineData("atUpgradesSub UpgradePopUps UpgradeTiles atUpgrades")]
 	[InlineData("atFlip ShowDropDetails SupplyDrops atBlackMarketSub")]
 	public void BackReturnsFromAScreenToTheOneBefore (string row) {
@@ -190,8 +191,11 @@ public class MenuTests : GameTest {
 		Wire(back).FromStory = true;
 		Wire(back.blackMarketManager);
 		back.carManager.CarIndex = back.blackMarketManager.SupplyToShow = 1;
-		back.carManager.Cars = new[] { null, Make("GTR", null, false) };
-		back.carManager.Cars[1].AddComponent<CarCustomizationData>().HoodModsMenu = Make("Hood Mods", back.gameObject);
+		back.carManager.Cars = new[] { Make("BRZ", null, false), Make("GTR", null, false) };
+		CarCustomizationData gtr = back.carManager.Cars[1].AddComponent<CarCustomizationData>();
+		gtr.HoodModsMenu = Make("Hood Mods", back.gameObject);
+		gtr.enabled = false;
+		back.CarModsMenu[1].SetActive(true);
 		GameObject opened = Screen(r[1]), before = Screen(r[2]);
 		opened.SetActive(true);
 		back.state = Enum.Parse<myState>(r[0]);
@@ -199,6 +203,8 @@ public class MenuTests : GameTest {
 		Assert.Equal((false, true, r[3]), (opened.activeSelf, before.activeSelf, back.state.ToString()));
 		Assert.True(r.Length < 5 || cam.IsPlaying(r[4]) && cam[r[4]].speed == -1f);
 		Assert.Equal(r[3] == "atStory", back.carSelect.isClickable);
+		// Leaving a parts list shows the car anew, so it drops a preview; leaving the mods hides the car's mods menu.
+		Assert.Equal((r[0] != "atCustomizationSub", r[0].EndsWith("Mods")), (back.CarModsMenu[1].activeSelf, back.carManager.Cars[1].activeSelf));
 	}
 
 	GameObject Screen (string name) {

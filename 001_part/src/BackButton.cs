@@ -4,6 +4,7 @@ using UnityEngine;
 /// Where the player is in the garage menus; Clickable is false while a first run must not go back.
 /// A press undoes the step that set the state: the menu it opened hides, the one it hid or
 /// animated out comes back, its camera move plays backward and the state becomes the one before.
+/// Leaving a palette or parts list unapplied shows the car anew, so it reads its saved look.
 /// </summary>
 [System.Serializable]
 public class BackButton : MonoBehaviour {
@@ -48,10 +49,14 @@ public class BackButton : MonoBehaviour {
 			Reverse("CamToCar");
 			break;
 		case myState.atColorType: Return(ColorsMain, CustomizationMain, myState.atCustomizationMain); Reverse("CamToPaint"); break;
-		case myState.atCustomizationSub: Return(CustomizationSub, CustomizationMain, myState.atCustomizationMain); Reverse("CamToMods"); break;
+		case myState.atCustomizationSub:
+			CarModsMenu[carManager.CarIndex].SetActive(false);
+			Return(CustomizationSub, CustomizationMain, myState.atCustomizationMain);
+			Reverse("CamToMods");
+			break;
 		case myState.atUpgrades: Return(UpgradesMain, CustomizationMain, myState.atCustomizationMain); Reverse("CamToUpgrades"); break;
-		case myState.atRimPaint: Return(RimPalette, ColorButtons, myState.atColorType); Reverse("CamToRimPaint"); break;
-		case myState.atBodyPaint: Return(BodyPalette, ColorButtons, myState.atColorType); Reverse("CamToBodyPaint"); break;
+		case myState.atRimPaint: Return(RimPalette, ColorButtons, myState.atColorType); Reverse("CamToRimPaint"); carManager.ShowCar(); break;
+		case myState.atBodyPaint: Return(BodyPalette, ColorButtons, myState.atColorType); Reverse("CamToBodyPaint"); carManager.ShowCar(); break;
 		case myState.atRimMods: Mods(Car().RimModsMenu, "CamToRimMods"); break;
 		case myState.atHoodMods: Mods(Car().HoodModsMenu, "CamToHoodMods"); break;
 		case myState.atHeadlightMods: Mods(Car().HeadlightModsMenu, "CamToHeadlightMods"); break;
@@ -88,6 +93,7 @@ public class BackButton : MonoBehaviour {
 	void Mods (GameObject list, string clip) {
 		Return(list, CarModsMenu[carManager.CarIndex], myState.atCustomizationSub);
 		Reverse(clip);
+		carManager.ShowCar();
 	}
 
 	// Plays a camera move backward from its end.
