@@ -575,7 +575,8 @@ public class GarageTests : GameTest {
 		ClickThrough(toGarage);
 		ClickThrough(brz);
 		ClickThrough(paint);
-		ShowPaint blue = Swatch(palette, 1, false, ApplyButton(palette, false)), green = Swatch(palette, 2, true, blue.ApplyButton.GetComponent<ApplyPaint>());
+		ApplyPaint apply = ApplyButton(palette, false);
+		ShowPaint blue = Swatch(palette, 1, false, apply), green = Swatch(palette, 2, true, apply);
 		ClickThrough(body);
 		Assert.True(palette.activeSelf && !buttons.activeSelf && back.state == myState.atBodyPaint);
 		// An unapplied preview goes with the palette: the car shows its saved paint again.
