@@ -267,7 +267,7 @@ public class StreetRaceTests : GameTest {
 		r.Enemy.transform.rotation = Quaternion.Euler(180f, 0f, 0f);
 		Host.Seconds(1.04f);
 		Assert.True(Vector3.Angle(r.Enemy.transform.up, Vector3.up) < 1f);
-		Assert.Equal("00:01:00", r.Timer.myTimerLabel.text);
+		Assert.Equal("00:01:0", r.Timer.myTimerLabel.text);
 		Assert.InRange(r.Nos.fillAmount, 0.052f, 0.054f);
 	}
 
@@ -275,23 +275,25 @@ public class StreetRaceTests : GameTest {
 	public void TimerCountsFromTheStartAndTheFinishKeepsTheMissionTime () {
 		Race r = Started("Mission");
 		Host.Frames(3268);
-		Assert.Equal("01:05:03", r.Timer.myTimerLabel.text);
+		Assert.Equal("01:05:3", r.Timer.myTimerLabel.text);
 		r.Finish.SendMessage("OnTriggerEnter", r.PlayerTrigger);
 		Host.Seconds(1f);
-		Assert.Equal("01:05:03", r.Timer.myTimerLabel.text);
+		Assert.Equal("01:05:3", r.Timer.myTimerLabel.text);
 		Assert.InRange(PlayerPrefs.GetInt("MissionTime"), 65350, 65370);
 	}
 
-	[Fact]
-	public void StopTimerKeepsTheBestMissionTime () {
-		GameManager.GameType = "Mission";
+	[Theory]
+	[InlineData("Mission", "MissionTime")]
+	[InlineData("TimeTrial", "TrialTime")]
+	public void StopTimerKeepsTheBestTime (string gameType, string key) {
+		GameManager.GameType = gameType;
 		RaceTimer timer = Label("Timer").gameObject.AddComponent<RaceTimer>();
 		timer.myTimerLabel = timer.GetComponent<UILabel>();
 		foreach (var (seconds, best) in new[] { (2f, 2f), (3f, 2f), (1f, 1f) }) {
 			timer.StartNow();
 			Host.Seconds(seconds);
 			timer.StopTimer();
-			Assert.InRange(PlayerPrefs.GetInt("MissionTime"), best * 1000 - 30, best * 1000);
+			Assert.InRange(PlayerPrefs.GetInt(key), best * 1000 - 30, best * 1000);
 		}
 	}
 

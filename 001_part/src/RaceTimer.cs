@@ -41,11 +41,9 @@ public class RaceTimer : MonoBehaviour
 			timecount = Time.time - starttime;
 			min = (int)Mathf.Floor(timecount / 60f);
 			sec = (int)(timecount % 60f);
-			// This is tenths of a second (0 to 9), yet the format pads it to two digits, e.g.
-			// "01:15:04".
 			fraction = (int)(timecount * 10f % 10f);
 			TimeMiliSec = (int)(timecount * 1000f);
-			timeCounter = $"{min:00}:{sec:00}:{fraction:00}";
+			timeCounter = $"{min:00}:{sec:00}:{fraction}";
 			myTimerLabel.text = timeCounter;
 		}
 	}
@@ -72,13 +70,8 @@ public class RaceTimer : MonoBehaviour
 		}
 		else
 		{
-			// Both branches store the time just run, so TrialTime is always overwritten.
 			int trialTime = PlayerPrefs.GetInt("TrialTime");
-			if (TimeMiliSec < trialTime)
-			{
-				PlayerPrefs.SetInt("TrialTime", TimeMiliSec);
-			}
-			else
+			if (!PlayerPrefs.HasKey("TrialTime") || TimeMiliSec < trialTime)
 			{
 				PlayerPrefs.SetInt("TrialTime", TimeMiliSec);
 			}
