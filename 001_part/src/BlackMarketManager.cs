@@ -199,7 +199,7 @@ public class BlackMarketManager : MonoBehaviour {
 				PurchasePopUp.SetActive(true);
 				SupplyDrops[1].SetActive(false);
 				
-				for(int i=0; i<Supply.Length; i++) {
+				for(int i=0; i<RareSupply.Length; i++) {
 					RareSupply[i].SetActive(false);
 					RareFlipCards[i].SetActive(true);
 				}
