@@ -44,10 +44,9 @@ public class CarResetAndWrongWay : MonoBehaviour{
     
     public virtual void GetWaypoints (){
 		var transforms = waypointContainer.GetComponentsInChildren<Transform>();
-        // GetComponentsInChildren includes the container itself, so the array is packed with only
-        // the children. Its last slot keeps its old entry, which is one of the children, so the
-        // final waypoint appears twice.
-        waypoints = waypointContainer.GetComponentsInChildren<Transform>();
+        // GetComponentsInChildren includes the container itself, so the array holds one slot fewer
+        // and is packed with only the children.
+        waypoints = new Transform[transforms.Length - 1];
         int j = 0;
         foreach (Transform t in transforms){
             if (t != waypointContainer.transform){
