@@ -76,10 +76,11 @@ public class SelectCar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Uses the index cached in OnEnable, not the one saved by a later selection.
+	/// Reads the saved index, so a car selected after OnEnable shows its own rating.
 	/// </summary>
 	public void UpgradePR()
 	{
+		SelectedIndex = PlayerPrefs.GetInt("SelectedIndex");
 		CarPR = PlayerPrefs.GetInt(RuntimeServices.op_Addition(CarName[SelectedIndex], "CarPR"));
 		PRLabel.text = CarPR.ToString();
 	}
