@@ -197,6 +197,20 @@ namespace UnityEngine
 				if (c.routine == routine) c.done = true;
 		}
 
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name)
+		{
+			IEnumerator routine = (IEnumerator)Find(owner.GetType(), name, false).Invoke(owner, null);
+			Coroutine c = StartCoroutine(owner, routine);
+			if (c != null) c.name = name;
+			return c;
+		}
+
+		internal static void StopCoroutine(MonoBehaviour owner, string name)
+		{
+			foreach (Coroutine c in coroutines)
+				if (c.owner == owner && c.name == name) c.done = true;
+		}
+
 		static void StopAll(Behaviour owner)
 		{
 			foreach (Coroutine c in coroutines)

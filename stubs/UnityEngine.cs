@@ -183,6 +183,12 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
 
 		public void StopCoroutine(IEnumerator routine) { Host.StopCoroutine(routine); }
+
+		/// <summary>Starts the method of that name; only this form can be stopped by name.</summary>
+		public Coroutine StartCoroutine(string methodName) { return Host.StartCoroutine(this, methodName); }
+
+		/// <summary>Stops every coroutine this behaviour started under that name.</summary>
+		public void StopCoroutine(string methodName) { Host.StopCoroutine(this, methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -197,6 +203,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string name;
 		internal int yieldFrame;
 		internal double resumeAt;
 		internal bool done;

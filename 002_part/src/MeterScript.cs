@@ -89,7 +89,7 @@ public class MeterScript : MonoBehaviour {
           // bounces at the limit instead of holding there.
           if ((GasFill.fillAmount > 0.786f && GasFill.fillAmount < 0.79f && padelShift)) {
             isTriggered = true;
-            StartCoroutine(Triggered());
+            StartCoroutine("Triggered");
           }
 
           RPMNeedleRotation += MeterStartSpeed * Time.deltaTime;
@@ -135,7 +135,7 @@ public class MeterScript : MonoBehaviour {
         if (GasFill.fillAmount < 0.79f) {
           if ((GasFill.fillAmount > 0.786f && GasFill.fillAmount < 0.79f && !RaceEnded)) {
             isTriggered = true;
-            StartCoroutine(Triggered());
+            StartCoroutine("Triggered");
           }
 
           RPMNeedleRotation += MeterSpeed * Time.deltaTime;
@@ -177,7 +177,7 @@ public class MeterScript : MonoBehaviour {
     currentGear = 1;
     Launch_Zone.SetActive(false);
     End_Zone.SetActive(true);
-    StopCoroutine(Triggered());
+    StopCoroutine("Triggered");
     isTriggered = false;
     isAccel = false;
     launched = true;
@@ -340,6 +340,6 @@ public class MeterScript : MonoBehaviour {
   }
 
   public void RaceEnd() {
-    StopCoroutine(Triggered());
+    StopCoroutine("Triggered");
   }
 }
