@@ -206,7 +206,7 @@ public class FF_DragAIController : MonoBehaviour {
 	{
 		changingGear = true;
 		wheelSpeed = 8;
-		if (currentgear > 1) {
+		if (currentgear > 0) {
 			Anim.GetComponent<Animation> () ["CarShift"].speed = 4.5f;
 			Anim.GetComponent<Animation> ().Play ("CarShift");
 		}

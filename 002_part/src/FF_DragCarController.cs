@@ -254,7 +254,7 @@ public class FF_DragCarController : MonoBehaviour {
 	{
 		changingGear = true;
 		wheelSpeed = 8;
-		if (currentgear > 1) {
+		if (currentgear > 0) {
 			Anim.GetComponent<Animation> () ["CarShift"].speed = 4.5f;
 			Anim.GetComponent<Animation> ().Play ("CarShift");
 		}
