@@ -61,6 +61,7 @@ public class UnityReward : MonoBehaviour {
     if (PlayerPrefs.HasKey("RewardAd_Status")) {
       if (PlayerPrefs.GetInt("RewardAd_Status") == 0) {
         if (this.rewardBasedVideoAd.IsLoaded()) {
+          rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
           rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
           isGold = false;
           this.rewardBasedVideoAd.Show();
@@ -86,6 +87,7 @@ public class UnityReward : MonoBehaviour {
                         };
           Advertisement.Show(placementId, options);
         } else if (this.rewardBasedVideoAd.IsLoaded()) {
+          rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
           rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
           isGold = false;
           this.rewardBasedVideoAd.Show();
@@ -98,6 +100,7 @@ public class UnityReward : MonoBehaviour {
     } else {
       // With no stored status, only Google is tried and NoAds is never shown.
       if (this.rewardBasedVideoAd.IsLoaded()) {
+        rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
         rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
         isGold = false;
         this.rewardBasedVideoAd.Show();
@@ -112,6 +115,7 @@ public class UnityReward : MonoBehaviour {
       // A GoldRewarded value of 1 blocks further gold ads. It is set only when an ad was shown.
       if (PlayerPrefs.GetInt("GoldRewarded") == 0) {
         if (this.rewardBasedVideoAd.IsLoaded()) {
+          rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
           rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
           isGold = true;
           this.rewardBasedVideoAd.Show();
@@ -135,6 +139,7 @@ public class UnityReward : MonoBehaviour {
       }
     } else {
       if (this.rewardBasedVideoAd.IsLoaded()) {
+        rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
         rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
         isGold = true;
         this.rewardBasedVideoAd.Show();
@@ -187,6 +192,18 @@ public class UnityReward : MonoBehaviour {
   }
 
   public void HandleOnAdLeavingApplication(object sender, EventArgs args) {
+  }
+
+  // The ad object outlives the scene, so its handlers are released with this object.
+  void OnDestroy() {
+    RewardBasedVideoAd rewardBasedVideoAd = RewardBasedVideoAd.Instance;
+    rewardBasedVideoAd.OnAdClosed -= HandleOnAdClosed;
+    rewardBasedVideoAd.OnAdFailedToLoad -= HandleOnAdFailedToLoad;
+    rewardBasedVideoAd.OnAdLeavingApplication -= HandleOnAdLeavingApplication;
+    rewardBasedVideoAd.OnAdLoaded -= HandleOnAdLoaded;
+    rewardBasedVideoAd.OnAdOpening -= HandleOnAdOpening;
+    rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
+    rewardBasedVideoAd.OnAdStarted -= HandleOnAdStarted;
   }
 
 
