@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class RemoveTags : MonoBehaviour
@@ -9,20 +8,11 @@ public class RemoveTags : MonoBehaviour
 
 	public void Start()
 	{
-		Transform transform = base.transform;
-		// Iterates over the direct children of this transform only, through the UnityScript
-		// runtime enumerator, and clears the tag on each one; grandchildren keep their tags.
-		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
-		while (enumerator.MoveNext())
+		// Iterates over the direct children of this transform only and clears the tag on each
+		// one; grandchildren keep their tags.
+		foreach (Transform child in transform)
 		{
-			object obj = enumerator.Current;
-			if (!(obj is Transform))
-			{
-				obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(Transform));
-			}
-			Transform child = (Transform)obj;
 			child.tag = "Untagged";
-			UnityRuntimeServices.Update(enumerator, child);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -49,12 +48,12 @@ public class SelectCar : MonoBehaviour
 	}
 
 	/// <summary>
-	/// carPR arrives boxed from SelectRide.OnClick, and UnboxInt32 expects it to hold an int.
+	/// carPR arrives boxed from SelectRide.OnClick and CarLocked.OnClick and must hold an int.
 	/// </summary>
 	public void GetData(int NameIndex, object carPR)
 	{
 		NameLabel.text = DisplayName[NameIndex];
-		CarPR = RuntimeServices.UnboxInt32(carPR);
+		CarPR = (int)carPR;
 		PRLabel.text = CarPR.ToString();
 	}
 
@@ -70,7 +69,7 @@ public class SelectCar : MonoBehaviour
 			NameLabel.text = DisplayName[SelectedIndex];
 			// The performance rating is stored per car under the key car name + "CarPR", with 0
 			// when the key is missing.
-			CarPR = PlayerPrefs.GetInt(RuntimeServices.op_Addition(CarName[SelectedIndex], "CarPR"));
+			CarPR = PlayerPrefs.GetInt(CarName[SelectedIndex] + "CarPR");
 			PRLabel.text = CarPR.ToString();
 		}
 	}
@@ -81,7 +80,7 @@ public class SelectCar : MonoBehaviour
 	public void UpgradePR()
 	{
 		SelectedIndex = PlayerPrefs.GetInt("SelectedIndex");
-		CarPR = PlayerPrefs.GetInt(RuntimeServices.op_Addition(CarName[SelectedIndex], "CarPR"));
+		CarPR = PlayerPrefs.GetInt(CarName[SelectedIndex] + "CarPR");
 		PRLabel.text = CarPR.ToString();
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -39,7 +38,7 @@ public class SelectRide : MonoBehaviour
 		yield return new WaitForSeconds(0.1f);
 		CurrentIndex = carManager.CarIndex;
 		CarName = carManager.CarNames[CurrentIndex];
-		CarPR = PlayerPrefs.GetInt(RuntimeServices.op_Addition(carManager.CarNames[CurrentIndex], "CarPR"));
+		CarPR = PlayerPrefs.GetInt(carManager.CarNames[CurrentIndex] + "CarPR");
 		// With no saved selection, SelectedIndex stays at its last value (0 at first), so car 0
 		// shows as "Selected".
 		if (PlayerPrefs.HasKey("SelectedIndex"))
@@ -63,7 +62,7 @@ public class SelectRide : MonoBehaviour
 	{
 		CurrentIndex = carManager.CarIndex;
 		CarName = carManager.CarNames[CurrentIndex];
-		CarPR = PlayerPrefs.GetInt(RuntimeServices.op_Addition(carManager.CarNames[CurrentIndex], "CarPR"));
+		CarPR = PlayerPrefs.GetInt(carManager.CarNames[CurrentIndex] + "CarPR");
 		// The top panel is updated before the choice is saved, and the saved index is what
 		// SelectCar reads again in OnEnable.
 		topDetails.GetData(CurrentIndex, CarPR);

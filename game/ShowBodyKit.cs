@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -50,9 +49,9 @@ public class ShowBodyKit : MonoBehaviour
 		SelectedCar = carManager.CarIndex;
 		// Unlock state is kept per car and kit under the key car name + "BodyKit" + index, holding
 		// "Unlocked" or "Locked".
-		if (PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex)))
+		if (PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "BodyKit" + BodyKitIndex))
 		{
-			if (PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex)) == "Unlocked")
+			if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "BodyKit" + BodyKitIndex) == "Unlocked")
 			{
 				// An already applied kit only gets a preview; the apply button is shown only for
 				// kits that are owned but not applied.
@@ -69,7 +68,7 @@ public class ShowBodyKit : MonoBehaviour
 				// Every branch previews the kit on the car, whether it is owned or not.
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowBodyKit(BodyKitIndex);
 			}
-			else if (PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex)) == "Locked")
+			else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "BodyKit" + BodyKitIndex) == "Locked")
 			{
 				ApplyButton.SetActive(value: false);
 				PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitIndex = BodyKitIndex;
@@ -82,7 +81,7 @@ public class ShowBodyKit : MonoBehaviour
 		{
 			// The first time a kit is viewed it is marked "Locked", so later clicks take the
 			// locked branch.
-			PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "BodyKit"), BodyKitIndex), "Locked");
+			PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "BodyKit" + BodyKitIndex, "Locked");
 			PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitIndex = BodyKitIndex;
 			PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitPrice = BodyKitPrice;
 			PurchaseButton.SetActive(value: true);

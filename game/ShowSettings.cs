@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System.Collections;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [System.Serializable]
@@ -39,9 +38,9 @@ public class ShowSpoiler : MonoBehaviour {
         SelectedCar = carManager.CarIndex;
         // The save key is car name, then "Spoiler", then the index, e.g. a car named "GT" and
         // index 2 give "GTSpoiler2"; its value is "Unlocked" or "Locked".
-        if (PlayerPrefs.HasKey(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "Spoiler"), SpoilerIndex)))
+        if (PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Spoiler" + SpoilerIndex))
         {
-            if (PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "Spoiler"), SpoilerIndex)) == "Unlocked")
+            if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Spoiler" + SpoilerIndex) == "Unlocked")
             {
                 // An applied spoiler gets no apply button; otherwise the button is told which
                 // index to apply before it is shown.
@@ -57,7 +56,7 @@ public class ShowSpoiler : MonoBehaviour {
                 // only saved through the apply or purchase button.
                 carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowSpoiler(SpoilerIndex);
             }
-            else if (PlayerPrefs.GetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "Spoiler"), SpoilerIndex)) == "Locked")
+            else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Spoiler" + SpoilerIndex) == "Locked")
             {
                 ApplyButton.SetActive(false);
                 PurchaseButton.GetComponent<PurchaseSpoiler>().SpoilerIndex = SpoilerIndex;
@@ -70,7 +69,7 @@ public class ShowSpoiler : MonoBehaviour {
         {
             // First click on a spoiler with no saved state records it as locked, then offers it
             // for sale at this tile's price.
-            PlayerPrefs.SetString(RuntimeServices.op_Addition(RuntimeServices.op_Addition(carManager.CarNames[SelectedCar], "Spoiler"), SpoilerIndex), "Locked");
+            PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Spoiler" + SpoilerIndex, "Locked");
             PurchaseButton.GetComponent<PurchaseSpoiler>().SpoilerIndex = SpoilerIndex;
             PurchaseButton.GetComponent<PurchaseSpoiler>().SpoilerPrice = SpoilerPrice;
             PurchaseButton.SetActive(true);
