@@ -198,7 +198,4 @@ public class CarLocked : MonoBehaviour{
 				StoryMain.SetActive(true);}
 		}
     }
-    
-    public virtual void Main (){
-    }
 }

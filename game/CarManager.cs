@@ -19,7 +19,4 @@ public class CarManager : MonoBehaviour{
 		for (int i = 0; i < Cars.Length; i++)
 			Cars[i].SetActive(false);
 	}
-    
-    public virtual void Main (){
-    }
 }

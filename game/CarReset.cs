@@ -30,7 +30,4 @@ public class CarReset : MonoBehaviour{
         yield return new WaitForSeconds(10);
         this.GetComponent<UIButton>().isEnabled = true;
     }
-    
-    public virtual void Main (){
-    }
 }

@@ -94,7 +94,4 @@ public class CarResetAndWrongWay : MonoBehaviour{
         yield return new WaitForSeconds(4);
         reset = true;
     }
-    
-    public virtual void Main (){
-    }
 }

@@ -64,7 +64,4 @@ public class CarReveal : MonoBehaviour{
         BlackFade.SetActive(true);
         StartCoroutine(RevealCarNow());
     }
-    
-    public virtual void Main (){
-    }
 }

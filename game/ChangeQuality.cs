@@ -20,7 +20,4 @@ public class ChangeQuality : MonoBehaviour{
         yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length/6);
         getSet.ChangeQuality(myIndex,mySetting);
     }
-    
-    public virtual void Main (){
-    }
 }

@@ -15,7 +15,4 @@ public class CloseButton : MonoBehaviour{
 		else
 			Application.Quit();
     }
-    
-    public virtual void Main (){
-    }
 }

@@ -49,7 +49,4 @@ public class CopsManager : MonoBehaviour{
         this.GetComponent<AudioSource>().PlayOneShot(SecChatter);
         StartCoroutine(notificationManager.CopsAvoided());
     }
-    
-    public virtual void Main (){
-    }
 }

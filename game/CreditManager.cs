@@ -51,7 +51,4 @@ public class CreditManager : MonoBehaviour{
 		}
         UpdateCredits();
     }
-    
-    public virtual void Main (){
-    }
 }

@@ -27,7 +27,4 @@ public class DeliveryDamage : MonoBehaviour{
             StartCoroutine(NotificationManager.ShowDamage((int) (damage)));
         }
     }
-    
-    public virtual void Main (){
-    }
 }

@@ -226,6 +226,4 @@ public class FInishLine : MonoBehaviour {
 			SceneManager.LoadScene("Loading");
 		}
 	}
-	
-	public virtual void Main (){}
 }

@@ -24,10 +24,6 @@ public class ShowHeadlight : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Color OwnedColor;
 
-	public ShowHeadlight()
-	{
-	}
-
 	public virtual void OnEnable()
 	{
 		// Both buttons start hidden on every enable so a button armed for another tile never stays

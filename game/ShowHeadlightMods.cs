@@ -12,10 +12,6 @@ public class ShowHeadlightMods : UnityEngine.MonoBehaviour
 
 	public BackButton backButton;
 
-	public ShowHeadlightMods()
-	{
-	}
-
 	public virtual IEnumerator OnClick()
 	{
 		ButtonEffect.SetActive(true);

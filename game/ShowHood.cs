@@ -24,10 +24,6 @@ public class ShowHood : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Color OwnedColor;
 
-	public ShowHood()
-	{
-	}
-
 	public virtual void OnEnable()
 	{
 		// Buttons are reset on enable so none stays armed from a previously chosen tile.

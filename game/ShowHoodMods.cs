@@ -12,10 +12,6 @@ public class ShowHoodMods : UnityEngine.MonoBehaviour
 
 	public BackButton backButton;
 
-	public ShowHoodMods()
-	{
-	}
-
 	public virtual IEnumerator OnClick()
 	{
 		ButtonEffect.SetActive(true);

@@ -19,10 +19,6 @@ public class ShowNotification : UnityEngine.MonoBehaviour
 
 	public UILabel DamageLabel;
 
-	public ShowNotification()
-	{
-	}
-
 	public virtual IEnumerator CopsAvoided()
 	{
 		yield return new UnityEngine.WaitForSeconds(0.2f);

@@ -21,10 +21,6 @@ public class ShowPaint : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Color OwnedColor;
 
-	public ShowPaint()
-	{
-	}
-
 	/// <summary>
 	/// A swatch counts as applied only when both the colour index and the matte flag match the
 	/// car's saved values.

@@ -22,10 +22,6 @@ public class ShowPalette : UnityEngine.MonoBehaviour
 
 	public UnityEngine.GameObject ApplyButton;
 
-	public ShowPalette()
-	{
-	}
-
 	public virtual void OnClick()
 	{
 		// The other palette is hidden first so only one is shown at a time.

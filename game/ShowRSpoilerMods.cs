@@ -12,10 +12,6 @@ public class ShowRSpoilerMods : UnityEngine.MonoBehaviour
 
 	public BackButton backButton;
 
-	public ShowRSpoilerMods()
-	{
-	}
-
 	public virtual IEnumerator OnClick()
 	{
 		ButtonEffect.SetActive(true);

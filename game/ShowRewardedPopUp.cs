@@ -8,10 +8,6 @@ public class ShowRewardedPopUp : UnityEngine.MonoBehaviour
 
 	public UnityEngine.GameObject ButtonEffect;
 
-	public ShowRewardedPopUp()
-	{
-	}
-
 	public virtual IEnumerator OnClick()
 	{
 		ButtonEffect.SetActive(true);

@@ -12,10 +12,6 @@ public class ShowRimMods : UnityEngine.MonoBehaviour
 
 	public BackButton backButton;
 
-	public ShowRimMods()
-	{
-	}
-
 	public virtual IEnumerator OnClick()
 	{
 		ButtonEffect.SetActive(true);

@@ -23,10 +23,6 @@ public class ShowRims : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Color OwnedColor;
 
-	public ShowRims()
-	{
-	}
-
 	public virtual void OnEnable()
 	{
 		// Hide both buttons on enable so no earlier tile's button lingers.

@@ -23,10 +23,6 @@ public class ShowRoofSpoiler : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Color OwnedColor;
 
-	public ShowRoofSpoiler()
-	{
-	}
-
 	public virtual void OnEnable()
 	{
 		// Both buttons are cleared on enable so a previous tile's choice is not carried over.

@@ -23,10 +23,6 @@ public class ShowScoop : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Color OwnedColor;
 
-	public ShowScoop()
-	{
-	}
-
 	public virtual void OnEnable()
 	{
 		// Reset buttons on enable so no earlier tile's button remains shown.

@@ -12,10 +12,6 @@ public class ShowScoopMods : UnityEngine.MonoBehaviour
 
 	public BackButton backButton;
 
-	public ShowScoopMods()
-	{
-	}
-
 	public virtual IEnumerator OnClick()
 	{
 		ButtonEffect.SetActive(true);

@@ -21,8 +21,4 @@ public class ShowSettings : MonoBehaviour {
             Camera.main.GetComponent<Animation>().Play("CamFOV_Garage");
         NextMenu.SetActive(true);
     }
-
-    public virtual void Main()
-    {
-    }
 }

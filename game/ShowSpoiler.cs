@@ -77,8 +77,4 @@ public class ShowSpoiler : MonoBehaviour {
             carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowSpoiler(SpoilerIndex);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -23,8 +23,4 @@ public class ShowSpoilerMods : MonoBehaviour {
         Camera.main.GetComponent<Animation>().Play("CamToSpoilerMods");
         SpoilerModsMain.SetActive(true);
     }
-
-    public virtual void Main()
-    {
-    }
 }

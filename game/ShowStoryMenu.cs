@@ -24,8 +24,4 @@ public class ShowStoryMenu : MonoBehaviour {
         CarSelection.isClickable = true;
         NextMenu.SetActive(true);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -24,8 +24,4 @@ public class ShowSupplyDrop : MonoBehaviour {
             Camera.main.GetComponent<Animation>().Play("CamFOV_Garage");
         NextMenu.SetActive(true);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -30,8 +30,4 @@ public class ShowTuning : MonoBehaviour {
             TilesMain.SetActive(false);
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -21,8 +21,4 @@ public class ShowUpgrades : MonoBehaviour {
         Camera.main.GetComponent<Animation>().Play("CamToUpgrades");
         UpgradesMain.SetActive(true);
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -58,8 +58,4 @@ public class Splash : MonoBehaviour {
         LoadLevel.LevelName = "Garage";
         SceneManager.LoadScene("Loading");
     }
-
-    public virtual void Main()
-    {
-    }
 }

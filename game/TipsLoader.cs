@@ -13,8 +13,4 @@ public class TipsLoader : MonoBehaviour {
         RandomTip = Random.Range(0, Tips.Length);
         myLabel.text = Tips[RandomTip];
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -250,7 +250,4 @@ public class Starter : MonoBehaviour {
 			leadcheck=false;
 		}
 	}
-	public virtual void Main () {
-		// default function
-	}
 }
