@@ -68,7 +68,7 @@ public class CarResetAndWrongWay : MonoBehaviour{
 		
         // The waypoint counts as reached inside dist (5 by default). myWayPoint keeps counting and
         // is not wrapped with currentWaypoint, so it can feed lap progress.
-        if (!(relativePos.magnitude >= dist))
+        if (relativePos.magnitude < dist)
         {
             currentWaypoint++;
 			myWayPoint++;

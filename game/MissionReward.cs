@@ -72,8 +72,7 @@ public class MissionReward : MonoBehaviour
             else
                 TotalBluePrints = PlayerPrefs.GetInt(CarName + "TotalBluePrints");
             
-            int BluePrintsFound = 0;
-            BluePrintsFound = PlayerPrefs.GetInt(CarName + "BluePrints");
+            int BluePrintsFound = PlayerPrefs.GetInt(CarName + "BluePrints");
             // Blueprints are granted only while some remain; otherwise the coroutine falls back to
             // a normal reward.
             if (BluePrintsFound < TotalBluePrints)

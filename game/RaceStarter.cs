@@ -59,18 +59,18 @@ public class RaceStarter : MonoBehaviour
 			// handed over.
 			if (countDown == 2)
 			{
-				LabelsObjs[countDown].SetActive(value: true);
-				for (int i = 0; i < ((Array)UIContents).Length; i++)
+				LabelsObjs[countDown].SetActive(true);
+				for (int i = 0; i < UIContents.Length; i++)
 				{
-					UIContents[i].SetActive(value: true);
+					UIContents[i].SetActive(true);
 				}
 			}
 			else
 			{
-				LabelsObjs[countDown].SetActive(value: true);
+				LabelsObjs[countDown].SetActive(true);
 			}
 			yield return new WaitForSeconds(1f);
-			LabelsObjs[countDown].SetActive(value: false);
+			LabelsObjs[countDown].SetActive(false);
 			countDown--;
 		}
 		if (GameManager.GameType == "Mission" || GameManager.GameType == "Multiplayer" || GameManager.GameType == "Welcome")
@@ -84,7 +84,6 @@ public class RaceStarter : MonoBehaviour
 		Player.GetComponent<RCC_CarControllerV3>().EnableControls();
 		UITimer.StartNow();
 		StartCoroutine(nosButton.InitRegen());
-		yield break;
 	}
 
 	/// <summary>
@@ -112,15 +111,14 @@ public class RaceStarter : MonoBehaviour
 	public IEnumerator ShowControls()
 	{
 		yield return new WaitForSeconds(0.3f);
-		ControlsMenu.SetActive(value: true);
-		yield break;
+		ControlsMenu.SetActive(true);
 	}
 
 	public IEnumerator ShowInstructionsAndStart(int controltype)
 	{
 		yield return new WaitForSeconds(0.3f);
-		ControlsMenu.SetActive(value: false);
-		InstructionMenu[controltype].SetActive(value: true);
+		ControlsMenu.SetActive(false);
+		InstructionMenu[controltype].SetActive(true);
 		PlayerPrefs.SetString("Controls", controltype == 0 ? "Button" : "Tilt");
 		if (controltype == 0)
 		{
@@ -133,7 +131,6 @@ public class RaceStarter : MonoBehaviour
 			PlayerPrefs.SetString("TiltIntstruction", "Shown");
 		}
 		StartCoroutine(copManager.Chatter());
-		yield break;
 	}
 
 	/// <summary>
@@ -166,9 +163,9 @@ public class RaceStarter : MonoBehaviour
 
 	public void HideInstructions()
 	{
-		for (int i = 0; i < ((Array)InstructionMenu).Length; i++)
+		for (int i = 0; i < InstructionMenu.Length; i++)
 		{
-			InstructionMenu[i].SetActive(value: false);
+			InstructionMenu[i].SetActive(false);
 		}
 		PlayerPrefs.SetString("ControlsShown", "Yes");
 		// Cop chatter is started by ShowInstructionsAndStart before this point, so it is not

@@ -38,12 +38,12 @@ public class SelectCar : MonoBehaviour
 		if (isClickable)
 		{
 			isClickable = false;
-			ButtonEffect.SetActive(value: true);
-			SelectionMain.SetActive(value: true);
+			ButtonEffect.SetActive(true);
+			SelectionMain.SetActive(true);
 			backButton.state = myState.atCarSelection;
 			Camera.main.GetComponent<Animation>().Play("CamFOV_Garage");
-			StoryMain.SetActive(value: false);
-			SelectIcon.SetActive(value: false);
+			StoryMain.SetActive(false);
+			SelectIcon.SetActive(false);
 		}
 	}
 

@@ -48,12 +48,12 @@ public class SelectRide : MonoBehaviour
 		if (SelectedIndex == CurrentIndex)
 		{
 			SelectedLabel.text = "Selected";
-			SelectionSprite.SetActive(value: true);
+			SelectionSprite.SetActive(true);
 		}
 		else
 		{
 			SelectedLabel.text = "Select Car";
-			SelectionSprite.SetActive(value: false);
+			SelectionSprite.SetActive(false);
 		}
 		Debug.Log("pass");
 	}
@@ -68,6 +68,6 @@ public class SelectRide : MonoBehaviour
 		topDetails.GetData(CurrentIndex, CarPR);
 		PlayerPrefs.SetInt("SelectedIndex", CurrentIndex);
 		SelectedLabel.text = "Selected";
-		SelectionSprite.SetActive(value: true);
+		SelectionSprite.SetActive(true);
 	}
 }

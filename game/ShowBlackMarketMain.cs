@@ -17,7 +17,7 @@ public class ShowBlackMarketMain : MonoBehaviour
 
 	public IEnumerator OnClick()
 	{
-		ButtonEffect.SetActive(value: true);
+		ButtonEffect.SetActive(true);
 		// Waits one sixth of the button effect clip so the effect can play before the menus
 		// switch.
 		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
@@ -27,7 +27,6 @@ public class ShowBlackMarketMain : MonoBehaviour
 		{
 			Camera.main.GetComponent<Animation>().Play("CamFOV_Garage");
 		}
-		NextMenu.SetActive(value: true);
-		yield break;
+		NextMenu.SetActive(true);
 	}
 }

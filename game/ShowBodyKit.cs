@@ -26,8 +26,8 @@ public class ShowBodyKit : MonoBehaviour
 
 	public void OnEnable()
 	{
-		PurchaseButton.SetActive(value: false);
-		ApplyButton.SetActive(value: false);
+		PurchaseButton.SetActive(false);
+		ApplyButton.SetActive(false);
 		// The ribbon compares against the kit applied to the current car; OnClick uses the
 		// "APPLIED" label text for this same check.
 		if (carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().SelectedBodyKit == BodyKitIndex)
@@ -44,8 +44,8 @@ public class ShowBodyKit : MonoBehaviour
 
 	public void OnClick()
 	{
-		PurchaseButton.SetActive(value: false);
-		ApplyButton.SetActive(value: false);
+		PurchaseButton.SetActive(false);
+		ApplyButton.SetActive(false);
 		SelectedCar = carManager.CarIndex;
 		// Unlock state is kept per car and kit under the key car name + "BodyKit" + index, holding
 		// "Unlocked" or "Locked".
@@ -55,25 +55,25 @@ public class ShowBodyKit : MonoBehaviour
 			{
 				// An already applied kit only gets a preview; the apply button is shown only for
 				// kits that are owned but not applied.
-				if (!(myLabel.text == "APPLIED"))
+				if (myLabel.text != "APPLIED")
 				{
 					ApplyButton.GetComponent<ApplyBodyKit>().BodyKitIndex = BodyKitIndex;
-					ApplyButton.SetActive(value: true);
+					ApplyButton.SetActive(true);
 				}
 				else
 				{
-					ApplyButton.SetActive(value: false);
+					ApplyButton.SetActive(false);
 				}
-				PurchaseButton.SetActive(value: false);
+				PurchaseButton.SetActive(false);
 				// Every branch previews the kit on the car, whether it is owned or not.
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowBodyKit(BodyKitIndex);
 			}
 			else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "BodyKit" + BodyKitIndex) == "Locked")
 			{
-				ApplyButton.SetActive(value: false);
+				ApplyButton.SetActive(false);
 				PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitIndex = BodyKitIndex;
 				PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitPrice = BodyKitPrice;
-				PurchaseButton.SetActive(value: true);
+				PurchaseButton.SetActive(true);
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowBodyKit(BodyKitIndex);
 			}
 		}
@@ -84,8 +84,8 @@ public class ShowBodyKit : MonoBehaviour
 			PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "BodyKit" + BodyKitIndex, "Locked");
 			PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitIndex = BodyKitIndex;
 			PurchaseButton.GetComponent<PurchaseBodyKit>().BodyKitPrice = BodyKitPrice;
-			PurchaseButton.SetActive(value: true);
-			ApplyButton.SetActive(value: false);
+			PurchaseButton.SetActive(true);
+			ApplyButton.SetActive(false);
 			carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowBodyKit(BodyKitIndex);
 		}
 	}

@@ -15,16 +15,15 @@ public class ShowBodyKitMods : MonoBehaviour
 
 	public IEnumerator OnClick()
 	{
-		ButtonEffect.SetActive(value: true);
+		ButtonEffect.SetActive(true);
 		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
-		ModsMenu.SetActive(value: false);
+		ModsMenu.SetActive(false);
 		backButton.state = myState.atBodyKitMods;
 		// Rewinding to the start and setting forward speed undoes any reverse playback left by the
 		// back button, so the camera move always plays from the beginning.
 		Camera.main.GetComponent<Animation>()["CamToBodyKitMods"].normalizedTime = 0f;
 		Camera.main.GetComponent<Animation>()["CamToBodyKitMods"].speed = 1f;
 		Camera.main.GetComponent<Animation>().Play("CamToBodyKitMods");
-		BodyKitModsMain.SetActive(value: true);
-		yield break;
+		BodyKitModsMain.SetActive(true);
 	}
 }

@@ -21,7 +21,7 @@ public class ShowColorPalette : MonoBehaviour
 	/// </summary>
 	public IEnumerator OnClick()
 	{
-		ButtonEffect.SetActive(value: true);
+		ButtonEffect.SetActive(true);
 		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		if (isRim)
 		{
@@ -37,8 +37,7 @@ public class ShowColorPalette : MonoBehaviour
 			Camera.main.GetComponent<Animation>().Play("CamToBodyPaint");
 			backButton.state = myState.atBodyPaint;
 		}
-		ColorPalette.SetActive(value: true);
-		ColorButtons.SetActive(value: false);
-		yield break;
+		ColorPalette.SetActive(true);
+		ColorButtons.SetActive(false);
 	}
 }

@@ -21,22 +21,21 @@ public class ShowCustomization : MonoBehaviour
 
 	public IEnumerator OnClick()
 	{
-		ButtonEffect.SetActive(value: true);
+		ButtonEffect.SetActive(true);
 		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
-		CustomizationMain.SetActive(value: false);
+		CustomizationMain.SetActive(false);
 		backButton.state = myState.atCustomizationSub;
 		Camera.main.GetComponent<Animation>()["CamToMods"].normalizedTime = 0f;
 		Camera.main.GetComponent<Animation>()["CamToMods"].speed = 1f;
 		Camera.main.GetComponent<Animation>().Play("CamToMods");
 		// Every car is hidden first so that only the car at CarIndex and its mods menu end up
 		// shown; Cars and CarModsMenu must have the same index order.
-		for (int i = 0; i < ((Array)Cars).Length; i++)
+		for (int i = 0; i < Cars.Length; i++)
 		{
-			Cars[i].SetActive(value: false);
+			Cars[i].SetActive(false);
 		}
-		CustomizationSub.SetActive(value: true);
-		Cars[carManager.CarIndex].SetActive(value: true);
-		CarModsMenu[carManager.CarIndex].SetActive(value: true);
-		yield break;
+		CustomizationSub.SetActive(true);
+		Cars[carManager.CarIndex].SetActive(true);
+		CarModsMenu[carManager.CarIndex].SetActive(true);
 	}
 }

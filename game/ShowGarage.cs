@@ -21,7 +21,7 @@ public class ShowGarage : MonoBehaviour
 
 	public IEnumerator OnClick()
 	{
-		ButtonEffect.SetActive(value: true);
+		ButtonEffect.SetActive(true);
 		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		// The back state and FromStory flag are set here so the back button returns to the story
 		// menu or to the main menu.
@@ -42,7 +42,6 @@ public class ShowGarage : MonoBehaviour
 		{
 			Camera.main.GetComponent<Animation>().Play("CamFOV_Garage");
 		}
-		NextMenu.SetActive(value: true);
-		yield break;
+		NextMenu.SetActive(true);
 	}
 }

@@ -23,9 +23,8 @@ public class ShowNotification : UnityEngine.MonoBehaviour
 	{
 		yield return new UnityEngine.WaitForSeconds(0.2f);
 		@base.SetActive(true);
-		int score = default(int);
 		// Integer Range excludes the upper bound, so the bonus is 425 to 544.
-		score = UnityEngine.Random.Range(425, 545);
+		int score = UnityEngine.Random.Range(425, 545);
 		NotifyLabel.text = "Cops Avoided + " + score;
 		scoreManager.AddCops(score);
 		// Pop-up stays 1.5 s; a second call while showing can hide it early when the first one

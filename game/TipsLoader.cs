@@ -7,10 +7,9 @@ public class TipsLoader : MonoBehaviour {
 
     public virtual void Start()
     {
-        int RandomTip = default(int);
         // The int overload excludes the upper bound, so any index up to Length minus one is valid;
         // an empty array throws on the next line.
-        RandomTip = Random.Range(0, Tips.Length);
+        int RandomTip = Random.Range(0, Tips.Length);
         myLabel.text = Tips[RandomTip];
     }
 }

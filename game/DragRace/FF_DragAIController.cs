@@ -172,10 +172,9 @@ public class FF_DragAIController : MonoBehaviour {
 	public void ChangeGear()
 	{
 		changeNow = true;
-		int maxRandom = 0;
 		// Values run from 0 to 14. Easy picks Perfect for 3 of 15, Late for 4 and Early for 8;
 		// Medium picks Early for 4 and Perfect for 11; Boss always picks Perfect.
-		maxRandom = Random.Range (0 , 15);
+		int maxRandom = Random.Range (0 , 15);
 		if (isEasy) {
 			if (maxRandom == 3 || maxRandom == 7 || maxRandom == 10) {
 				PerfectShift ();

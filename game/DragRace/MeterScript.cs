@@ -60,7 +60,7 @@ public class MeterScript : MonoBehaviour {
   public UILabel Timer;
   public GameObject ScoreManager;
   void Start() {
-    Player = Player = GameObject.FindWithTag("Player").GetComponent<FF_DragCarController>();
+    Player = GameObject.FindWithTag("Player").GetComponent<FF_DragCarController>();
 
 
     // The car's values replace whatever MeterUpSpeed and MeterStartSpeed were set to in the
@@ -107,7 +107,6 @@ public class MeterScript : MonoBehaviour {
           Needle.eulerAngles = new Vector3(Needle.eulerAngles.x,
                                            Needle.eulerAngles.y,
                                            -RPMNeedleRotation);
-          ;
           GasFill.fillAmount = 0.2f + (RPMNeedleRotation * fill_diff);
         }
       }
@@ -150,7 +149,6 @@ public class MeterScript : MonoBehaviour {
           Needle.eulerAngles = new Vector3(Needle.eulerAngles.x,
                                            Needle.eulerAngles.y,
                                            -RPMNeedleRotation);
-          ;
           GasFill.fillAmount = 0.2f + (RPMNeedleRotation * fill_diff);
         }
       }
