@@ -1,8 +1,9 @@
 using System;
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 [Serializable]
-public class SendLevelName : UnityEngine.MonoBehaviour
+public class SendLevelName : MonoBehaviour
 {
 	public string LevelName;
 

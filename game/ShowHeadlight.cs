@@ -1,8 +1,10 @@
+using UnityEngine;
+
 /// <summary>
 /// Shop tile for one headlight on the current car; shows its state, previews it and arms either the
 /// purchase or the apply button.
 /// </summary>
-public class ShowHeadlight : UnityEngine.MonoBehaviour
+public class ShowHeadlight : MonoBehaviour
 {
 	public int HeadlightIndex;
 
@@ -12,17 +14,17 @@ public class ShowHeadlight : UnityEngine.MonoBehaviour
 
 	private int SelectedCar;
 
-	public UnityEngine.GameObject PurchaseButton;
+	public GameObject PurchaseButton;
 
-	public UnityEngine.GameObject ApplyButton;
+	public GameObject ApplyButton;
 
 	public UILabel myLabel;
 
 	public UISprite Ribbon;
 
-	public UnityEngine.Color AppliedColor;
+	public Color AppliedColor;
 
-	public UnityEngine.Color OwnedColor;
+	public Color OwnedColor;
 
 	public virtual void OnEnable()
 	{
@@ -52,11 +54,11 @@ public class ShowHeadlight : UnityEngine.MonoBehaviour
 		PurchaseButton.SetActive(false);
 		ApplyButton.SetActive(false);
 		SelectedCar = carManager.CarIndex;
-		if (UnityEngine.PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex))
+		if (PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex))
 		{
 			// Any stored value other than "Unlocked" or "Locked" shows no button and skips the
 			// preview.
-			if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex) == "Unlocked")
+			if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex) == "Unlocked")
 			{
 				if (myLabel.text == "APPLIED")
 				{
@@ -72,7 +74,7 @@ public class ShowHeadlight : UnityEngine.MonoBehaviour
 				PurchaseButton.SetActive(false);
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowHeadlight(HeadlightIndex);
 			}
-			else if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex) == "Locked")
+			else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex) == "Locked")
 			{
 				ApplyButton.SetActive(false);
 				PurchaseButton.GetComponent<PurchaseHeadlight>().HeadlightIndex = HeadlightIndex;
@@ -85,7 +87,7 @@ public class ShowHeadlight : UnityEngine.MonoBehaviour
 		{
 			// A missing key is written as "Locked" on first click, so later clicks take the Locked
 			// branch.
-			UnityEngine.PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex, "Locked");
+			PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Headlight" + HeadlightIndex, "Locked");
 			PurchaseButton.GetComponent<PurchaseHeadlight>().HeadlightIndex = HeadlightIndex;
 			PurchaseButton.GetComponent<PurchaseHeadlight>().HeadlightPrice = HeadlightPrice;
 			PurchaseButton.SetActive(true);

@@ -1,14 +1,15 @@
 using System.Collections;
+using UnityEngine;
 /// <summary>
 /// Opens the headlight parts menu after a short button effect and moves the camera there.
 /// </summary>
-public class ShowHeadlightMods : UnityEngine.MonoBehaviour
+public class ShowHeadlightMods : MonoBehaviour
 {
-	public UnityEngine.GameObject ModsMenu;
+	public GameObject ModsMenu;
 
-	public UnityEngine.GameObject HeadlightModsMain;
+	public GameObject HeadlightModsMain;
 
-	public UnityEngine.GameObject ButtonEffect;
+	public GameObject ButtonEffect;
 
 	public BackButton backButton;
 
@@ -17,15 +18,15 @@ public class ShowHeadlightMods : UnityEngine.MonoBehaviour
 		ButtonEffect.SetActive(true);
 		// Waits a sixth of the "ButtonEffect" clip so the press effect is seen before the menu
 		// swaps.
-		yield return new UnityEngine.WaitForSeconds(ButtonEffect.GetComponent<UnityEngine.Animation>()["ButtonEffect"].length / 6f);
+		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		ModsMenu.SetActive(false);
 		// The back button uses this state to know which menu to return from.
 		backButton.state = myState.atHeadlightMods;
 		// Rewinding and forcing speed 1 makes the camera move play forward from the start even if
 		// it was last played in reverse.
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToHeadlightMods"].normalizedTime = 0f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToHeadlightMods"].speed = 1f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>().Play("CamToHeadlightMods");
+		Camera.main.GetComponent<Animation>()["CamToHeadlightMods"].normalizedTime = 0f;
+		Camera.main.GetComponent<Animation>()["CamToHeadlightMods"].speed = 1f;
+		Camera.main.GetComponent<Animation>().Play("CamToHeadlightMods");
 		HeadlightModsMain.SetActive(true);
 	}
 }

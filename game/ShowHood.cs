@@ -1,8 +1,10 @@
+using UnityEngine;
+
 /// <summary>
 /// Shop tile for one hood on the current car; same flow as the other part tiles, keyed by "Hood" +
 /// index.
 /// </summary>
-public class ShowHood : UnityEngine.MonoBehaviour
+public class ShowHood : MonoBehaviour
 {
 	public int HoodIndex;
 
@@ -12,17 +14,17 @@ public class ShowHood : UnityEngine.MonoBehaviour
 
 	private int SelectedCar;
 
-	public UnityEngine.GameObject PurchaseButton;
+	public GameObject PurchaseButton;
 
-	public UnityEngine.GameObject ApplyButton;
+	public GameObject ApplyButton;
 
 	public UILabel myLabel;
 
 	public UISprite Ribbon;
 
-	public UnityEngine.Color AppliedColor;
+	public Color AppliedColor;
 
-	public UnityEngine.Color OwnedColor;
+	public Color OwnedColor;
 
 	public virtual void OnEnable()
 	{
@@ -48,9 +50,9 @@ public class ShowHood : UnityEngine.MonoBehaviour
 		SelectedCar = carManager.CarIndex;
 		// Key is car name + "Hood" + index; values "Unlocked" and "Locked" are the only ones acted
 		// on.
-		if (UnityEngine.PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex))
+		if (PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex))
 		{
-			if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex) == "Unlocked")
+			if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex) == "Unlocked")
 			{
 				// Relies on the label set in OnEnable; an applied hood gets a preview but no Apply
 				// button.
@@ -66,7 +68,7 @@ public class ShowHood : UnityEngine.MonoBehaviour
 				PurchaseButton.SetActive(false);
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowHood(HoodIndex);
 			}
-			else if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex) == "Locked")
+			else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex) == "Locked")
 			{
 				ApplyButton.SetActive(false);
 				PurchaseButton.GetComponent<PurchaseHood>().HoodIndex = HoodIndex;
@@ -78,7 +80,7 @@ public class ShowHood : UnityEngine.MonoBehaviour
 		else
 		{
 			// First click on a never-seen hood records it as "Locked" before offering purchase.
-			UnityEngine.PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex, "Locked");
+			PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Hood" + HoodIndex, "Locked");
 			PurchaseButton.GetComponent<PurchaseHood>().HoodIndex = HoodIndex;
 			PurchaseButton.GetComponent<PurchaseHood>().HoodPrice = HoodPrice;
 			PurchaseButton.SetActive(true);

@@ -1,14 +1,15 @@
 using System.Collections;
+using UnityEngine;
 /// <summary>
 /// Opens the hood parts menu after the button effect and moves the camera to the hood.
 /// </summary>
-public class ShowHoodMods : UnityEngine.MonoBehaviour
+public class ShowHoodMods : MonoBehaviour
 {
-	public UnityEngine.GameObject ModsMenu;
+	public GameObject ModsMenu;
 
-	public UnityEngine.GameObject HoodModsMain;
+	public GameObject HoodModsMain;
 
-	public UnityEngine.GameObject ButtonEffect;
+	public GameObject ButtonEffect;
 
 	public BackButton backButton;
 
@@ -16,13 +17,13 @@ public class ShowHoodMods : UnityEngine.MonoBehaviour
 	{
 		ButtonEffect.SetActive(true);
 		// One sixth of the effect clip length is the delay before the menus switch.
-		yield return new UnityEngine.WaitForSeconds(ButtonEffect.GetComponent<UnityEngine.Animation>()["ButtonEffect"].length / 6f);
+		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		ModsMenu.SetActive(false);
 		backButton.state = myState.atHoodMods;
 		// Reset to time 0 and speed 1 so the move always plays forward from its start.
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToHoodMods"].normalizedTime = 0f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToHoodMods"].speed = 1f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>().Play("CamToHoodMods");
+		Camera.main.GetComponent<Animation>()["CamToHoodMods"].normalizedTime = 0f;
+		Camera.main.GetComponent<Animation>()["CamToHoodMods"].speed = 1f;
+		Camera.main.GetComponent<Animation>().Play("CamToHoodMods");
 		HoodModsMain.SetActive(true);
 	}
 }

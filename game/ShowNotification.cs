@@ -1,19 +1,19 @@
-using System;
 using System.Collections;
+using UnityEngine;
 /// <summary>
 /// Timed pop-ups for score and damage during a drive.
 /// </summary>
-public class ShowNotification : UnityEngine.MonoBehaviour
+public class ShowNotification : MonoBehaviour
 {
 	public UILabel NotifyLabel;
 
-	public UnityEngine.GameObject @base;
+	public GameObject @base;
 
 	public bool isShowing;
 
 	public ScoreManager scoreManager;
 
-	public UnityEngine.GameObject DamageBase;
+	public GameObject DamageBase;
 
 	public int DamageAmount;
 
@@ -21,15 +21,15 @@ public class ShowNotification : UnityEngine.MonoBehaviour
 
 	public virtual IEnumerator CopsAvoided()
 	{
-		yield return new UnityEngine.WaitForSeconds(0.2f);
+		yield return new WaitForSeconds(0.2f);
 		@base.SetActive(true);
 		// Integer Range excludes the upper bound, so the bonus is 425 to 544.
-		int score = UnityEngine.Random.Range(425, 545);
+		int score = Random.Range(425, 545);
 		NotifyLabel.text = "Cops Avoided + " + score;
 		scoreManager.AddCops(score);
 		// Pop-up stays 1.5 s; a second call while showing can hide it early when the first one
 		// ends.
-		yield return new UnityEngine.WaitForSeconds(1.5f);
+		yield return new WaitForSeconds(1.5f);
 		@base.SetActive(false);
 	}
 
@@ -39,7 +39,7 @@ public class ShowNotification : UnityEngine.MonoBehaviour
 		// The last damage shown is kept in DamageAmount.
 		DamageAmount = damage;
 		DamageLabel.text = "Damage  -" + DamageAmount.ToString();
-		yield return new UnityEngine.WaitForSeconds(1.5f);
+		yield return new WaitForSeconds(1.5f);
 		DamageBase.SetActive(false);
 	}
 }

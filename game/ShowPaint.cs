@@ -1,7 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// Paint swatch for body or rim; every swatch is treated as owned, so only Apply is ever offered.
 /// </summary>
-public class ShowPaint : UnityEngine.MonoBehaviour
+public class ShowPaint : MonoBehaviour
 {
 	public int myColorIndex;
 
@@ -11,15 +13,15 @@ public class ShowPaint : UnityEngine.MonoBehaviour
 
 	public bool isMatte;
 
-	public UnityEngine.GameObject ApplyButton;
+	public GameObject ApplyButton;
 
 	public UILabel myLabel;
 
 	public UISprite Ribbon;
 
-	public UnityEngine.Color AppliedColor;
+	public Color AppliedColor;
 
-	public UnityEngine.Color OwnedColor;
+	public Color OwnedColor;
 
 	/// <summary>
 	/// A swatch counts as applied only when both the colour index and the matte flag match the

@@ -1,12 +1,13 @@
 using System;
+using UnityEngine;
 /// <summary>
 /// Tab button that swaps between two palettes and marks itself as the selected tab.
 /// </summary>
-public class ShowPalette : UnityEngine.MonoBehaviour
+public class ShowPalette : MonoBehaviour
 {
-	public UnityEngine.GameObject myPalette;
+	public GameObject myPalette;
 
-	public UnityEngine.GameObject otherPalette;
+	public GameObject otherPalette;
 
 	public UILabel Title;
 
@@ -14,13 +15,13 @@ public class ShowPalette : UnityEngine.MonoBehaviour
 
 	public UISprite myButton;
 
-	public UnityEngine.Color SelectedColor;
+	public Color SelectedColor;
 
 	public UISprite OtherButton;
 
-	public UnityEngine.Color OtherColor;
+	public Color OtherColor;
 
-	public UnityEngine.GameObject ApplyButton;
+	public GameObject ApplyButton;
 
 	public virtual void OnClick()
 	{

@@ -1,14 +1,15 @@
 using System.Collections;
+using UnityEngine;
 /// <summary>
 /// Opens the roof spoiler parts menu after the button effect and moves the camera to it.
 /// </summary>
-public class ShowRSpoilerMods : UnityEngine.MonoBehaviour
+public class ShowRSpoilerMods : MonoBehaviour
 {
-	public UnityEngine.GameObject ModsMenu;
+	public GameObject ModsMenu;
 
-	public UnityEngine.GameObject RSpoilerModsMain;
+	public GameObject RSpoilerModsMain;
 
-	public UnityEngine.GameObject ButtonEffect;
+	public GameObject ButtonEffect;
 
 	public BackButton backButton;
 
@@ -16,13 +17,13 @@ public class ShowRSpoilerMods : UnityEngine.MonoBehaviour
 	{
 		ButtonEffect.SetActive(true);
 		// Delay is a sixth of the effect clip so the press is visible first.
-		yield return new UnityEngine.WaitForSeconds(ButtonEffect.GetComponent<UnityEngine.Animation>()["ButtonEffect"].length / 6f);
+		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		ModsMenu.SetActive(false);
 		backButton.state = myState.atRSpoilerMods;
 		// Rewind and speed 1 make the camera move play forward from the start.
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToRSpoilerMods"].normalizedTime = 0f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToRSpoilerMods"].speed = 1f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>().Play("CamToRSpoilerMods");
+		Camera.main.GetComponent<Animation>()["CamToRSpoilerMods"].normalizedTime = 0f;
+		Camera.main.GetComponent<Animation>()["CamToRSpoilerMods"].speed = 1f;
+		Camera.main.GetComponent<Animation>().Play("CamToRSpoilerMods");
 		RSpoilerModsMain.SetActive(true);
 	}
 }

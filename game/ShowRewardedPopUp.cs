@@ -1,18 +1,19 @@
 using System.Collections;
+using UnityEngine;
 /// <summary>
 /// Shows the rewarded menu after the button press effect.
 /// </summary>
-public class ShowRewardedPopUp : UnityEngine.MonoBehaviour
+public class ShowRewardedPopUp : MonoBehaviour
 {
-	public UnityEngine.GameObject RewardedMenu;
+	public GameObject RewardedMenu;
 
-	public UnityEngine.GameObject ButtonEffect;
+	public GameObject ButtonEffect;
 
 	public virtual IEnumerator OnClick()
 	{
 		ButtonEffect.SetActive(true);
 		// Waits a sixth of the effect clip before opening the menu.
-		yield return new UnityEngine.WaitForSeconds(ButtonEffect.GetComponent<UnityEngine.Animation>()["ButtonEffect"].length / 6f);
+		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		RewardedMenu.SetActive(true);
 	}
 }

@@ -1,14 +1,15 @@
 using System.Collections;
+using UnityEngine;
 /// <summary>
 /// Opens the rim parts menu after the button effect and moves the camera to the rims.
 /// </summary>
-public class ShowRimMods : UnityEngine.MonoBehaviour
+public class ShowRimMods : MonoBehaviour
 {
-	public UnityEngine.GameObject ModsMenu;
+	public GameObject ModsMenu;
 
-	public UnityEngine.GameObject RimModsMain;
+	public GameObject RimModsMain;
 
-	public UnityEngine.GameObject ButtonEffect;
+	public GameObject ButtonEffect;
 
 	public BackButton backButton;
 
@@ -16,13 +17,13 @@ public class ShowRimMods : UnityEngine.MonoBehaviour
 	{
 		ButtonEffect.SetActive(true);
 		// Short delay of one sixth of the effect clip before the swap.
-		yield return new UnityEngine.WaitForSeconds(ButtonEffect.GetComponent<UnityEngine.Animation>()["ButtonEffect"].length / 6f);
+		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		ModsMenu.SetActive(false);
 		backButton.state = myState.atRimMods;
 		// Reset so the move plays forward from its first frame.
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToRimMods"].normalizedTime = 0f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToRimMods"].speed = 1f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>().Play("CamToRimMods");
+		Camera.main.GetComponent<Animation>()["CamToRimMods"].normalizedTime = 0f;
+		Camera.main.GetComponent<Animation>()["CamToRimMods"].speed = 1f;
+		Camera.main.GetComponent<Animation>().Play("CamToRimMods");
 		RimModsMain.SetActive(true);
 	}
 }

@@ -1,7 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// Shop tile for one rim on the current car, keyed in PlayerPrefs by car name + "Rim" + index.
 /// </summary>
-public class ShowRims : UnityEngine.MonoBehaviour
+public class ShowRims : MonoBehaviour
 {
 	public int RimIndex;
 
@@ -11,17 +13,17 @@ public class ShowRims : UnityEngine.MonoBehaviour
 
 	private int SelectedCar;
 
-	public UnityEngine.GameObject PurchaseButton;
+	public GameObject PurchaseButton;
 
-	public UnityEngine.GameObject ApplyButton;
+	public GameObject ApplyButton;
 
 	public UILabel myLabel;
 
 	public UISprite Ribbon;
 
-	public UnityEngine.Color AppliedColor;
+	public Color AppliedColor;
 
-	public UnityEngine.Color OwnedColor;
+	public Color OwnedColor;
 
 	public virtual void OnEnable()
 	{
@@ -47,9 +49,9 @@ public class ShowRims : UnityEngine.MonoBehaviour
 		SelectedCar = carManager.CarIndex;
 		// Only "Unlocked" and "Locked" are handled; any other stored value leaves both buttons
 		// hidden and no preview.
-		if (UnityEngine.PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Rim" + RimIndex))
+		if (PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Rim" + RimIndex))
 		{
-			if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Rim" + RimIndex) == "Unlocked")
+			if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Rim" + RimIndex) == "Unlocked")
 			{
 				// The label from OnEnable decides if Apply is offered; an applied rim is only
 				// previewed.
@@ -65,7 +67,7 @@ public class ShowRims : UnityEngine.MonoBehaviour
 				PurchaseButton.SetActive(false);
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowRim(RimIndex);
 			}
-			else if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Rim" + RimIndex) == "Locked")
+			else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Rim" + RimIndex) == "Locked")
 			{
 				ApplyButton.SetActive(false);
 				PurchaseButton.GetComponent<PurchaseRim>().RimIndex = RimIndex;
@@ -77,7 +79,7 @@ public class ShowRims : UnityEngine.MonoBehaviour
 		else
 		{
 			// A rim never clicked before is stored as "Locked" and offered for purchase.
-			UnityEngine.PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Rim" + RimIndex, "Locked");
+			PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Rim" + RimIndex, "Locked");
 			PurchaseButton.GetComponent<PurchaseRim>().RimIndex = RimIndex;
 			PurchaseButton.GetComponent<PurchaseRim>().RimPrice = RimPrice;
 			PurchaseButton.SetActive(true);

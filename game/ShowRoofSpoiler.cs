@@ -1,7 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// Shop tile for one roof spoiler on the current car, keyed by car name + "RSpoiler" + index.
 /// </summary>
-public class ShowRoofSpoiler : UnityEngine.MonoBehaviour
+public class ShowRoofSpoiler : MonoBehaviour
 {
 	public int RSpoilerIndex;
 
@@ -11,17 +13,17 @@ public class ShowRoofSpoiler : UnityEngine.MonoBehaviour
 
 	private int SelectedCar;
 
-	public UnityEngine.GameObject PurchaseButton;
+	public GameObject PurchaseButton;
 
-	public UnityEngine.GameObject ApplyButton;
+	public GameObject ApplyButton;
 
 	public UILabel myLabel;
 
 	public UISprite Ribbon;
 
-	public UnityEngine.Color AppliedColor;
+	public Color AppliedColor;
 
-	public UnityEngine.Color OwnedColor;
+	public Color OwnedColor;
 
 	public virtual void OnEnable()
 	{
@@ -46,9 +48,9 @@ public class ShowRoofSpoiler : UnityEngine.MonoBehaviour
 		ApplyButton.SetActive(false);
 		SelectedCar = carManager.CarIndex;
 		// Ownership string is "Unlocked" or "Locked"; other values give no button and no preview.
-		if (UnityEngine.PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex))
+		if (PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex))
 		{
-			if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex) == "Unlocked")
+			if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex) == "Unlocked")
 			{
 				// Applied spoilers get a preview but no Apply button; the check uses the label
 				// from OnEnable.
@@ -66,7 +68,7 @@ public class ShowRoofSpoiler : UnityEngine.MonoBehaviour
 				PurchaseButton.SetActive(false);
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowRSpoiler(RSpoilerIndex);
 			}
-			else if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex) == "Locked")
+			else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex) == "Locked")
 			{
 				ApplyButton.SetActive(false);
 				PurchaseButton.GetComponent<PurchaseRSpoiler>().RSpoilerIndex = RSpoilerIndex;
@@ -78,7 +80,7 @@ public class ShowRoofSpoiler : UnityEngine.MonoBehaviour
 		else
 		{
 			// Missing key is saved as "Locked" on the first click, then purchase is offered.
-			UnityEngine.PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex, "Locked");
+			PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "RSpoiler" + RSpoilerIndex, "Locked");
 			PurchaseButton.GetComponent<PurchaseRSpoiler>().RSpoilerIndex = RSpoilerIndex;
 			PurchaseButton.GetComponent<PurchaseRSpoiler>().RSpoilerPrice = RSpoilerPrice;
 			PurchaseButton.SetActive(true);

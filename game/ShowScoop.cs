@@ -1,7 +1,9 @@
+using UnityEngine;
+
 /// <summary>
 /// Shop tile for one scoop on the current car, keyed by car name + "Scoop" + index.
 /// </summary>
-public class ShowScoop : UnityEngine.MonoBehaviour
+public class ShowScoop : MonoBehaviour
 {
 	public int ScoopIndex;
 
@@ -11,17 +13,17 @@ public class ShowScoop : UnityEngine.MonoBehaviour
 
 	private int SelectedCar;
 
-	public UnityEngine.GameObject PurchaseButton;
+	public GameObject PurchaseButton;
 
-	public UnityEngine.GameObject ApplyButton;
+	public GameObject ApplyButton;
 
 	public UILabel myLabel;
 
 	public UISprite Ribbon;
 
-	public UnityEngine.Color AppliedColor;
+	public Color AppliedColor;
 
-	public UnityEngine.Color OwnedColor;
+	public Color OwnedColor;
 
 	public virtual void OnEnable()
 	{
@@ -46,9 +48,9 @@ public class ShowScoop : UnityEngine.MonoBehaviour
 		ApplyButton.SetActive(false);
 		SelectedCar = carManager.CarIndex;
 		// Only the stored strings "Unlocked" and "Locked" lead to a button and a preview.
-		if (UnityEngine.PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex))
+		if (PlayerPrefs.HasKey(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex))
 		{
-			if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex) == "Unlocked")
+			if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex) == "Unlocked")
 			{
 				// Label from OnEnable marks the applied scoop, which is previewed without Apply.
 				if (myLabel.text == "APPLIED")
@@ -63,7 +65,7 @@ public class ShowScoop : UnityEngine.MonoBehaviour
 				PurchaseButton.SetActive(false);
 				carManager.Cars[carManager.CarIndex].GetComponent<CarCustomizationData>().ShowScoop(ScoopIndex);
 			}
-			else if (UnityEngine.PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex) == "Locked")
+			else if (PlayerPrefs.GetString(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex) == "Locked")
 			{
 				ApplyButton.SetActive(false);
 				PurchaseButton.GetComponent<PurchaseScoop>().ScoopIndex = ScoopIndex;
@@ -75,7 +77,7 @@ public class ShowScoop : UnityEngine.MonoBehaviour
 		else
 		{
 			// A scoop never seen before is recorded as "Locked" and shown with purchase.
-			UnityEngine.PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex, "Locked");
+			PlayerPrefs.SetString(carManager.CarNames[SelectedCar] + "Scoop" + ScoopIndex, "Locked");
 			PurchaseButton.GetComponent<PurchaseScoop>().ScoopIndex = ScoopIndex;
 			PurchaseButton.GetComponent<PurchaseScoop>().ScoopPrice = ScoopPrice;
 			PurchaseButton.SetActive(true);

@@ -1,14 +1,15 @@
 using System.Collections;
+using UnityEngine;
 /// <summary>
 /// Opens the scoop parts menu after the button effect and moves the camera to it.
 /// </summary>
-public class ShowScoopMods : UnityEngine.MonoBehaviour
+public class ShowScoopMods : MonoBehaviour
 {
-	public UnityEngine.GameObject ModsMenu;
+	public GameObject ModsMenu;
 
-	public UnityEngine.GameObject ScoopModsMain;
+	public GameObject ScoopModsMain;
 
-	public UnityEngine.GameObject ButtonEffect;
+	public GameObject ButtonEffect;
 
 	public BackButton backButton;
 
@@ -16,13 +17,13 @@ public class ShowScoopMods : UnityEngine.MonoBehaviour
 	{
 		ButtonEffect.SetActive(true);
 		// Waits one sixth of the effect clip so the press shows before the switch.
-		yield return new UnityEngine.WaitForSeconds(ButtonEffect.GetComponent<UnityEngine.Animation>()["ButtonEffect"].length / 6f);
+		yield return new WaitForSeconds(ButtonEffect.GetComponent<Animation>()["ButtonEffect"].length / 6f);
 		ModsMenu.SetActive(false);
 		backButton.state = myState.atScoopMods;
 		// Reset to the start at speed 1 so the camera move plays forward.
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToScoopMods"].normalizedTime = 0f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>()["CamToScoopMods"].speed = 1f;
-		UnityEngine.Camera.main.GetComponent<UnityEngine.Animation>().Play("CamToScoopMods");
+		Camera.main.GetComponent<Animation>()["CamToScoopMods"].normalizedTime = 0f;
+		Camera.main.GetComponent<Animation>()["CamToScoopMods"].speed = 1f;
+		Camera.main.GetComponent<Animation>().Play("CamToScoopMods");
 		ScoopModsMain.SetActive(true);
 	}
 }
