@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 5 to 11 on the Garage scene's objects, with two cars, BRZ and GTR.</summary>
+/// <summary>The garage, customization and upgrades on the Garage scene's objects, with two cars, BRZ and GTR.</summary>
 public class GarageTests : GameTest {
 
 	static readonly Color Red = new Color(1, 0, 0), Blue = new Color(0, 0, 1), Green = new Color(0, 1, 0);
@@ -530,7 +530,7 @@ public class GarageTests : GameTest {
 		Assert.All(Colors(um.Stars), star => Assert.Equal(Green, star));
 	}
 
-	/// <summary>Job 33: a first run's back button waits for the BRZ; then each press undoes a step.</summary>
+	/// <summary>A first run's back button waits for the BRZ; then each press undoes a step.</summary>
 	[Fact]
 	public void BackUndoesEachStepBackToTheMainMenu () {
 		GameObject main = Make("Main Menu", root, false), colors = Make("Colors", root, false);
