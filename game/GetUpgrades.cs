@@ -39,9 +39,9 @@ public class GetUpgrades : MonoBehaviour
 
         // Each PR point above stock adds one to maxspeed, e.g. CarPR 530 with StockPR 500 gives
         // +30.
-        int x = CarPR - StockPR;
+        int prOverStock = CarPR - StockPR;
         CarSpeed = (int)GetComponent<RCC_CarControllerV3>().maxspeed;
-        CarSpeed += x;
+        CarSpeed += prOverStock;
 
         GetComponent<RCC_CarControllerV3>().maxspeed = CarSpeed;
 

@@ -226,13 +226,13 @@ public class UnityReward : MonoBehaviour {
     case ShowResult.Finished: {
       creditManager = GameObject.Find("CreditManager");
       if (!isGold) {
-        int tempCir = PlayerPrefs.GetInt("Money");
-        tempCir = tempCir + 2000;
-        PlayerPrefs.SetInt("Money", tempCir);
+        int total = PlayerPrefs.GetInt("Money");
+        total = total + 2000;
+        PlayerPrefs.SetInt("Money", total);
       } else {
-        int tempCir = PlayerPrefs.GetInt("Gold");
-        tempCir = tempCir + 5;
-        PlayerPrefs.SetInt("Gold", tempCir);
+        int total = PlayerPrefs.GetInt("Gold");
+        total = total + 5;
+        PlayerPrefs.SetInt("Gold", total);
       }
       creditManager.SendMessage("UpdateCredits");
       RewardReceived.SetActive(true);

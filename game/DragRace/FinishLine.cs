@@ -155,8 +155,8 @@ public class FinishLine : MonoBehaviour {
 					PlayerPrefs.SetInt ("AdCount", 0);
 				} else {
 					FullScreenAd.GetComponent<AdManager> ().ShowBanner ();
-					int adCountUS = PlayerPrefs.GetInt ("AdCount");
-					PlayerPrefs.SetInt ("AdCount", adCountUS + 1);
+					int adCount = PlayerPrefs.GetInt ("AdCount");
+					PlayerPrefs.SetInt ("AdCount", adCount + 1);
 				}
 			} else {
 				FullScreenAd.GetComponent<AdManager> ().ShowBanner ();
